@@ -1,0 +1,49 @@
+using System;
+
+namespace Talritix.NTag
+{
+	/// <summary>
+	/// Field of an IFrameItemHandler to be fed into the FrameWriter as a frame item. Matched in order with the IFrameItemHandler.Formats
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Property | AttributeTargets.Field,AllowMultiple=false)]
+	public sealed class FrameDataAttribute : Attribute
+	{
+		/// <summary>
+		/// Without an explicit converter type, items are encoded with DefaultFrameDataConverter.
+		/// </summary>
+		private Type framerType = typeof(DefaultFrameDataConverter);
+		/// <summary>
+		/// Constructor for a 'plain' frame data encoder (default)
+		/// </summary>
+		public FrameDataAttribute()
+		{
+		}
+
+		/// <summary>
+		/// Constructor for a specific FrameDataConverter
+		/// </summary>
+		public FrameDataAttribute(Type framerType)
+		{
+			// The type is stored without any check that it implements IFrameItemHandler.
+			this.framerType = framerType;
+		}
+
+		/// <summary>
+		/// The type of the converter for this item. Must implement IFrameItemHandler
+		/// </summary>
+		public Type FramerType
+		{
+			get { return this.framerType; }
+		}
+	}
+
+    [Serializable]
+    [FrameImplementer(FrameID.MusicianCredits)]
+    public class MusicianListFrame : OneManyFrameBase
+    {
+        public MusicianListFrame()
+        {
+            this.ID = FrameID.MusicianCredits;
+        }
+    }
+}

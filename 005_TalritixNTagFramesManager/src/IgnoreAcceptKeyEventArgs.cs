@@ -1,0 +1,39 @@
+using System;
+
+namespace Talritix.NTag.FramesManager
+{
+	[Serializable]
+	public class IgnoreAcceptKeyEventArgs : EventArgs
+	{      
+		/// <summary>
+		/// False unless the constructor or setter says otherwise.
+		/// </summary>
+		private bool ignoreAcceptKey = false;
+        
+		public IgnoreAcceptKeyEventArgs()
+		{
+		} 
+        
+      
+		public IgnoreAcceptKeyEventArgs(bool ignoreAcceptKey)
+		{
+			this.ignoreAcceptKey = ignoreAcceptKey;
+		}
+        
+        
+		/// <summary>
+		/// Set by the event handler; the raiser reads it back afterwards.
+		/// </summary>
+		public bool IgnoreAcceptKey
+		{
+			get
+			{
+				return ignoreAcceptKey;
+			}
+			set
+			{
+				ignoreAcceptKey = value;
+			}
+		}
+	}
+}

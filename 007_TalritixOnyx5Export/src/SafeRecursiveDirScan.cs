@@ -1,0 +1,3 @@
+namespace Talritix.Onyx5.Export
+{
+}

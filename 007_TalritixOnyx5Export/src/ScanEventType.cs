@@ -1,0 +1,20 @@
+namespace Talritix.Onyx5.Export
+{
+	/// <summary>
+	/// The ScanEventType enumeration is used to specify the type of
+	/// each scan event.
+	/// </summary>
+	public enum ScanEventType
+	{
+		Undefined,
+		/// <summary>
+		/// Start is raised before any FileMatch, which is why scanners reset their state there.
+		/// </summary>
+		Start,
+		TallyFile,
+		TallyComplete,
+		FileMatch,
+		Cancelled,
+		Complete
+	}
+}
