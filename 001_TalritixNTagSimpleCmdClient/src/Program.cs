@@ -76,7 +76,8 @@ namespace Talritix.NTag.SimpleCmdClient
 				// Run against each file in the scan folder
 				Info( "Scanning folder: {0}", scanFolder.FullName );
 				// Only files directly in the folder are scanned, not subfolders.
-				files = scanFolder.GetFiles( );
+				try { files = scanFolder.GetFiles( ); }
+				catch ( Exception exc ) { Info( "Folder '{0}' is inaccessible or an invalid name\n{1}: {2}", scanFolder.FullName, exc.GetType( ).Name, exc.Message ); manager.Shutdown( ); return 3; }
 				foreach ( var item in files )
 				{
 					file = item;

@@ -3,6 +3,7 @@ namespace Talritix.NTag.Processor.Lyrics
     /// <summary>
     /// A tag processor implementation for Lyrics3 tags
     /// </summary>
+    [TagProcessor]
     internal class LyricsProcessor : ProcessorBase
     {
         /// <summary>

@@ -653,6 +653,7 @@ namespace Talritix.NTag
 	/// A container frame for specific timing events.
 	/// </summary>
 	[Serializable]
+	[FrameImplementer(FrameID.Year)]
 	[FrameImplementer(FrameID.RecordingTime)]
 	[FrameImplementer(FrameID.ReleaseOriginalTime)]
 	[FrameImplementer(FrameID.EncodingTime)]

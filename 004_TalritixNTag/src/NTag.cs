@@ -37,7 +37,7 @@ namespace Talritix.NTag
 			{
 				// Values are canonicalized before the equality check, so inputs that canonicalize
 				// alike raise no change notification.
-				string newVal = this.ToCanonicalString(value);
+				string newVal = ToCanonicalString(value);
 				if ( this.activeData.Primary == newVal ) return;
 				this.activeData.Primary = newVal;
 				this.SendPropertyChanged( "Primary" );
@@ -63,7 +63,7 @@ namespace Talritix.NTag
 			get { return activeData.Refinement; }
 			set
 			{
-				string newVal = this.ToCanonicalString(value);
+				string newVal = ToCanonicalString(value);
 				if ( this.activeData.Refinement == newVal ) return;
 				this.activeData.Refinement = newVal;
 				this.SendPropertyChanged( "Refinement" );
@@ -253,7 +253,7 @@ namespace Talritix.NTag
 			get { return activeData.Email; }
 			set 
 			{
-				string newVal = this.ToCanonicalString(value);
+				string newVal = ToCanonicalString(value);
 				if ( this.activeData.Email == newVal ) return;
 				this.activeData.Email = newVal;
 				this.SendPropertyChanged( "Email" );

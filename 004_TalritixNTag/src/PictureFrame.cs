@@ -200,7 +200,7 @@ namespace Talritix.NTag {
 			new P1(PictureType.RecordingLocation, "Recording Location"),
 			new P1(PictureType.DuringRecording, "During Recording"),
 			new P1(PictureType.DuringPerformance, "During Performance"),
-			new P1(PictureType.MovieScreenCapture, "Move Screen Capture"),
+			new P1(PictureType.MovieScreenCapture, "Movie Screen Capture"),
 			new P1(PictureType.ColouredFish, "Coloured Fish"),
 			new P1(PictureType.Illustration, "Illustration"),
 			new P1(PictureType.BandLogoType, "Band Logo Type"),

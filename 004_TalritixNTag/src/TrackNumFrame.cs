@@ -102,7 +102,7 @@ namespace Talritix.NTag
 		{
 			// Any non-positive number with no count gives null. A positive count with no valid
 			// number also gives null, so (0,5) yields null.
-			if(trackNumber <= 0 && trackCount <= 0 )
+			if(trackNumber <= 0)
 			{
 				return null;
 			}

@@ -257,7 +257,7 @@ namespace Talritix.NTag.Processor.ID3
                 case 1:
                     switch (minorVersion)
                     {
-                        case 1: return v1.GenerateV1BufferFromFrames(results.Tag);
+                        case 1: return (v1 ?? new TagV1()).GenerateV1BufferFromFrames(results.Tag);
                     }
                     break;
                 case 2:
@@ -415,7 +415,7 @@ namespace Talritix.NTag.Processor.ID3
                     // IsBufferFilled reports them as filled; otherwise a copy is needed.
                     int steal = aslices[0].Offset + aslices[0].Length - TagV1.ID3V1TagLength;
                     Read(steal, TagV1.ID3V1TagLength);
-                    if (!Utils.NTagUtils.IsBufferFilled(buffer, 0, TagV1.ID3V1TagLength))
+                    if (!NTagUtils.IsBufferFilled(buffer, 0, TagV1.ID3V1TagLength))
                     {
                         copyRequired = true;
                         Trace(1, "Update copy required to write a V1 tag (no room at data slice end 0x{0:x}:{1:x}", steal, TagV1.ID3V1TagLength);
@@ -448,7 +448,7 @@ namespace Talritix.NTag.Processor.ID3
                     double leftOver = (double)newV2.Length / (double)id3com.Options.PaddingSize + 0.5;
                     int leftOverInt = (int)(id3com.Options.PaddingSize * Math.Ceiling(leftOver));
                     byte[] paddedbuff = new byte[leftOverInt];
-                    Utils.NTagUtils.ZeroBuff(paddedbuff);
+                    NTagUtils.ZeroBuff(paddedbuff);
                     Buffer.BlockCopy(newV2, 0, paddedbuff, 0, newV2.Length);
                     Trace(1, "Writing V2 tag total size 0x{0:x} data size 0x{1:x}", paddedbuff.Length, newV2.Length);
                     outStream.Write(paddedbuff, 0, paddedbuff.Length);
@@ -518,7 +518,7 @@ namespace Talritix.NTag.Processor.ID3
                     // bytes never remain between the new tag and the audio.
                     byte[] zerobuff = new byte[id3tag.V2TotalSize];
                     Trace(1, "Updating V2 tag total size {0} with new data size {1} at file start", zerobuff.Length, newV2.Length);
-                    Utils.NTagUtils.ZeroBuff(zerobuff);
+                    NTagUtils.ZeroBuff(zerobuff);
                     Buffer.BlockCopy(newV2, 0, zerobuff, 0, newV2.Length);
                     Write(zerobuff, 0, zerobuff.Length);
                 }
@@ -552,7 +552,7 @@ namespace Talritix.NTag.Processor.ID3
                         byte[] v1Buffer = new byte[TagV1.ID3V1TagLength];
                         // When V1 is not wanted, the old tag is overwritten with the erase byte
                         // rather than truncated, because truncating the file would need a copy.
-                        Utils.NTagUtils.FillBuff(v1Buffer, 0, -1, (byte)id3com.Options.V1TagEraseByte);
+                        NTagUtils.FillBuff(v1Buffer, 0, -1, (byte)id3com.Options.V1TagEraseByte);
                         int v1Offset = (int)stream.Length - TagV1.ID3V1TagLength;
                         Trace(1, "Erasing V1 tag at 0x{0:x}", v1Offset);
                         Write(v1Buffer, v1Offset, v1Buffer.Length);
@@ -583,7 +583,7 @@ namespace Talritix.NTag.Processor.ID3
             Trace(0, "ParseAndAddV2 hasV2 {0}", hasV2);
             if (!hasV2) return;
             // from the header we get the data size
-            int v2DataSize = Utils.NTagUtils.SizeFromSynchSafe(v2Header, 6, 4);
+            int v2DataSize = NTagUtils.SizeFromSynchSafe(v2Header, 6, 4);
             id3tag.V2DataSize = 10 + v2DataSize;
             if (v2DataSize < 0 || id3tag.V2DataSize > stream.Length)
             {
@@ -605,7 +605,7 @@ namespace Talritix.NTag.Processor.ID3
                     throw new NTagException(string.Format("ID3V2 footer at 0x{0:x} describes a tag of 0x{1:x} bytes before the file start", v2HeaderOffset, id3tag.V2DataSize));
                 }
                 id3tag.V2TotalSize = id3tag.V2DataSize;
-                map.AddSlice(new FileMapSlice(headerStart, v2DataSize + 10, SliceType.Tag, "V2-Tail"));
+                map.AddSlice(new FileMapSlice(headerStart, id3tag.V2DataSize + 10, SliceType.Tag, "V2-Tail"));
             }
             else
             {
@@ -693,11 +693,11 @@ namespace Talritix.NTag.Processor.ID3
 
             // work out the ending offset, by getting the Size and subtracting both from the start offset of the whole tag
             // the buffer - need to remove the 10 header bytes to get the actual tag data size and add those back
-            id3tag.Size = Utils.NTagUtils.SizeFromSynchSafe(buffer, 6, 4);
+            id3tag.Size = NTagUtils.SizeFromSynchSafe(buffer, 6, 4);
             // The end offset is relative to the start of the buffer: the 10-byte header plus the
             // declared size.
             endTagOffset = 10 + id3tag.Size;
-            Trace(0, " V2 size bytes {0} unsync to {1} (0x{1:x}) endTagOffset 0x{2:x}", Utils.NTagUtils.PrintByteArray(buffer, 6, 4), id3tag.Size, endTagOffset);
+            Trace(0, " V2 size bytes {0} unsync to {1} (0x{1:x}) endTagOffset 0x{2:x}", NTagUtils.PrintByteArray(buffer, 6, 4), id3tag.Size, endTagOffset);
             // This rejects a declared size that is negative or larger than what is in the buffer,
             // before any frame is indexed.
             CheckTagEnd();
@@ -713,9 +713,9 @@ namespace Talritix.NTag.Processor.ID3
                 // Unlike the v2.3/2.4 loop, this loop checks the end only after parsing a frame,
                 // so the first frame is parsed even when the tag is exactly 10 bytes.
                 // CheckFrameLength is the guard against running past the tag end.
-                string id3id = Utils.NTagUtils.StringFromBytes(buffer, pos, 3);
+                string id3id = NTagUtils.StringFromBytes(buffer, pos, 3);
                 // version 2.2 has a three byte id and 3 byte length
-                int frameLen = Utils.NTagUtils.BigBytes3ToInt32(buffer, pos + 3) + 6;
+                int frameLen = NTagUtils.BigBytes3ToInt32(buffer, pos + 3) + 6;
                 CheckFrameLength(id3id, pos, frameLen, 6);
                 ParseFrame(id3id, pos, frameLen, id3tag.Unsynch);
                 pos += frameLen;
@@ -752,9 +752,9 @@ namespace Talritix.NTag.Processor.ID3
 
             // work out the ending offset, by getting the Size and subtracting both from the start offset of the whole tag
             // the buffer - need to remove the 10 header bytes to get the actual tag data size and add those back
-            id3tag.Size = Utils.NTagUtils.SizeFromSynchSafe(buffer, 6, 4);
+            id3tag.Size = NTagUtils.SizeFromSynchSafe(buffer, 6, 4);
             endTagOffset = 10 + id3tag.Size;
-            Trace(0, " V3/4 size bytes {0} unsync to {1} (0x{1:x}) endTagOffset 0x{2:x}", Utils.NTagUtils.PrintByteArray(buffer, 6, 4), id3tag.Size, endTagOffset);
+            Trace(0, " V3/4 size bytes {0} unsync to {1} (0x{1:x}) endTagOffset 0x{2:x}", NTagUtils.PrintByteArray(buffer, 6, 4), id3tag.Size, endTagOffset);
             CheckTagEnd();
 
             // move pos after the header
@@ -786,7 +786,7 @@ namespace Talritix.NTag.Processor.ID3
                 }
                 // Trailing NULs and spaces are trimmed before the ID is matched against
                 // ValidFrameIDPattern.
-                string id3id = Utils.NTagUtils.StringFromBytes(buffer, pos, 4).TrimEnd("\0 ".ToCharArray());
+                string id3id = NTagUtils.StringFromBytes(buffer, pos, 4).TrimEnd("\0 ".ToCharArray());
                 if (!System.Text.RegularExpressions.Regex.Match(id3id, id3com.Options.ValidFrameIDPattern).Success)
                 {
                     string message = string.Format("Invalid ID3 Frame ID '{0}' at buffer offset 0x{1:x}", id3id, pos);
@@ -806,7 +806,7 @@ namespace Talritix.NTag.Processor.ID3
 
                 // v2.3/2.4 frame headers are 10 bytes: a 4-byte ID, a 4-byte size read here as
                 // plain big-endian, and 2 flag bytes.
-                int frameLen = Utils.NTagUtils.BigBytesToInt32(buffer, pos + 4) + 10;
+                int frameLen = NTagUtils.BigBytesToInt32(buffer, pos + 4) + 10;
                 CheckFrameLength(id3id, pos, frameLen, 10);
                 ParseFrame(id3id, pos, frameLen, id3tag.Unsynch);
                 pos += frameLen;
@@ -817,19 +817,19 @@ namespace Talritix.NTag.Processor.ID3
         private int ParseV3ExtendedHeader(int offset)
         {
             // this should be safe synch (but apparently isn't sometimes)
-            int size = Utils.NTagUtils.BigBytesToInt32(buffer, offset);
+            int size = NTagUtils.BigBytesToInt32(buffer, offset);
             // The extended header's size field does not count its own 4 bytes, so the header
             // occupies size + 4 bytes; both the check and the return value use that total.
             if (size < 0 || size + 4 > endTagOffset - offset)
             {
                 throw new NTagException(string.Format("Invalid ID3V2.3 extended header length 0x{0:x} at buffer offset 0x{1:x}", size, offset));
             }
-            int headerPadSize = Utils.NTagUtils.BigBytesToInt32(buffer, offset + 6);
-            Trace(0, "V2.3 extended header offset 0x{0:x} length 0x{1:x} pad length 0x{2:x} dump {3}", offset, size, headerPadSize, Utils.NTagUtils.BytesToStringhex(buffer, offset, size + 4));
+            int headerPadSize = NTagUtils.BigBytesToInt32(buffer, offset + 6);
+            Trace(0, "V2.3 extended header offset 0x{0:x} length 0x{1:x} pad length 0x{2:x} dump {3}", offset, size, headerPadSize, NTagUtils.BytesToStringhex(buffer, offset, size + 4));
             bool hasCRC = ((buffer[offset + 4] & 0x80) == 0 ? false : true);
             if (hasCRC)
             {
-                int crc32 = Utils.NTagUtils.BigBytesToInt32(buffer, offset + 10);
+                int crc32 = NTagUtils.BigBytesToInt32(buffer, offset + 10);
                 Trace(0, "V2.3 extended header crc 0x{0,8:x8}", crc32);
             }
             return size + 4; // why 4 lost bytes?
@@ -839,7 +839,7 @@ namespace Talritix.NTag.Processor.ID3
         {
             // this should be safe synch (but apparently isn't sometimes)
             TagLogger.Warn(this, "Parsing an ID3 V2.4 extended header is not supported yet");
-            int size = Utils.NTagUtils.SizeFromSynchSafe(buffer, offset, 4);
+            int size = NTagUtils.SizeFromSynchSafe(buffer, offset, 4);
             // Here the synch-safe size is returned as is, without the extra 4 bytes added in the
             // V3 case.
             if (size < 0 || size > endTagOffset - offset)
@@ -879,7 +879,7 @@ namespace Talritix.NTag.Processor.ID3
             }
             byte[] outputBuff = output.ToArray();
             output.Close();
-            Utils.NTagUtils.SizeToSyncSafe(outputBuff.Length - 10, outputBuff, 6, 4);
+            NTagUtils.SizeToSyncSafe(outputBuff.Length - 10, outputBuff, 6, 4);
             return outputBuff;
         }
 
@@ -889,7 +889,7 @@ namespace Talritix.NTag.Processor.ID3
         private void UpdateGeneratorFrame()
         {
             // find the generator frame (removed if it is the only frame or is not to be saved)
-            IMetaFrame[] frames = id3tag.Frames.GetFramesByID(FrameID.Tagger);
+            IMetaFrame[] frames = id3tag.Frames.GetFramesByID(FrameID.UserText);
             TextFrame generatorFrame = null;
             // The as-cast assumes every Tagger frame is a TextFrame; any other type gives a null
             // tf and a NullReferenceException on the Description check.
@@ -929,7 +929,7 @@ namespace Talritix.NTag.Processor.ID3
             }
             if (generatorFrame == null)
             {
-                generatorFrame = new TextFrame(FrameID.Tagger);
+                generatorFrame = new TextFrame(FrameID.UserText);
                 generatorFrame.Description = "TagGenerator";
                 generatorFrame.Text = val;
                 id3tag.Frames.Add(generatorFrame);
@@ -973,7 +973,7 @@ namespace Talritix.NTag.Processor.ID3
 
         private bool ParseFrame(string id3id, int frameOffset, int frameLen, bool unsynch)
         {
-            Trace(0, "ParseFrame V2.{0}.{1} ID '{2}' offset 0x{3,4:x4} len 0x{4,4:x4} {5}", id3tag.MajorVer, id3tag.MinorVer, id3id, frameOffset, frameLen, Utils.NTagUtils.PrintByteArray(buffer, frameOffset, frameLen, 64));
+            Trace(0, "ParseFrame V2.{0}.{1} ID '{2}' offset 0x{3,4:x4} len 0x{4,4:x4} {5}", id3tag.MajorVer, id3tag.MinorVer, id3id, frameOffset, frameLen, NTagUtils.PrintByteArray(buffer, frameOffset, frameLen, 64));
             for (int i = 0; i < frameParsers.Length; i++)
             {
                 if (frameParsers[i].ParseID3Frame(id3tag.MajorVer, id3id, buffer, frameOffset, frameLen, unsynch, id3tag))
@@ -1084,7 +1084,7 @@ namespace Talritix.NTag.Processor.ID3
                 Read(0, 10);
 
                 // try to parse a front tag
-                string id3 = Utils.NTagUtils.StringFromBytes(buffer, 0, "ID3".Length);
+                string id3 = NTagUtils.StringFromBytes(buffer, 0, "ID3".Length);
                 if (id3 == "ID3")
                 {
                     hasV2 = true;
@@ -1107,11 +1107,13 @@ namespace Talritix.NTag.Processor.ID3
                     Read(tempOffset, 10);
 
                     // note reversed: V2 footer
-                    id3 = Utils.NTagUtils.StringFromBytes(buffer, 0, "3DI".Length);
+                    id3 = NTagUtils.StringFromBytes(buffer, 0, "3DI".Length);
                     if (id3 == "3DI")
                     {
                         hasV2 = true;
                         v2IsFooter = true;
+                        id3tag.AddVersion(2 + (decimal)buffer[3] / 10.0m);
+                        id3tag.IncrementTagCount();
                         v2HeaderOffset = tempOffset;
                         v2Header = new byte[10];
                         Buffer.BlockCopy(buffer, 0, v2Header, 0, v2Header.Length);
@@ -1133,6 +1135,7 @@ namespace Talritix.NTag.Processor.ID3
         void DynamicLoadFrameParsers()
         {
             unknownFrameParser = new ID3UnknownFrameParser();
+            unknownFrameParser.OnMalformedFrame += new MalformedFrameEventHandler(FrameParser_OnMalformedFrame);
 
             // dynamic loading
             List<IID3FrameParser> parsers = new List<IID3FrameParser>();

@@ -6,6 +6,7 @@ namespace Talritix.NTag.Processor.ID3 {
     using System.Globalization;
     using System.Reflection;
     using System.Runtime.InteropServices;
+    using System.Runtime.ExceptionServices;
 
     [ID3FrameParserAttribute]
     internal class ID3SpecialFrameParser : ID3FrameParserBase {
@@ -361,7 +362,7 @@ namespace Talritix.NTag.Processor.ID3 {
                 return false;
             }
             
-            f.TimestampFormat = (EventTimingTimestampFormat)realFrameData[off++];
+            f.TimestampFormat = (EventTimestampFormat)realFrameData[off++];
             --remain;
             
             if ( (remain%5) != 0) {
@@ -701,6 +702,8 @@ namespace Talritix.NTag.Processor.ID3 {
         private void InnerFillHeader(int majorVer, string id3id, byte[] buffer, int offset, int length, bool tagUnsynch, IMetaFrame frame) {
             // fill out the header values
             headerLen = ID3Utils.ParseID3Frame(majorVer, id3id, buffer, offset, length, tagUnsynch, frame, out realDataExtracted, ref realFrameData);
+            // data that was not extracted is taken as empty, so the frame's length check rejects it
+            if (!realDataExtracted) realFrameData = new byte[0];
             off  = 0;
             remain = realFrameData.Length;
             end  = remain;
@@ -872,7 +875,13 @@ namespace Talritix.NTag.Processor.ID3 {
                 SpecItem si = FrameIDs[b];
                 if (si.id3id == id3id) {
                     MethodInfo mi = this.GetType().GetMethod("Parse" + si.id, BindingFlags.NonPublic | BindingFlags.Instance);
-                    return (bool)mi.Invoke(this, new object[] {majorVer, id3id, buffer, offset, length, tagUnsynch, tag});
+                    try {
+                        return (bool)mi.Invoke(this, new object[] {majorVer, id3id, buffer, offset, length, tagUnsynch, tag});
+                    }
+                    catch (TargetInvocationException ex) {
+                        ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+                        throw;
+                    }
                 }
             }
             return false;
@@ -890,7 +899,13 @@ namespace Talritix.NTag.Processor.ID3 {
                     
                     MethodInfo mi = this.GetType().GetMethod("Write" + si.id, BindingFlags.NonPublic | BindingFlags.Instance);
                     if (mi != null) {
-                        return (int)mi.Invoke(this, new object[] {majorVer, frame, ms});
+                        try {
+                            return (int)mi.Invoke(this, new object[] {majorVer, frame, ms});
+                        }
+                        catch (TargetInvocationException ex) {
+                            ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+                            throw;
+                        }
                     }
                 }
             }

@@ -12,8 +12,8 @@ namespace Talritix.NTag.Processor.ID3
 
 		// The frame IDs that we handle
 		string[] ID3FrameIDs = new string[]{"TYE", "TYER", "TOR", "TORY", "TDRC", "TDOR", "TDEN", "TDRL", "TDTG"};
-		FrameID[] MetaFrameIDs = new FrameID[]{FrameID.YEAR, FrameID.YEAR, FrameID.ORIGINALRELEASEYEAR, FrameID.ORIGINALRELEASEYEAR,
-												  FrameID.RECORDINGTIME, FrameID.ORIGINALRELEASEYEAR, FrameID.RELEASETIME, FrameID.YEAR,FrameID.TAGGINGTIME};
+		FrameID[] MetaFrameIDs = new FrameID[]{FrameID.Year, FrameID.Year, FrameID.ReleaseOriginalTime, FrameID.ReleaseOriginalTime,
+												  FrameID.RecordingTime, FrameID.ReleaseOriginalTime, FrameID.ReleaseTime, FrameID.Year,FrameID.TaggingTime};
 		int[] FormatTypes = new int[] {TYEAR, TYEAR, TYEAR, TYEAR,TIMESTAMP, TIMESTAMP, TIMESTAMP, TIMESTAMP, TIMESTAMP};
 		int[] MajorVers = new int[]{          2,      3,  2,       3,      3,      4,       3,       4,      3};
 		bool[] Replaces = new bool[] {      false,  false, false, false,   true,    true,     true,    true,  true};

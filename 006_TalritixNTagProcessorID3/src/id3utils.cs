@@ -560,7 +560,8 @@ namespace Talritix.NTag.Processor.ID3
 		{
 			switch(enc) {
 				case FrameEncoding.ASCII:
-					return Encoding.Default;
+					// ISO-8859-1: one byte per character and no preamble
+					return Encoding.GetEncoding(28591);
 				case FrameEncoding.Unicode:
 					return Encoding.Unicode;
 				case FrameEncoding.UnicodeBOM:
