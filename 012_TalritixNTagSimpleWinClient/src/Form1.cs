@@ -120,27 +120,27 @@ namespace Talritix.NTag.SimpleWinClient
                         frame = result.Tag.Frames.GetFirstTextFrame(FrameID.LeadArtist);
                         if (frame != null)
                             row.TagArtist = frame.Text;
-                        frame = result.Tag.Frames.GetFirstTextFrame(FrameID.AlbumTitle);
+                        frame = result.Tag.Frames.GetFirstTextFrame(FrameID.Album);
                         if (frame != null)
                             row.TagAlbum = frame.Text;
 
-                        TrackNumFrame track = (TrackNumFrame)result.Tag.Frames.GetFirstFrameByID(FrameID.Track);
+                        TrackNumFrame track = (TrackNumFrame)result.Tag.Frames.GetFirstFrameByID(FrameID.TrackNum);
                         if (track != null)
                             row.TagTrackNum = TrackNumFrame.TrackNumToCanonicalString(track.TrackNumber, track.TrackCount);
                         frame = result.Tag.Frames.GetFirstTextFrame(FrameID.Comment);
                         if (frame != null)
                             row.TagComment = frame.Text;
-                        frame = result.Tag.Frames.GetFirstTextFrame(FrameID.UserDefinedText);
+                        frame = result.Tag.Frames.GetFirstTextFrame(FrameID.UserText);
                         if (frame != null)
                             row.TagUserText = frame.Text;
-                        frame = result.Tag.Frames.GetFirstTextFrame(FrameID.UserUrl);
+                        frame = result.Tag.Frames.GetFirstTextFrame(FrameID.UrlUser);
                         if (frame != null)
                             row.TagUserUrl = frame.Text;
 
-                        MediaFrame media = result.Tag.Frames.GetFirstFrameByID<MediaFrame>(FrameID.Media);
+                        MediaFrame media = result.Tag.Frames.GetFirstFrameByID<MediaFrame>(FrameID.MediaSource);
                         if (media != null)
                             row.TagMedia = media.ToDisplayString();
-                        int nPictures = result.Tag.Frames.GetFrameIDCount(FrameID.AttachedPicture);
+                        int nPictures = result.Tag.Frames.GetFrameIDCount(FrameID.Picture);
                         if (nPictures > 0)
                             row.TagPicCount = nPictures;
 
@@ -173,7 +173,7 @@ namespace Talritix.NTag.SimpleWinClient
             binderGrid.DataSource = data.tblResults;
             // Only the data changed, not the column layout, hence false.
             binderGrid.ResetBindings(false);
-            ShowInfo(loadRoot);
+            ShowInfo("{0}", loadRoot);
             // The grid allows no new-row placeholder, so the row count equals the number of files
             // listed.
             ShowCount();
@@ -223,9 +223,9 @@ namespace Talritix.NTag.SimpleWinClient
         {
             // The three arrays match by position; a level missing from this list gives index -1
             // and the colour lookups throw.
-            LogLevel[] levels = new LogLevel[] {LogLevel.Debug, LogLevel.Info, LogLevel.Warning, LogLevel.Error, LogLevel.Undefined, LogLevel.Exception, LogLevel.FatalError};
-            Color[] fore = new Color[] { Color.Blue, Color.DarkGray, Color.Red, Color.Yellow, Color.Empty, Color.Teal, Color.Magenta };
-            Color[] back = new Color[] { Color.Empty, Color.Empty, Color.Empty, Color.DarkRed, Color.Empty, Color.Empty, Color.Empty};
+            LogLevel[] levels = new LogLevel[] {LogLevel.Debug, LogLevel.Info, LogLevel.Warning, LogLevel.Error, LogLevel.Undefined, LogLevel.Exception, LogLevel.Fatal, LogLevel.Trace};
+            Color[] fore = new Color[] { Color.Blue, Color.DarkGray, Color.Red, Color.Yellow, Color.Empty, Color.Teal, Color.Magenta, Color.Gray };
+            Color[] back = new Color[] { Color.Empty, Color.Empty, Color.Empty, Color.DarkRed, Color.Empty, Color.Empty, Color.Empty, Color.Empty};
             ListViewItem li = new ListViewItem(new string[] {line.PrintTime, line.PrintLevel, line.PrintSender, line.PrintMessage});
             int index = Array.IndexOf<LogLevel>(levels, line.Level);
             if (!fore[index].IsEmpty)
@@ -348,7 +348,7 @@ namespace Talritix.NTag.SimpleWinClient
             }
             else
             {
-                ShowInfo(loadRoot);
+                ShowInfo("{0}", loadRoot);
             }
         }
 
