@@ -218,11 +218,11 @@ namespace Talritix.Onyx5.WinApp
 			var verlist = new System.Collections.Generic.List<VerItem>();
 			// The Windows directory is turned to forward slashes because CodeBase is a file URI,
 			// so a plain path would never match.
-			string sys32path = System.Environment.GetEnvironmentVariable("windir").Replace("\\", "/");
+			string sys32path = (System.Environment.GetEnvironmentVariable("windir") ?? string.Empty).Replace("\\", "/");
 			foreach (var assem in System.AppDomain.CurrentDomain.GetAssemblies())
 			{
 				// Ignore .NET Framework components
-				if (assem.GlobalAssemblyCache || (assem.CodeBase.IndexOf(sys32path) >= 0))
+				if (assem.GlobalAssemblyCache || (sys32path.Length > 0 && assem.CodeBase.IndexOf(sys32path) >= 0))
 				{
 					continue;
 				}

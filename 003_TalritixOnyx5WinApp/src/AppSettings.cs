@@ -228,14 +228,10 @@ namespace Talritix.Onyx5.WinApp
       }
     }
 
-    /// <summary>
-    /// The field takes the enum's zero value while the attribute declares false as default, so grid
-    /// reset behaviour depends on how those two compare.
-    /// </summary>
     private OpenPatternMatching matching = default(OpenPatternMatching);
     [ShortName("Open Pattern Matching")]
     [Category("Behaviour")]
-    [DefaultValue(false)]
+    [DefaultValue(OpenPatternMatching.None)]
     [LocalizableDescription("descRegexOpen")]
     public OpenPatternMatching Matching
     {

@@ -23,7 +23,7 @@ namespace Talritix.Onyx5.WinApp
 			// The order here must match the colour arrays below, since DrawItem finds a level's
 			// position in this array and uses it to index them. Any level drawn must appear here,
 			// or IndexOf gives -1 and the colour lookup throws.
-			levels = new LogLevel[] { LogLevel.Info, LogLevel.Warn, LogLevel.Error, LogLevel.Fatal, LogLevel.Audit, LogLevel.Debug, LogLevel.Trace };
+			levels = new LogLevel[] { LogLevel.Info, LogLevel.Warning, LogLevel.Error, LogLevel.Fatal, LogLevel.Audit, LogLevel.Debug, LogLevel.Trace, LogLevel.Exception };
 
 			// Initialise the 'Standard' theme array
 			ForeColorsStandard = new Color[] { 
@@ -33,7 +33,8 @@ namespace Talritix.Onyx5.WinApp
 				Color.White,      // Fatal
 				Color.Blue,       // Audit
 				Color.Teal,       // Debug
-				Color.Gray        // Trace
+				Color.Gray,       // Trace
+				Color.Red         // Exception
 			};
 
 			// Color.Empty means "use the list's own colour"; DrawItem substitutes
@@ -45,7 +46,8 @@ namespace Talritix.Onyx5.WinApp
 				Color.Red,      // Fatal
 				Color.Empty,    // Audit
 				Color.Empty,    // Debug
-				Color.Empty     // Trace
+				Color.Empty,    // Trace
+				Color.Empty     // Exception
 			};
 
 			// Initialise the 'Reverse' theme array
@@ -56,7 +58,8 @@ namespace Talritix.Onyx5.WinApp
 				Color.White,    // Fatal
 				Color.Cyan,     // Audit
 				Color.Teal,     // Debug
-				Color.Gray      // Trace
+				Color.Gray,     // Trace
+				Color.Red       // Exception
 			};
 
 			BackColorsReverse = new Color[] { 
@@ -66,7 +69,8 @@ namespace Talritix.Onyx5.WinApp
 				Color.Red,      // Fatal
 				Color.Empty,    // Audit
 				Color.Empty,    // Debug
-				Color.Empty     // Trace
+				Color.Empty,    // Trace
+				Color.Empty     // Exception
 			};
 
 			InitializeComponent();
@@ -284,12 +288,12 @@ namespace Talritix.Onyx5.WinApp
 
 		public void Warn( object sender, string format, params object[] args )
 		{
-			Log( sender, null, LogLevel.Warn, format, args );
+			Log( sender, null, LogLevel.Warning, format, args );
 		}
 
 		public void Warn( object sender, Exception ex, string format, params object[] args )
 		{
-			Log( sender, ex, LogLevel.Warn, format, args );
+			Log( sender, ex, LogLevel.Warning, format, args );
 		}
 
 		public void Error( object sender, string format, params object[] args )
@@ -345,11 +349,17 @@ namespace Talritix.Onyx5.WinApp
 		public void Log(object sender, LogSinkEventArgs e)
 		{
 			// The message goes through as a format with no arguments, so it is used literally and
-			// braces in it are not parsed.
-			Log( sender, e.Ex, e.Level, e.Message );
+			// braces in it are not parsed. The line keeps the time it was logged at, also when it
+			// is replayed from a buffer.
+			LogAt( sender, e.Time.ToUniversalTime(), e.Ex, e.Level, e.Message );
 		}
 
 		public void Log( object sender, Exception ex, LogLevel level, string format, params object[] args )
+		{
+			LogAt( sender, DateTime.UtcNow, ex, level, format, args );
+		}
+
+		private void LogAt( object sender, DateTime time, Exception ex, LogLevel level, string format, params object[] args )
 		{
 			// A null format shows as "(NULL)" and an empty one as "(EMPTY)", so no call produces
 			// an invisible entry.
@@ -370,11 +380,11 @@ namespace Talritix.Onyx5.WinApp
 			// Splitting on CR and LF separately with empty entries removed turns "a\r\n\r\nb" into
 			// two items "a" and "b". A message made only of line breaks yields no items.
 			string[] tokens = message.Split( "\r\n".ToCharArray(), StringSplitOptions.RemoveEmptyEntries );
-			GenerateItems( sender, level, tokens );
+			GenerateItems( sender, time, level, tokens );
 			// Exception lines follow the message lines with the same level and sender.
 			if( ex != null ) {
 				string[] sa = NTagUtils.UnstringException( ex );
-				GenerateItems( sender, level, sa );
+				GenerateItems( sender, time, level, sa );
 			}
 		}
 
@@ -673,14 +683,14 @@ namespace Talritix.Onyx5.WinApp
 
 		#region Timers and internal methods
 
-		private void GenerateItems(object sender, LogLevel level, string[] tokens)
+		private void GenerateItems(object sender, DateTime time, LogLevel level, string[] tokens)
 		{
 			// Callers may be on any thread; the lock guards the pending stack against
 			// timerPopItems_Tick draining it.
 			lock( stack ) {
 				for( int i = 0; i < tokens.Length; i++ ) {
 					var item = new ItemData();
-					item.Time = DateTime.UtcNow;
+					item.Time = time;
 					item.Level = level;
 					item.ThreadId = Thread.CurrentThread.ManagedThreadId;
 					item.Message = tokens[i];

@@ -19,7 +19,6 @@ namespace Talritix.Onyx5.WinApp
         private ProcessorManager manager;
         private OpenParameters openParams;
         private char[] separator;
-        private Dictionary<string, ScanItem> filemap;
         private LogSink sink;
         private OpenSetScanner scanner;
         private Int64 subtotalBytes;
@@ -42,8 +41,6 @@ namespace Talritix.Onyx5.WinApp
             // Split the source string into substrings based on ";"
             //
             this.separator = ";".ToCharArray();
-            // Lookup map from string keys to ScanItem entries.
-            this.filemap = new Dictionary<string, ScanItem>();
 
             picboxOpen.Image = (System.Drawing.Image)ComData.ResMan.GetBitmap("SEARCH_00");
         }
@@ -133,8 +130,9 @@ namespace Talritix.Onyx5.WinApp
             this.result.FolderName = this.openParams.FolderName;
             this.scanner = new OpenSetScanner(this.manager);
             this.scanner.ScanEvent += new ScanEventHandler(this.scanner_ScanEvent);
-            // The file limit is whichever is larger, the caller's value or the global setting.
-            int mymax = Math.Max(this.openParams.MaximumFiles, ComData.Settings.MaximumFiles);
+            this.scanner.IgnoreErrors = this.openParams.IgnoreErrors;
+            // The file limit is the caller's value, or the global setting when the caller gave none.
+            int mymax = this.openParams.MaximumFiles > 0 ? this.openParams.MaximumFiles : ComData.Settings.MaximumFiles;
             // A false return is treated as cancellation. In that case Scanset is never assigned.
             if (!scanner.StartScan(this.openParams.FolderName, null, this.openParams.Recursive, mymax, e,
                                    this.openParams.Patterns, this.openParams.Matching))
@@ -198,7 +196,7 @@ namespace Talritix.Onyx5.WinApp
                 case ScanEventType.ScanRejection:
                     break;
                 case ScanEventType.ScanComplete:
-                    this.SendProgress(false, 100, "scanning compelete",
+                    this.SendProgress(false, 100, "scanning complete",
                                       String.Format("File total count = {0}", e.TotalFiles));
                     Thread.Sleep(250);
                     break;
@@ -276,7 +274,7 @@ namespace Talritix.Onyx5.WinApp
             else if (e.Cancelled)
             {
                 this.result = null;
-                ComData.BroadcastPopLogMessage(LogLevel.Normal, e.Error, "Folder open processing was cancelled");
+                ComData.BroadcastPopLogMessage(LogLevel.Info, e.Error, "Folder open processing was cancelled");
                 this.DialogResult = DialogResult.Cancel;
             }
             else

@@ -6,6 +6,8 @@ using Talritix.NTag;
 
 namespace Talritix.Onyx5.WinApp
 {
+	public delegate void PopLogMessageEventHandler(object sender, PopLogMessageEventArgs e);
+
 	[Serializable]
 	public class PopLogMessageEventArgs : EventArgs
 	{
@@ -14,7 +16,7 @@ namespace Talritix.Onyx5.WinApp
 		/// <summary>
 		/// Only the parameterless constructor keeps this default.
 		/// </summary>
-		private LogLevel level = LogLevel.Information;
+		private LogLevel level = LogLevel.Info;
 
 		public PopLogMessageEventArgs()
 		{

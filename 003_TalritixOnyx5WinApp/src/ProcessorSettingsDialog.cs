@@ -310,13 +310,14 @@ namespace Talritix.Onyx5.WinApp
 		
 		
 		/// <summary>
-		/// Commits without closing, then takes the committed state as the new baseline so the
-		/// buttons disable until the next change.
+		/// Commits without closing, then starts a new edit from the committed state, which
+		/// becomes the baseline, so the buttons disable until the next change and Cancel goes
+		/// back to it.
 		/// </summary>
 		void btnApply_Click(object sender, EventArgs e)
 		{
 		 EndCurrentEditing();
-		 loadHash = CalcHash();
+		 ShowProcessor(currentProcessor);
 		 SetControls();
 		}
 

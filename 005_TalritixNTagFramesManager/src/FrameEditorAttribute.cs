@@ -3,10 +3,10 @@ using System;
 namespace Talritix.NTag.FramesManager
 {
     /// <summary>
-    /// Marks an editor class with the frame it edits; it applies to classes only and, by default,
-    /// once per class.
+    /// Marks an editor class with the frame it edits; it applies to classes only, once per frame
+    /// the class edits.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Class)]
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class FrameEditorAttribute : Attribute
     {
         private FrameID frameID;
@@ -16,7 +16,7 @@ namespace Talritix.NTag.FramesManager
             this.frameID = frameID;
         }
 
-        public FrameID FrameID
+        public FrameID MetaFrameID
         {
             get { return frameID; }
         }

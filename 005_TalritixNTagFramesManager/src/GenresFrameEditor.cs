@@ -6,7 +6,7 @@ using System;
 
 namespace Talritix.NTag.FramesManager
 {
-	[FrameEditor(FrameID.Genres)]
+	[FrameEditor(FrameID.Genre)]
 	public class GenresFrameEditor : FrameEditorBase
 	{
 		

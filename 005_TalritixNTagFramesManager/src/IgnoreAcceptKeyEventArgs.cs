@@ -2,6 +2,8 @@ using System;
 
 namespace Talritix.NTag.FramesManager
 {
+	public delegate void IgnoreAcceptKeyEventHandler(object sender, IgnoreAcceptKeyEventArgs e);
+
 	[Serializable]
 	public class IgnoreAcceptKeyEventArgs : EventArgs
 	{      

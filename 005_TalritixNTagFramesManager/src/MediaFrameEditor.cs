@@ -9,10 +9,10 @@ namespace Talritix.NTag.FramesManager
 	/// <summary>
 	/// UI editor and accessor for MediaFrame
 	/// </summary>
-	[FrameEditor(FrameID.Media)]
+	[FrameEditor(FrameID.MediaSource)]
 	public class MediaFrameEditor : Talritix.NTag.FramesManager.FrameEditorBase
 	{
-		private Talritix.NTag.FramesManager.MediaFrame mframe;
+		private Talritix.NTag.MediaFrame mframe;
 		private System.Windows.Forms.Panel panelMediaOuter;
 		private System.Windows.Forms.TextBox txtRefinement;
 		private System.Windows.Forms.Label labelMediaDesc2;
@@ -27,7 +27,7 @@ namespace Talritix.NTag.FramesManager
 
 		protected override void OnStartup()
 		{
-			Talritix.NTag.PickDS pickset = Talritix.NTag.FramesManager.Media.GetListSet( "<none>", "<none>" );
+			Talritix.NTag.PickDS pickset = Talritix.NTag.Media.GetListSet( "<none>", "<none>" );
 
 			Debug.WriteLine( NTagUtils.DumpDataSet(pickset) );
 
@@ -43,7 +43,7 @@ namespace Talritix.NTag.FramesManager
 			SendFrameChanged();
 		}
 
-		protected override void OnActivate(Talritix.NTag.FramesManager.IMetaFrame frame)
+		protected override void OnActivate(Talritix.NTag.IMetaFrame frame)
 		{
 			mframe = (MediaFrame) frame;
 

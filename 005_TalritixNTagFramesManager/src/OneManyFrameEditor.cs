@@ -459,9 +459,15 @@ namespace Talritix.NTag.FramesManager
 			if (data.type == NodeType.Child) 
 			{
 				// e.Node.Text still holds the old name during this event, so the old name is
-				// removed before the new one is added.
+				// removed before the new one is added. A name the item already holds is refused
+				// and the old name stays.
 				data.item.RemoveName(e.Node.Text);
-				data.item.AddName(e.Label);
+				if (!data.item.AddName(e.Label))
+				{
+					data.item.AddName(e.Node.Text);
+					e.CancelEdit = true;
+					return;
+				}
 				SendChange();
 			}
 		}

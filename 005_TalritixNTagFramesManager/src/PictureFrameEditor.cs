@@ -7,7 +7,7 @@ using System.IO;
 
 namespace Talritix.NTag.FramesManager
 {
-	[FrameEditor(FrameID.APIC)]
+	[FrameEditor(FrameID.Picture)]
 	public class PictureFrameEditor : FrameEditorBase
 	{
 		private System.ComponentModel.IContainer components;

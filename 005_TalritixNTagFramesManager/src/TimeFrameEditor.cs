@@ -12,7 +12,7 @@ namespace Talritix.NTag.FramesManager
 	/// </summary>
 	[FrameEditor(FrameID.Year)]
 	[FrameEditor(FrameID.RecordingTime)]
-	[FrameEditor(FrameID.OriginalReleaseTime)]
+	[FrameEditor(FrameID.ReleaseOriginalTime)]
 	[FrameEditor(FrameID.EncodingTime)]
 	[FrameEditor(FrameID.ReleaseTime)]
 
@@ -151,6 +151,11 @@ namespace Talritix.NTag.FramesManager
 		{
 			tframe = (TimeFrame)frame;
 			loading = true;
+
+			// A new frame holds DateTime.MinValue, which the date picker cannot show; it starts at
+			// this year instead.
+			if (tframe.Timestamp < DateTimePicker.MinimumDateTime)
+				tframe.Timestamp = new DateTime(DateTime.Today.Year, 1, 1);
 
 			// Any timestamp on 1 January opens in year mode, even a real full date such as
 			// 2001-01-01.

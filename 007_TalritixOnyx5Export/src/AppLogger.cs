@@ -44,19 +44,6 @@ namespace Talritix.Onyx5.Export
 
 		public static void Log(object sender, LogLevel level, Exception error, string format, params object[] args)
 		{
-			// Each argument whose text contains a brace is replaced in the caller's array by a
-			// string with every brace doubled, so "a{b}" becomes "a{{b}}".
-			for (int i = 0; i < args.Length; i++)
-			{
-				if (args[i] != null)
-				{
-					string arg = args[i].ToString();
-					if (arg.IndexOf("{") >= 0 || arg.IndexOf("}") >= 0)
-					{
-						args[i] = arg.Replace("{", "{{").Replace("}", "}}");
-					}
-				}
-			}
 			// Throws FormatException when the format names an index beyond the arguments given.
 			string message = String.Format(format, args);
 			Log(sender, new LogSinkEventArgs(message, error, level));

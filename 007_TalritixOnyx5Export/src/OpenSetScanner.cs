@@ -81,12 +81,12 @@ namespace Talritix.Onyx5.Export
 			SmartPutTextFrame(results, FrameID.OriginalArtist, row.IsTagOrigArtistNull() ? null : row.TagOrigArtist);
 			SmartPutTextFrame(results, FrameID.Copyright, row.IsTagCopyrightNull() ? null : row.TagCopyright);
 			SmartPutTextFrame(results, FrameID.EncodedBy, row.IsTagEncodedByNull() ? null : row.TagEncodedBy);
-			SmartPutTextFrame(results, FrameID.UserUrl, row.IsTagUserUrlNull() ? null : row.TagUserUrl);
-			SmartPutTextFrame(results, FrameID.Owner, row.IsTagOwnerNull() ? null : row.TagOwner);
+			SmartPutTextFrame(results, FrameID.UrlUser, row.IsTagUserUrlNull() ? null : row.TagUserUrl);
+			SmartPutTextFrame(results, FrameID.FileOwner, row.IsTagOwnerNull() ? null : row.TagOwner);
 			SmartPutTextFrame(results, FrameID.Band, row.IsTagBandNull() ? null : row.TagBand);
 			SmartPutTextFrame(results, FrameID.Conductor, row.IsTagConductorNull() ? null : row.TagConductor);
 
-			MediaFrame media = (MediaFrame) results.Tag.Frames.GetFirstFrameByID(FrameID.Media);
+			MediaFrame media = (MediaFrame) results.Tag.Frames.GetFirstFrameByID(FrameID.MediaSource);
 			string mediaString = row.IsTagMediaNull() ? null : row.TagMedia;
 
 			// A null or empty cell removes the frame, so clearing a field in the grid deletes it
@@ -98,7 +98,7 @@ namespace Talritix.Onyx5.Export
 			}
 			else {
 				if (media == null) {
-					media = (MediaFrame) Frames.CreateFrameForID(FrameID.Media);
+					media = (MediaFrame) Frames.CreateFrameForID(FrameID.MediaSource);
 					media.FromDisplayString(mediaString);
 					results.Tag.Frames.Add(media);
 				}
@@ -107,7 +107,7 @@ namespace Talritix.Onyx5.Export
 				}
 			}
 
-			TrackNumFrame track = (TrackNumFrame) results.Tag.Frames.GetFirstFrameByID(FrameID.TrackNumber);
+			TrackNumFrame track = (TrackNumFrame) results.Tag.Frames.GetFirstFrameByID(FrameID.TrackNum);
 			string trackString = row.IsTagTrackNull() ? null : row.TagTrack;
 
 			if (String.IsNullOrEmpty(trackString)) {
@@ -117,7 +117,7 @@ namespace Talritix.Onyx5.Export
 			}
 			else {
 				if (track == null) {
-					track = (TrackNumFrame) Frames.CreateFrameForID(FrameID.TrackNumber);
+					track = (TrackNumFrame) Frames.CreateFrameForID(FrameID.TrackNum);
 					TrackNumFrame.SetTrackNumbers(trackString, track, false);
 					results.Tag.Frames.Add(track);
 				}
@@ -126,7 +126,7 @@ namespace Talritix.Onyx5.Export
 				}
 			}
 
-			TimeFrame year = (TimeFrame) results.Tag.Frames.GetFirstFrameByID(FrameID.YearRecorded);
+			TimeFrame year = (TimeFrame) results.Tag.Frames.GetFirstFrameByID(FrameID.Year);
 			string yearString = row.IsTagYearNull() ? null : row.TagYear;
 
 			if (String.IsNullOrEmpty(yearString)) {
@@ -139,7 +139,7 @@ namespace Talritix.Onyx5.Export
 				// the exception.
 				int yearInt = System.Int32.Parse(yearString, System.Globalization.NumberFormatInfo.InvariantInfo);
 				if (year == null) {
-					year = (TimeFrame) Frames.CreateFrameForID(FrameID.YearRecorded);
+					year = (TimeFrame) Frames.CreateFrameForID(FrameID.Year);
 					year.Timestamp = new DateTime(yearInt, 1, 1);
 					results.Tag.Frames.Add(year);
 				}
@@ -149,7 +149,7 @@ namespace Talritix.Onyx5.Export
 				}
 			}
 
-			GenresFrame genres = (GenresFrame) results.Tag.Frames.GetFirstFrameByID(FrameID.Genres);
+			GenresFrame genres = (GenresFrame) results.Tag.Frames.GetFirstFrameByID(FrameID.Genre);
 			// Minus three marks "no genre" both here and in ParseDataToRow, so a null cell and a
 			// missing frame round-trip to the same value.
 			int genreIndex = row.IsTagGenreNull() ? -3 : row.TagGenre;
@@ -161,7 +161,7 @@ namespace Talritix.Onyx5.Export
 			}
 			else {
 				if (genres == null) {
-					genres = (GenresFrame) Frames.CreateFrameForID(FrameID.Genres);
+					genres = (GenresFrame) Frames.CreateFrameForID(FrameID.Genre);
 					genres.AddGenre(genreIndex);
 					results.Tag.Frames.Add(genres);
 				}
@@ -190,18 +190,18 @@ namespace Talritix.Onyx5.Export
 			row.TagOrigArtist = SafeGetTextFrame(results, FrameID.OriginalArtist);
 			row.TagCopyright = SafeGetTextFrame(results, FrameID.Copyright);
 			row.TagEncodedBy = SafeGetTextFrame(results, FrameID.EncodedBy);
-			row.TagUserUrl = SafeGetTextFrame(results, FrameID.UserUrl);
-			row.TagOwner = SafeGetTextFrame(results, FrameID.Owner);
+			row.TagUserUrl = SafeGetTextFrame(results, FrameID.UrlUser);
+			row.TagOwner = SafeGetTextFrame(results, FrameID.FileOwner);
 			row.TagBand = SafeGetTextFrame(results, FrameID.Band);
 			row.TagConductor = SafeGetTextFrame(results, FrameID.Conductor);
 
-			row.TagPicCount = results.Tag.Frames.GetFrameIDCount(FrameID.AttachedPicture);
-			row.TagLyricCount = results.Tag.Frames.GetFrameIDCount(FrameID.LyricsText);
+			row.TagPicCount = results.Tag.Frames.GetFrameIDCount(FrameID.Picture);
+			row.TagLyricCount = results.Tag.Frames.GetFrameIDCount(FrameID.LyricsUnsync);
 
 			//
 			// media frame
 			//
-			MediaFrame media = (MediaFrame) results.Tag.Frames.GetFirstFrameByID(FrameID.Media);
+			MediaFrame media = (MediaFrame) results.Tag.Frames.GetFirstFrameByID(FrameID.MediaSource);
 			if (media != null) {
 				row.TagMedia = media.ToDisplayString();
 			}
@@ -212,7 +212,7 @@ namespace Talritix.Onyx5.Export
 			//
 			// track frame
 			//
-			TrackNumFrame track = (TrackNumFrame) results.Tag.Frames.GetFirstFrameByID(FrameID.TrackNumber);
+			TrackNumFrame track = (TrackNumFrame) results.Tag.Frames.GetFirstFrameByID(FrameID.TrackNum);
 			if (track != null) {
 				row.TagTrack = TrackNumFrame.TrackNumToCanonicalString(track.TrackNumber, track.TrackCount);
 			}
@@ -223,7 +223,7 @@ namespace Talritix.Onyx5.Export
 			//
 			// date recorded frame
 			//
-			TimeFrame recorded = (TimeFrame) results.Tag.Frames.GetFirstFrameByID(FrameID.YearRecorded);
+			TimeFrame recorded = (TimeFrame) results.Tag.Frames.GetFirstFrameByID(FrameID.Year);
 			// A timestamp of DateTime.MinValue is treated as no year at all.
 			if (recorded != null && recorded.Timestamp != DateTime.MinValue) {
 				row.TagYear = recorded.Timestamp.Year.ToString(System.Globalization.NumberFormatInfo.InvariantInfo);
@@ -235,7 +235,7 @@ namespace Talritix.Onyx5.Export
 			//
 			// main genre
 			//
-			GenresFrame genres = (GenresFrame) results.Tag.Frames.GetFirstFrameByID(FrameID.Genres);
+			GenresFrame genres = (GenresFrame) results.Tag.Frames.GetFirstFrameByID(FrameID.Genre);
 			if (genres != null) {
 				// Only the lowest standard genre is shown; writing back clears the frame and keeps
 				// just that one.

@@ -11,10 +11,11 @@ namespace Talritix.Onyx5.Export
 		/// Start is raised before any FileMatch, which is why scanners reset their state there.
 		/// </summary>
 		Start,
-		TallyFile,
-		TallyComplete,
-		FileMatch,
-		Cancelled,
-		Complete
+		Traverse,
+		ScanBegin,
+		ScanFile,
+		ScanRejection,
+		ScanComplete,
+		Cancelled
 	}
 }

@@ -8,7 +8,7 @@ using System.ComponentModel;
 using Talritix.NTag;
 using Talritix.Onyx5.UICommon;
 using Talritix.Onyx5.Export;
-using Talritix.Onyx5.Export.OpenDS;
+using static Talritix.Onyx5.Export.OpenDS;
 
 namespace Talritix.Onyx5.Plugin.ExplorerViewer
 {

@@ -63,7 +63,6 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 			// btnOK
 			// 
 			this.btnOK.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-			this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnOK.Location = new System.Drawing.Point(443, 5);
 			this.btnOK.Name = "btnOK";
 			this.btnOK.Size = new System.Drawing.Size(70, 25);

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.IO;
 
 using Talritix.Onyx5.Export;
-using Talritix.Onyx5.Export.OpenDS;
+using static Talritix.Onyx5.Export.OpenDS;
 using Talritix.Onyx5.UICommon;
 
 using Talritix.NTag;
@@ -125,6 +125,9 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 			processor.Update(parsedata);
 			SafeClose();
 			SendUpdated();
+			// Set here, after the save: under Mono a button's DialogResult closes the window (and
+			// its processor) before Click runs.
+			this.DialogResult = DialogResult.OK;
 		}
 		private void SendUpdated()
 		{

@@ -11,7 +11,7 @@ using System.Drawing;
 using System.Reflection;
 using Talritix.NTag;
 using Talritix.Onyx5.Export;
-using Talritix.Onyx5.Export.OpenDS;
+using static Talritix.Onyx5.Export.OpenDS;
 using Talritix.Onyx5.UICommon;
 
 namespace Talritix.Onyx5.Plugin.GridViewer
@@ -408,7 +408,9 @@ namespace Talritix.Onyx5.Plugin.GridViewer
             for (int i = 0; i < gridFiles.SelectedCells.Count; i++)
             {
                 DataGridViewCell cell = gridFiles.SelectedCells[i];
-                cell.Value = n;
+                // The genre cells hold genre numbers, so a pasted genre name is stored as its number.
+                GenreItem genre = gridFiles.Columns[cell.ColumnIndex].DataPropertyName == "TagGenre" ? Genres.FindGenreForName(n, false) : null;
+                cell.Value = genre == null ? (object)n : genre.ID;
                 UpdateRowAppearanceByIndex(cell.RowIndex);
                 PostGridChange("Cell paste");
             }
@@ -771,7 +773,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
                 new ColDef(null, "TagTitle", "Title", DataGridViewContentAlignment.MiddleLeft, typeof(DataGridViewTextBoxColumn), true, null, 0, false, false, null, -1, FrameID.Title),
                 new ColDef(null, "TagLeadArtist", "Lead Artist", DataGridViewContentAlignment.MiddleLeft, typeof(DataGridViewTextBoxColumn), true, null, 0, false, false, null, -1, FrameID.LeadArtist),
                 new ColDef(null, "TagAlbum", "Album", DataGridViewContentAlignment.MiddleLeft, typeof(DataGridViewTextBoxColumn), true, null, 0, false, false, null, -1, FrameID.Album),
-                new ColDef(null, "TagTrack", "Track", DataGridViewContentAlignment.MiddleCenter, typeof(DataGridViewTextBoxColumn), true, null, 0, false, false, null, -1, FrameID.Track),
+                new ColDef(null, "TagTrack", "Track", DataGridViewContentAlignment.MiddleCenter, typeof(DataGridViewTextBoxColumn), true, null, 0, false, false, null, -1, FrameID.TrackNum),
                 new ColDef(null, "TagYear", "Year", DataGridViewContentAlignment.MiddleCenter, typeof(DataGridViewTextBoxColumn), true, "yyyy", 0, false, false, null, -1, FrameID.Year),
                 // NOTE TagGenre column is hidden because the DropGenre will take over.
                 // If DropGenre is removed, remember to turn TagGenre back on in the grid initialisation logic
@@ -781,19 +783,19 @@ namespace Talritix.Onyx5.Plugin.GridViewer
                 new ColDef("DropGenre", null, "Genre", DataGridViewContentAlignment.MiddleLeft, typeof(DataGridViewComboBoxColumn), true, null, 0, false, false, null, -1, FrameID.Genre),
                 new ColDef(null, "TagComment", "Comment", DataGridViewContentAlignment.MiddleLeft, typeof(DataGridViewTextBoxColumn), true, null, 0, false, false, null, -1, FrameID.Comment),
                 new ColDef(null, "TagComposer", "Composer", DataGridViewContentAlignment.MiddleLeft, typeof(DataGridViewTextBoxColumn), true, null, 0, false, false, null, -1, FrameID.Composer),
-                new ColDef(null, "TagOrigArtist", "Original Artist", DataGridViewContentAlignment.MiddleLeft, typeof(DataGridViewTextBoxColumn), true, null, 0, false, false, null, -1, FrameID.OrigArtist),
+                new ColDef(null, "TagOrigArtist", "Original Artist", DataGridViewContentAlignment.MiddleLeft, typeof(DataGridViewTextBoxColumn), true, null, 0, false, false, null, -1, FrameID.OriginalArtist),
                 new ColDef(null, "TagCopyright", "Copyright", DataGridViewContentAlignment.MiddleLeft, typeof(DataGridViewTextBoxColumn), true, null, 0, false, false, null, -1, FrameID.Copyright),
                 new ColDef(null, "TagEncodedBy", "Encoded By", DataGridViewContentAlignment.MiddleLeft, typeof(DataGridViewTextBoxColumn), true, null, 0, false, false, null, -1, FrameID.EncodedBy),
-                new ColDef(null, "TagUserUrl", "User URL", DataGridViewContentAlignment.MiddleLeft, typeof(DataGridViewTextBoxColumn), true, null, 0, false, false, null, -1, FrameID.UserUrl),
+                new ColDef(null, "TagUserUrl", "User URL", DataGridViewContentAlignment.MiddleLeft, typeof(DataGridViewTextBoxColumn), true, null, 0, false, false, null, -1, FrameID.UrlUser),
                 new ColDef(null, "TagBand", "Band", DataGridViewContentAlignment.MiddleLeft, typeof(DataGridViewTextBoxColumn), true, null, 0, false, false, null, -1, FrameID.Band),
                 new ColDef(null, "TagConductor", "Conductor", DataGridViewContentAlignment.MiddleLeft, typeof(DataGridViewTextBoxColumn), true, null, 0, false, false, null, -1, FrameID.Conductor),
-                new ColDef(null, "TagOwner", "Owner", DataGridViewContentAlignment.MiddleLeft, typeof(DataGridViewTextBoxColumn), true, null, 0, false, false, null, -1, FrameID.Owner),
-                new ColDef(null, "TagMedia", "Media", DataGridViewContentAlignment.MiddleLeft, typeof(DataGridViewTextBoxColumn), false, null, 0, true, true, null, -1, FrameID.Media),       // readonly text
-                new ColDef("MediaEdit", "TagMedia", "Media", DataGridViewContentAlignment.MiddleLeft, typeof(DataGridViewPickerColumn), false, null, 0, false, false, Cursors.Hand, 2, FrameID.Media),
+                new ColDef(null, "TagOwner", "Owner", DataGridViewContentAlignment.MiddleLeft, typeof(DataGridViewTextBoxColumn), true, null, 0, false, false, null, -1, FrameID.FileOwner),
+                new ColDef(null, "TagMedia", "Media", DataGridViewContentAlignment.MiddleLeft, typeof(DataGridViewTextBoxColumn), false, null, 0, true, true, null, -1, FrameID.MediaSource),       // readonly text
+                new ColDef("MediaEdit", "TagMedia", "Media", DataGridViewContentAlignment.MiddleLeft, typeof(DataGridViewPickerColumn), false, null, 0, false, false, Cursors.Hand, 2, FrameID.MediaSource),
                 new ColDef(null, "TagPicCount", "Pic Count", DataGridViewContentAlignment.MiddleCenter, typeof(DataGridViewTextBoxColumn), false, null, 0, true, true, null, -1, FrameID.None),
-                new ColDef(null, "TagLyricCount", "Lyric Count", DataGridViewContentAlignment.MiddleCenter, typeof(DataGridViewTextBoxColumn), false, null, 0, true, true, null, -1, FrameID.Lyrics),
+                new ColDef(null, "TagLyricCount", "Lyric Count", DataGridViewContentAlignment.MiddleCenter, typeof(DataGridViewTextBoxColumn), false, null, 0, true, true, null, -1, FrameID.LyricsUnsync),
                 new ColDef("PicCount", null, "Pictures", DataGridViewContentAlignment.MiddleCenter, typeof(DataGridViewImageColumn), false, null, 0, false, false, Cursors.Hand, 0, FrameID.Picture),
-                new ColDef("LyricCount", null, "Lyrics", DataGridViewContentAlignment.MiddleCenter, typeof(DataGridViewImageColumn), false, null, 0, false, false, Cursors.Hand, 1, FrameID.Lyrics),
+                new ColDef("LyricCount", null, "Lyrics", DataGridViewContentAlignment.MiddleCenter, typeof(DataGridViewImageColumn), false, null, 0, false, false, Cursors.Hand, 1, FrameID.LyricsUnsync),
                 new ColDef(null, "CurrHash", "Curr Hash", DataGridViewContentAlignment.MiddleRight, typeof(DataGridViewTextBoxColumn), false, null, 0, true, true, null, -1, FrameID.None),
                 new ColDef(null, "LoadHash", "Load Hash", DataGridViewContentAlignment.MiddleRight, typeof(DataGridViewTextBoxColumn), false, null, 0, true, true, null, -1, FrameID.None)
             };
@@ -2043,8 +2045,15 @@ namespace Talritix.Onyx5.Plugin.GridViewer
         private void RefreshRowDataByIndex(int rowIndex)
         {
             int id = (int)gridFiles.Rows[rowIndex].Cells["OpenID"].Value;
+            RefreshRowData(result.Scanset.tblOpen.FindByOpenID(id));
+        }
+
+        /// <summary>
+        /// Refresh a data row by scanning its file; the row need not be shown in the grid
+        /// </summary>
+        private void RefreshRowData(tblOpenRow row)
+        {
             ParseResults results;
-            tblOpenRow row = result.Scanset.tblOpen.FindByOpenID(id);
 
             try
             {
@@ -2055,7 +2064,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
             }
             catch (NTagException ex)
             {
-                AppLogger.Error(this, ex, "Failed to refresh row index {0} ID {1} data for file {2}", rowIndex, id, row.FileName);
+                AppLogger.Error(this, ex, "Failed to refresh row ID {0} data for file {1}", row.OpenID, row.FileName);
                 return;
             }
             finally
@@ -2381,9 +2390,11 @@ namespace Talritix.Onyx5.Plugin.GridViewer
                 processor.Close();
                 AppLogger.Info(this, "Updated {0}", row.FileName);
 
+                // A row hidden by the quick filter has no grid index; its data is refreshed all the
+                // same.
+                RefreshRowData(row);
                 int rowIndex = FindRowIndexForID(row.OpenID);
-                RefreshRowDataByIndex(rowIndex);
-                UpdateRowAppearanceByIndex(rowIndex);
+                if (rowIndex >= 0) UpdateRowAppearanceByIndex(rowIndex);
                 PostGridChange("Row saved and data refreshed");
             }
             catch (NTagException ex)

@@ -9,7 +9,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 
 using Talritix.NTag;
-using Talritix.Onyx5.Export.OpenDS;
+using static Talritix.Onyx5.Export.OpenDS;
 using Talritix.Onyx5.UICommon;
 using Talritix.Onyx5.Export;
 
@@ -22,6 +22,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 			public ParseResults result;
 			public int loadHash;
 			public int gridRowIndex;
+			public tblOpenRow row;
 
 			public FileItem(ParseResults result)
 			{
@@ -197,13 +198,13 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 						lbSel.Items.Add(sitem);
 						if (Regex.Match(item, "front", RegexOptions.IgnoreCase).Success)
 						{
-							sitem.Type = PictureType.FileFront;
+							sitem.Type = PictureType.CoverFront;
 						}
 						// When a name contains both words, the later match wins, so the type
 						// becomes FileBack.
 						if (Regex.Match(item, "back", RegexOptions.IgnoreCase).Success)
 						{
-							sitem.Type = PictureType.FileBack;
+							sitem.Type = PictureType.CoverBack;
 						}
 					}
 					catch (OutOfMemoryException oe)
@@ -296,6 +297,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 						// gridRowIndexes is read in step with rows, so both arrays must have the
 						// same length and order.
 						item.gridRowIndex = gridRowIndexes[i];
+						item.row = row;
 						fileItems.Add(item);
 					}
 				}
@@ -396,7 +398,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 			{
 				foreach (FileItem item in fileItems)
 				{
-					int pics = item.result.Tag.Frames.GetFrameIDCount(FrameID.EmbeddedPicture);
+					int pics = item.result.Tag.Frames.GetFrameIDCount(FrameID.Picture);
 					if (pics > maxPics)
 					{
 						maxPics = pics;
@@ -467,10 +469,10 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 				DataGridViewImageCell cel = gvcell as DataGridViewImageCell;
 				e.Paint(e.CellBounds, DataGridViewPaintParts.Background | DataGridViewPaintParts.Border | DataGridViewPaintParts.SelectionBackground);
 				e.Handled = true;
-				// The icon column indexes fileItems by grid row, which matches only while rows
-				// stay in load order.
-				int load = fileItems[e.RowIndex].loadHash;
-				int tag = fileItems[e.RowIndex].result.Tag.Frames.GetHashCode();
+				// The hidden Index column gives the file, whatever the sort order of the rows.
+				int index = (int)drow[(int)ColPos.Index];
+				int load = fileItems[index].loadHash;
+				int tag = fileItems[index].result.Tag.Frames.GetHashCode();
 				bool dirty = (load != tag);
 				int toX = (e.CellBounds.Width - bmpTagClean.Width) / 2;
 				int toY = (e.CellBounds.Height - bmpTagClean.Height) / 2;
@@ -538,7 +540,8 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 				return;
 			}
 			int picIndex = selcell.ColumnIndex - (int)ColPos.Pic00;
-			FileItem file = fileItems[selcell.RowIndex];
+			DataRow drow = ((DataRowView)(gridFiles.Rows[selcell.RowIndex].DataBoundItem)).Row;
+			FileItem file = fileItems[(int)drow[(int)ColPos.Index]];
 			PictureFrame[] pics = file.result.Tag.Frames.GetFramesByType<PictureFrame>();
 			if (picIndex >= pics.Length)
 			{
@@ -723,12 +726,12 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 					processor.Close();
 					// Indexes and rows are recorded only after Update and Close succeed, so a file
 					// whose write throws is logged and left out of AfterSave.
-					savedRowIndexes.Add(gridRowIndexes[i]);
-					savedRows.Add(rows[i]);
+					savedRowIndexes.Add(fileItems[i].gridRowIndex);
+					savedRows.Add(fileItems[i].row);
 				}
 				catch (Exception ex)
 				{
-					LogError(ex, "Failed to open parse for update: {0}", rows[i].FileName);
+					LogError(ex, "Failed to open parse for update: {0}", filename);
 				}
 			}
 			this.Invoke(new MethodInvoker(

@@ -1,4 +1,4 @@
-using Talritix.Onyx5.Export.OpenDS;
+using static Talritix.Onyx5.Export.OpenDS;
 
 namespace Talritix.Onyx5.Plugin.GridViewer
 {

@@ -8,7 +8,7 @@ using System.Text;
 
 using Talritix.NTag;
 using Talritix.Onyx5.Export;
-using Talritix.Onyx5.Export.OpenDS;
+using static Talritix.Onyx5.Export.OpenDS;
 using Talritix.Onyx5.UICommon;
 
 namespace Talritix.Onyx5.Plugin.GridViewer {
@@ -154,7 +154,9 @@ namespace Talritix.Onyx5.Plugin.GridViewer {
 				drow.SetTagYearNull();
 			else
 				drow.TagYear = textYear.Text;
-			drow.TagGenre = (int)dropGenre.SelectedValue;
+			// Typed text that names no listed genre selects nothing; the genre is then kept.
+			if (dropGenre.SelectedValue != null)
+				drow.TagGenre = (int)dropGenre.SelectedValue;
 			if (string.IsNullOrEmpty(textComposer.Text))
 				drow.SetTagComposerNull();
 			else

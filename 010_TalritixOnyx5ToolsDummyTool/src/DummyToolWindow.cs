@@ -271,7 +271,7 @@ namespace Talritix.Onyx5.Tools.DummyTool
             // parse tag
             try
             {
-                NTag.ParseResults results = processor.OpenParse(file.FullName, true);
+                NTag.ParseResults results = processor.OpenParse(file.FullName);
                 processor.Close();
 
                 sink.Info(this, "{0,2} frames in {1}", results.Tag.Frames.Count, file.FullName);

@@ -148,8 +148,8 @@ namespace Talritix.Onyx5.UICommon
 		public static string GetClipboardText()
 		{
 			IDataObject data = Clipboard.GetDataObject();
-			// Returns null when the clipboard holds no text format.
-			if(!data.GetDataPresent(DataFormats.Text)) return null;
+			// Returns null when the clipboard is empty or holds no text format.
+			if(data == null || !data.GetDataPresent(DataFormats.Text)) return null;
 			object txt = data.GetData(DataFormats.Text, true);
 			return (string)txt;
 		}

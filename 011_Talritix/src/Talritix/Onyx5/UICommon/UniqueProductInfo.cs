@@ -97,11 +97,4 @@ namespace Talritix.Onyx5.UICommon {
 			return di;
 		}
 	}
-	public enum PreferredAssemblyType {
-		None,
-		Entry,
-		Calling,
-		Executing,
-		Type
-	};
 }

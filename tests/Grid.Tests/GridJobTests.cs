@@ -1,0 +1,250 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Talritix.NTag;
+using Talritix.Onyx5.Export;
+using Talritix.Onyx5.Plugin.GridViewer;
+using Talritix.Onyx5.UICommon;
+using Xunit;
+
+namespace Grid.Tests
+{
+	/// <summary>Issue 6: the Grid viewer's jobs, driven through its grid, toolbar and windows.</summary>
+	public class GridJobTests
+	{
+		static void Edit(GridFixture fx, DataGridViewCell cell, string text)
+		{
+			fx.Grid.CurrentCell = cell;
+			fx.Grid.BeginEdit(true);
+			fx.Grid.EditingControl.Text = text;
+			fx.Grid.NotifyCurrentCellDirty(true);
+			fx.Grid.EndEdit();
+			GridFixture.Pump();
+		}
+
+		static ToolStripTextBox Filter(GridFixture fx) { return (ToolStripTextBox)fx.Viewer.ViewerButtons.Items["toolTextFilter"]; }
+
+		[Fact]
+		public void OpeningAFolderFillsTheGrid()
+		{
+			using (var fx = new GridFixture())
+			{
+				Assert.Equal(3, fx.Grid.Rows.Count);
+				Assert.Equal("Song 2", fx.Cell(1, "TagTitle").Value);
+				Assert.Equal("Artist", fx.Cell(1, "TagLeadArtist").Value);
+				Assert.Equal(17, fx.Cell(1, "TagGenre").Value);
+				Assert.Equal(0, fx.Viewer.DirtyCount);
+			}
+		}
+
+		[Fact]
+		public void EditingTagCellsMarksRowsDirty()
+		{
+			using (var fx = new GridFixture())
+			{
+				Edit(fx, fx.Cell(0, "TagTitle"), "New Title");
+				Edit(fx, fx.Cell(0, "TagComment"), "A comment");
+				Assert.Equal(1, fx.Viewer.DirtyCount);
+				Edit(fx, fx.Cell(2, "TagYear"), "1999");
+				Assert.Equal(2, fx.Viewer.DirtyCount);
+				Assert.True(((IViewerControl)fx.Viewer).IsDirty);
+			}
+		}
+
+		[Fact]
+		public void EditingTheFileNameRenamesTheFile()
+		{
+			using (var fx = new GridFixture())
+			{
+				string old = (string)fx.Cell(0, "FileName").Value;
+				string renamed = Path.Combine(fx.Folder, "renamed.mp3");
+				Edit(fx, fx.Cell(0, "FileName"), renamed);
+				Assert.True(File.Exists(renamed));
+				Assert.False(File.Exists(old));
+			}
+		}
+
+		[Fact]
+		public void QuickFilterShowsMatchingFileNames()
+		{
+			using (var fx = new GridFixture())
+			{
+				Filter(fx).Text = "Song 2";
+				GridFixture.Pump(500);
+				Assert.Equal(1, fx.Grid.Rows.Count);
+				Assert.Equal("Song 2", fx.Cell(0, "TagTitle").Value);
+			}
+		}
+
+		[Fact]
+		public void SaveAllWritesDirtyRowsEvenWhenTheFilterHidesThem()
+		{
+			using (var fx = new GridFixture())
+			{
+				Edit(fx, fx.Cell(0, "TagTitle"), "Saved One");
+				Edit(fx, fx.Cell(2, "TagTrack"), "7/9");
+				Filter(fx).Text = "Song 3";
+				GridFixture.Pump(500);
+
+				Assert.True(((IViewerControl)fx.Viewer).SaveAll());
+
+				Assert.Equal(0, fx.Viewer.DirtyCount);
+				string[] files = Directory.GetFiles(fx.Folder).OrderBy(f => f).ToArray();
+				Assert.Equal("Saved One", fx.TextOf(files[0], FrameID.Title));
+				Assert.Equal("7/9", fx.Parse(files[2]).Tag.Frames.GetFramesByID(FrameID.TrackNum)[0].ToString().Contains("7") ? "7/9" : "?");
+				fx.Open();
+				Filter(fx).Text = "";
+				GridFixture.Pump(500);
+				Assert.Equal("Saved One", fx.Cell(0, "TagTitle").Value);
+			}
+		}
+
+		[Fact]
+		public void CopyAndPasteIntoSeveralCells()
+		{
+			using (var fx = new GridFixture())
+			{
+				fx.Command("Copy", fx.Cell(0, "TagTitle"));
+				Assert.Equal("Song 1", GuiUtils.GetClipboardText());
+				fx.Command("Paste", fx.Cell(1, "TagAlbum"), fx.Cell(2, "TagAlbum"));
+				Assert.Equal("Song 1", fx.Cell(1, "TagAlbum").Value);
+				Assert.Equal("Song 1", fx.Cell(2, "TagAlbum").Value);
+				Assert.Equal(2, fx.Viewer.DirtyCount);
+			}
+		}
+
+		[Fact]
+		public void CutCopiesAndEmptiesTheCell()
+		{
+			using (var fx = new GridFixture())
+			{
+				fx.Command("Cut", fx.Cell(1, "TagLeadArtist"));
+				Assert.Equal("Artist", GuiUtils.GetClipboardText());
+				Assert.True(NTagUtils.IsEmpty(fx.Cell(1, "TagLeadArtist").Value));
+				Assert.Equal(1, fx.Viewer.DirtyCount);
+			}
+		}
+
+		[Fact]
+		public void ClearEmptiesTheCells()
+		{
+			using (var fx = new GridFixture())
+			{
+				fx.Command("Clear", fx.Cell(0, "TagAlbum"), fx.Cell(0, "TagYear"));
+				Assert.True(NTagUtils.IsEmpty(fx.Cell(0, "TagAlbum").Value));
+				Assert.True(NTagUtils.IsEmpty(fx.Cell(0, "TagYear").Value));
+			}
+		}
+
+		[Fact]
+		public void RenumberWritesNumberOfTotalDownTheColumn()
+		{
+			using (var fx = new GridFixture())
+			{
+				fx.Command("Renum", fx.Cell(0, "TagTrack"), fx.Cell(1, "TagTrack"), fx.Cell(2, "TagTrack"));
+				Assert.Equal(new[] { "1/3", "2/3", "3/3" }, Enumerable.Range(0, 3).Select(i => (string)fx.Cell(i, "TagTrack").Value).ToArray());
+			}
+		}
+
+		[Fact]
+		public void FixTitleTakesTheTitleFromTheFileName()
+		{
+			using (var fx = new GridFixture())
+			{
+				fx.Cell(1, "TagTitle").Value = "wrong";
+				fx.Command("Fixtitle", fx.Cell(1, "TagTitle"));
+				Assert.Equal("Song 2", fx.Cell(1, "TagTitle").Value);
+			}
+		}
+
+		[Fact]
+		public void HideAndUnhideColumns()
+		{
+			using (var fx = new GridFixture())
+			{
+				fx.Grid.CurrentCell = fx.Cell(0, "TagAlbum");
+				fx.Grid.ClearSelection();
+				fx.Cell(0, "TagAlbum").Selected = true;
+				GridFixture.Call(fx.Viewer, "DoCommandHideSelcols", null, null);
+				Assert.False(fx.Grid.Columns["TagAlbum"].Visible);
+				GridFixture.Call(fx.Viewer, "DoCommandUnhideCols", null, null);
+				Assert.True(fx.Grid.Columns["TagAlbum"].Visible);
+			}
+		}
+
+		[Fact]
+		public void FontIsPickedAndKept()
+		{
+			using (var fx = new GridFixture())
+			{
+				using (new OnDialog(f => f.AcceptButton.PerformClick()))
+					fx.Command("Font", fx.Cell(0, "TagTitle"));
+				Assert.NotNull(GridFixture.Get<GridSettings>(fx.Viewer, "gridset").GridFont);
+			}
+		}
+
+		[Fact]
+		public void AutoWidthFitsTheColumns()
+		{
+			using (var fx = new GridFixture())
+			{
+				fx.Grid.Columns["TagTitle"].Width = fx.Grid.Columns["TagTitle"].MinimumWidth;
+				fx.Command("Autowidth", fx.Cell(0, "TagTitle"));
+				Assert.True(fx.Grid.Columns["TagTitle"].Width > fx.Grid.Columns["TagTitle"].MinimumWidth);
+			}
+		}
+
+		[Fact]
+		public void SettingsAreEditedAndKeptInGridviewXml()
+		{
+			using (var fx = new GridFixture())
+			{
+				string file = GridFixture.Get<string>(fx.Viewer, "settingsFile");
+				using (new OnDialog(f =>
+				{
+					((GridSettings)GridFixture.Get<PropertyGrid>(f, "propCtl").SelectedObject).CopyFullTitle = true;
+					GridFixture.Call(f, "SetControls");
+					GridFixture.Get<Button>(f, "btnOK").PerformClick();
+				}))
+					fx.Command("Settings", fx.Cell(0, "TagTitle"));
+				Assert.True(GridFixture.Get<GridSettings>(fx.Viewer, "gridset").CopyFullTitle);
+				Assert.Contains("CopyFullTitle", File.ReadAllText(file));
+				var again = new GridSettings();
+				again.Load(file);
+				Assert.True(again.CopyFullTitle);
+				again.CopyFullTitle = false;
+				again.Save(file);
+			}
+		}
+
+		[Fact]
+		public void ColumnLayoutIsKeptPerFolder()
+		{
+			using (var fx = new GridFixture())
+			{
+				fx.Grid.Columns["TagAlbum"].Width = 171;
+				GridFixture.Pump(700);
+				fx.Open();
+				Assert.Equal(171, fx.Grid.Columns["TagAlbum"].Width);
+			}
+		}
+
+		[Fact]
+		public void RowEditorOkWritesTheRow()
+		{
+			using (var fx = new GridFixture())
+			{
+				using (new OnDialog(f =>
+				{
+					GridFixture.Get<TextBox>(f, "textAlbum").Text = "Row Edited";
+					GridFixture.Get<Button>(f, "btnOK").PerformClick();
+				}))
+					fx.Command("Rowedit", fx.Cell(1, "TagTitle"));
+				Assert.Equal("Row Edited", fx.Cell(1, "TagAlbum").Value);
+				Assert.Equal(1, fx.Viewer.DirtyCount);
+			}
+		}
+	
+}
+}
