@@ -196,7 +196,7 @@ namespace Talritix.Onyx5.WinApp
                 case ScanEventType.ScanRejection:
                     break;
                 case ScanEventType.ScanComplete:
-                    this.SendProgress(false, 100, "scanning complete",
+                    this.SendProgress(false, 100, "scanning compelete",
                                       String.Format("File total count = {0}", e.TotalFiles));
                     Thread.Sleep(250);
                     break;

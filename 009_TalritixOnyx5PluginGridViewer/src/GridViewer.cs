@@ -898,6 +898,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
             view.Sort = "GenreName ASC";
 
             DataGridViewComboBoxColumn column = (DataGridViewComboBoxColumn)gridFiles.Columns["DropGenre"];
+            column.CellTemplate = new DataGridViewGenreCell();
             column.DataSource = view;
             column.ValueMember = "GenreNumber";
             column.DisplayMember = "GenreName";
@@ -930,10 +931,10 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 
             view = result.Scanset.tblOpen.DefaultView;
 
+            PrepareGenreDrop();
             gridFiles.DataSource = view;
 
             SetQuickFilter();
-            PrepareGenreDrop();
 
             if (set != null) set.Dispose();
 

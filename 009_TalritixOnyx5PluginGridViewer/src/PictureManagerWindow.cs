@@ -415,6 +415,13 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 			{
 				return;
 			}
+			// The icon and picture cells are drawn in CellPainting; an empty one (DBNull) has no
+			// image to format.
+			if (e.Value == DBNull.Value)
+			{
+				e.Value = null;
+				e.FormattingApplied = true;
+			}
 		}
 
 		private void gridFiles_KeyDown(object sender, KeyEventArgs e)

@@ -48,6 +48,10 @@ namespace Grid.Tests
 				Assert.Equal(1, fx.Viewer.DirtyCount);
 				Edit(fx, fx.Cell(2, "TagYear"), "1999");
 				Assert.Equal(2, fx.Viewer.DirtyCount);
+				Edit(fx, fx.Cell(1, "DropGenre"), "Acoustic");
+				Assert.Equal("Acoustic", fx.Cell(1, "DropGenre").FormattedValue);
+				Assert.Equal(99, fx.Cell(1, "TagGenre").Value);
+				Assert.Equal(3, fx.Viewer.DirtyCount);
 				Assert.True(((IViewerControl)fx.Viewer).IsDirty);
 			}
 		}
@@ -84,6 +88,7 @@ namespace Grid.Tests
 			{
 				Edit(fx, fx.Cell(0, "TagTitle"), "Saved One");
 				Edit(fx, fx.Cell(2, "TagTrack"), "7/9");
+				Edit(fx, fx.Cell(1, "DropGenre"), "Acoustic");
 				Filter(fx).Text = "Song 3";
 				GridFixture.Pump(500);
 
@@ -97,6 +102,7 @@ namespace Grid.Tests
 				Filter(fx).Text = "";
 				GridFixture.Pump(500);
 				Assert.Equal("Saved One", fx.Cell(0, "TagTitle").Value);
+				Assert.Equal(99, fx.Cell(1, "TagGenre").Value);
 			}
 		}
 
@@ -131,7 +137,8 @@ namespace Grid.Tests
 		{
 			using (var fx = new GridFixture())
 			{
-				fx.Command("Clear", fx.Cell(0, "TagAlbum"), fx.Cell(0, "TagYear"));
+				fx.Command("Clear", fx.Cell(0, "TagAlbum"), fx.Cell(0, "TagYear"), fx.Cell(0, "DropGenre"));
+				Assert.Equal(-3, fx.Cell(0, "TagGenre").Value);
 				Assert.True(NTagUtils.IsEmpty(fx.Cell(0, "TagAlbum").Value));
 				Assert.True(NTagUtils.IsEmpty(fx.Cell(0, "TagYear").Value));
 			}
@@ -243,6 +250,41 @@ namespace Grid.Tests
 					fx.Command("Rowedit", fx.Cell(1, "TagTitle"));
 				Assert.Equal("Row Edited", fx.Cell(1, "TagAlbum").Value);
 				Assert.Equal(1, fx.Viewer.DirtyCount);
+			}
+		}
+
+		[Fact]
+		public void PictureManagerAddsAndRemovesPicturesAndSaves()
+		{
+			using (var fx = new GridFixture(2, true))
+			{
+				string png = Path.Combine(fx.Folder, "front.png");
+				File.WriteAllBytes(png, Mp3.Png());
+				using (new OnDialog(f =>
+				{
+					GridFixture.Call(f, "OnActivated", EventArgs.Empty);   // the window manager activates it
+					using (new OnDialog(d =>
+					{
+						GridFixture.Get<ComboBox>(GridFixture.Get<OpenFileDialog>(f, "findPicDialog"), "fileNameComboBox").Text = png;
+						d.AcceptButton.PerformClick();
+					}))
+						GridFixture.Get<Button>(f, "btnSelAdd").PerformClick();
+					GridFixture.Get<CheckBox>(f, "chkClearBefore").Checked = false;
+					GridFixture.Get<Button>(f, "btnAssign").PerformClick();
+					DataGridView grid = GridFixture.Get<DataGridView>(f, "gridFiles");
+					grid.CurrentCell = grid.Rows[0].Cells[3];
+					GridFixture.Get<ToolStripMenuItem>(f, "menuPictureRemove").PerformClick();
+					GridFixture.Get<Button>(f, "btnSave").PerformClick();
+					while (GridFixture.Get<System.ComponentModel.BackgroundWorker>(f, "saveWorker").IsBusy) GridFixture.Pump(50);
+					GridFixture.Pump(100);
+					f.Close();
+				}))
+					fx.Command("Picman", fx.Cell(0, "TagTitle"), fx.Cell(1, "TagTitle"));
+				string[] files = Directory.GetFiles(fx.Folder, "*.mp3").OrderBy(f => f).ToArray();
+				PictureFrame[] pics = fx.Parse(files[0]).Tag.Frames.GetFramesByType<PictureFrame>();
+				Assert.Equal(PictureType.CoverFront, pics.Single().Type);
+				Assert.Equal(2, fx.Parse(files[1]).Tag.Frames.GetFramesByType<PictureFrame>().Length);
+				Assert.Equal(2, fx.Cell(1, "TagPicCount").Value);
 			}
 		}
 	
