@@ -97,12 +97,6 @@ namespace Talritix.NTag
 			editing = false;
 		}
 
-		/// <summary>True between BeginEdit and EndEdit/CancelEdit.</summary>
-		public bool IsEditing
-		{
-			get { return editing; }
-		}
-
 		protected virtual void OnBeginEdit() { }
 		protected virtual void OnCancelEdit() { }
 		protected virtual void OnEndEdit() { }

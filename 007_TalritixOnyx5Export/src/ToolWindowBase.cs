@@ -76,24 +76,6 @@ namespace Talritix.Onyx5.Export
 		{
 		}
 
-		/// <summary>
-		/// Tells the host that a long process has started.
-		/// </summary>
-		protected void SendStartLongProcess()
-		{
-			if (StartLongProcess != null)
-				StartLongProcess(this, EventArgs.Empty);
-		}
-
-		/// <summary>
-		/// Tells the host that a long process has ended.
-		/// </summary>
-		protected void SendEndLongProcess()
-		{
-			if (EndLongProcess != null)
-				EndLongProcess(this, EventArgs.Empty);
-		}
-
 		protected override void OnLoad(EventArgs e)
 		{
 			if (ToolIcon != null)
