@@ -891,7 +891,7 @@ namespace Talritix.NTag.Processor.ID3
             // find the generator frame (removed if it is the only frame or is not to be saved)
             IMetaFrame[] frames = id3tag.Frames.GetFramesByID(FrameID.UserText);
             TextFrame generatorFrame = null;
-            // The as-cast assumes every Tagger frame is a TextFrame; any other type gives a null
+            // The as-cast assumes every UserText frame is a TextFrame; any other type gives a null
             // tf and a NullReferenceException on the Description check.
             Array.ForEach(frames, delegate(IMetaFrame arg)
             {

@@ -8,7 +8,7 @@ namespace Talritix.Onyx5.Export
 	{
 		Undefined,
 		/// <summary>
-		/// Start is raised before any FileMatch, which is why scanners reset their state there.
+		/// Start is raised before any ScanFile, which is why scanners reset their state there.
 		/// </summary>
 		Start,
 		Traverse,

@@ -201,7 +201,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 							sitem.Type = PictureType.CoverFront;
 						}
 						// When a name contains both words, the later match wins, so the type
-						// becomes FileBack.
+						// becomes CoverBack.
 						if (Regex.Match(item, "back", RegexOptions.IgnoreCase).Success)
 						{
 							sitem.Type = PictureType.CoverBack;

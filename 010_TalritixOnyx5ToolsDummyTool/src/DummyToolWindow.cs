@@ -271,7 +271,7 @@ namespace Talritix.Onyx5.Tools.DummyTool
             // parse tag
             try
             {
-                NTag.ParseResults results = processor.OpenParse(file.FullName);
+                NTag.ParseResults results = processor.OpenParse(file.FullName, true);
                 processor.Close();
 
                 sink.Info(this, "{0,2} frames in {1}", results.Tag.Frames.Count, file.FullName);
