@@ -165,27 +165,9 @@ namespace Talritix.NTag
 	/// </summary>
 	public class LogCyclicBuffer
 	{
-		/// <summary>Number of messages kept by a new buffer.</summary>
-		public const int DefaultCapacity = 1000;
-
-		private LogBufferItem[] ring;
+		private LogBufferItem[] ring = new LogBufferItem[1000];
 		private int next;
 		private int count;
-
-		public LogCyclicBuffer()
-			: this(DefaultCapacity)
-		{
-		}
-
-		public LogCyclicBuffer(int capacity)
-		{
-			ring = new LogBufferItem[capacity];
-		}
-
-		public int Count
-		{
-			get { lock (this) return count; }
-		}
 
 		public void Add(object sender, LogSinkEventArgs e)
 		{

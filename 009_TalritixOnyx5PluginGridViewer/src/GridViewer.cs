@@ -2216,7 +2216,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
                 if (def.fixWidth > 0)
                     def.column.Width = def.fixWidth;
                 else
-                    def.column.Width = (int)(def.column.Width * widthratio);
+                    def.column.Width = Math.Max(def.column.MinimumWidth, (int)(def.column.Width * widthratio));
             }
 
             g.Dispose();

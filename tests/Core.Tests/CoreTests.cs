@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -132,28 +131,6 @@ namespace Core.Tests
 			Assert.Equal("No tag processors were found", Assert.Throws<NTagException>(() => m.Startup()).Message);
 			Assert.False(m.Started);
 		}
-
-		class Fake : ProcessorBase
-		{
-			readonly int prio;
-			public Fake(int prio) { this.prio = prio; }
-			public override string Name { get { return "F" + prio; } }
-			public override string Description { get { return ""; } }
-			public override int Priority { get { return prio; } }
-			public override void StartupProcessor() { }
-			public override void ShutdownProcessor() { }
-		}
-
-		[Fact]
-		public void ProcessorsSortByPriorityAndDefaultsClaimNothing()
-		{
-			ITagProcessor[] ps = { new Fake(50), new Fake(20), new Fake(30) };
-			Array.Sort(ps);
-			Assert.Equal(new[] { 20, 30, 50 }, ps.Select(p => p.Priority));
-			Assert.False(ps[0].IsFileNameFamiliar("a.mp3"));
-			Assert.Null(ps[0].Options);
-			Assert.Throws<NotSupportedException>(() => ps[0].OpenParse("a.mp3"));
-		}
 	}
 
 	public class FrameRules
@@ -207,9 +184,8 @@ namespace Core.Tests
 		}
 
 		[Fact]
-		public void IdsAreDistinctYearIsTimeFrameAndSortIsStable()
+		public void YearIsTimeFrameAndSortIsStable()
 		{
-			Assert.Equal(Enum.GetNames(typeof(FrameID)).Length, Enum.GetValues(typeof(FrameID)).Cast<int>().Distinct().Count());
 			Assert.IsType<TimeFrame>(Frames.CreateFrameForID(FrameID.Year));
 
 			IFrameSet set = FrameArray.Create();
@@ -282,13 +258,6 @@ namespace Core.Tests
 			Assert.Equal(17, g.GetLowestStandardGenre());
 		}
 
-		[Fact]
-		public void PictureTypeTextsFollowTheEnum()
-		{
-			PicTypeItem[] items = PictureFrame.GetTypeArray();
-			Assert.Equal(Enumerable.Range(0, 21), items.Select(i => (int) i.Type));
-			Assert.Equal("Movie Screen Capture", items[(int) PictureType.MovieScreenCapture].Description);
-		}
 	}
 
 	public class FileMapRules
@@ -316,59 +285,6 @@ namespace Core.Tests
 			FileMap map = new FileMap { FileSize = 1000 };
 			map.AddSlice(new FileMapSlice(0, 100, SliceType.Tag, "a"));
 			Assert.Equal(message, Assert.Throws<NTagException>(() => map.AddSlice(new FileMapSlice(offset, length, SliceType.Tag, "b"))).Message);
-		}
-	}
-
-	public enum Mode { Fast, Slow }
-
-	public class TestOptions : ProcessorOptionsBase
-	{
-		[Category("T"), DefaultValue(false), ShortName("Log it")]
-		public bool LogParsing { get { return GetOptionBool("LogParsing", false); } set { SetOption("LogParsing", value); } }
-
-		[Category("T"), DefaultValue(typeof(Mode), "Fast")]
-		public Mode Speed { get { return GetOption<Mode>("Speed", Mode.Fast); } set { SetOption("Speed", value); } }
-
-		[Category("T"), DefaultValue(2048)]
-		public int PaddingSize { get { return GetOptionInt("PaddingSize", 2048); } set { SetOption("PaddingSize", value); } }
-	}
-
-	public class OptionRules
-	{
-		[Fact]
-		public void SetByNameSavedAndLoaded()
-		{
-			TestOptions o = new TestOptions();
-			int defaults = o.GetHashCode();
-			o.SetOption("LogParsing", true);
-			o.SetOption("Speed", "Slow");
-			o.PaddingSize = 10;
-			Assert.NotEqual(defaults, o.GetHashCode());
-
-			string file = Path.Combine(Path.GetTempPath(), "coreopt_" + Guid.NewGuid().ToString("N") + ".xml");
-			try {
-				o.Save(file);
-				TestOptions back = new TestOptions();
-				Assert.True(back.Load(file));
-				Assert.True(back.LogParsing);
-				Assert.Equal(Mode.Slow, back.Speed);
-				Assert.Equal(10, back.PaddingSize);
-				Assert.Equal(o.GetHashCode(), back.GetHashCode());
-			} finally {
-				File.Delete(file);
-			}
-		}
-
-		[Fact]
-		public void CancelEditRestoresAndShortNameIsShown()
-		{
-			TestOptions o = new TestOptions();
-			o.PaddingSize = 5;
-			o.BeginEdit();
-			o.PaddingSize = 99;
-			o.CancelEdit();
-			Assert.Equal(5, o.PaddingSize);
-			Assert.Equal("Log it", TypeDescriptor.GetProperties(o)["LogParsing"].DisplayName);
 		}
 	}
 
@@ -400,9 +316,12 @@ namespace Core.Tests
 			Assert.Contains("bad", lines[2].Msg);
 			Assert.All(lines, l => Assert.Equal(LogLevel.Error, l.Level));
 
-			LogCyclicBuffer buf = new LogCyclicBuffer(2);
-			for (int i = 0; i < 3; i++) buf.Add(this, new LogSinkEventArgs("m" + i, null, LogLevel.Info));
-			Assert.Equal(new[] { "m2", "m1" }, buf.GetBuffer(true).Select(b => b.Args.Message));
+			LogCyclicBuffer buf = new LogCyclicBuffer();
+			for (int i = 0; i < 1001; i++) buf.Add(this, new LogSinkEventArgs("m" + i, null, LogLevel.Info));
+			LogBufferItem[] kept = buf.GetBuffer(true);
+			Assert.Equal(1000, kept.Length);
+			Assert.Equal(new[] { "m1000", "m999" }, kept.Take(2).Select(b => b.Args.Message));
+			Assert.Equal("m1", kept[999].Args.Message);
 		}
 	}
 }

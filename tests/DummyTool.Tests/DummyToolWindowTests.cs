@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using ID3.Tests;
 using Talritix.NTag;
 using Talritix.Onyx5.Export;
 using Talritix.Onyx5.Tools.DummyTool;
@@ -30,23 +31,13 @@ namespace DummyTool.Tests
 
         static T Get<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
 
-        // An MP3 with an ID3v2.3 tag holding a title and an artist frame.
-        static void WriteMp3(string path)
-        {
-            byte[] tag = { (byte)'I', (byte)'D', (byte)'3', 3, 0, 0, 0, 0, 0, 34,
-                (byte)'T', (byte)'I', (byte)'T', (byte)'2', 0, 0, 0, 3, 0, 0, 0, (byte)'A', (byte)'b',
-                (byte)'T', (byte)'P', (byte)'E', (byte)'1', 0, 0, 0, 3, 0, 0, 0, (byte)'C', (byte)'d',
-                0, 0, 0, 0, 0, 0, 0, 0 };
-            File.WriteAllBytes(path, tag.Concat(new byte[] { 0xFF, 0xFB, 0x90, 0x00 }).Concat(new byte[413]).ToArray());
-        }
-
         [Theory]
         [InlineData(true, 2)]
         [InlineData(false, 1)]
         public void ToolScansFolderAndTellsHostItClosed(bool recursive, int found)
         {
-            WriteMp3(Path.Combine(temp, "a.mp3"));
-            WriteMp3(Path.Combine(temp, "sub", "b.mp3"));
+            Mp3.Save(Path.Combine(temp, "a.mp3"), Mp3.Texts("TIT2", "Ab", "TPE1", "Cd"));
+            Mp3.Save(Path.Combine(temp, "sub", "b.mp3"), Mp3.Texts("TIT2", "Ab", "TPE1", "Cd"));
             File.WriteAllText(Path.Combine(temp, "c.txt"), "not music");
 
             // created the way the host creates tools

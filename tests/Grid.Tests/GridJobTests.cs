@@ -97,7 +97,8 @@ namespace Grid.Tests
 				Assert.Equal(0, fx.Viewer.DirtyCount);
 				string[] files = Directory.GetFiles(fx.Folder).OrderBy(f => f).ToArray();
 				Assert.Equal("Saved One", fx.TextOf(files[0], FrameID.Title));
-				Assert.Equal("7/9", fx.Parse(files[2]).Tag.Frames.GetFramesByID(FrameID.TrackNum)[0].ToString().Contains("7") ? "7/9" : "?");
+				var track = (TrackNumFrame)fx.Parse(files[2]).Tag.Frames.GetFramesByID(FrameID.TrackNum)[0];
+				Assert.Equal(new[] { 7, 9 }, new[] { track.TrackNumber, track.TrackCount });
 				fx.Open();
 				Filter(fx).Text = "";
 				GridFixture.Pump(500);
@@ -183,11 +184,24 @@ namespace Grid.Tests
 		[Fact]
 		public void FontIsPickedAndKept()
 		{
+			float picked;
 			using (var fx = new GridFixture())
 			{
+				// Mono's dialog has no 13 pt and picks a smaller size: the columns shrink
+				fx.Grid.Font = new System.Drawing.Font(fx.Grid.Font.FontFamily, 13f);
 				using (new OnDialog(f => f.AcceptButton.PerformClick()))
 					fx.Command("Font", fx.Cell(0, "TagTitle"));
-				Assert.NotNull(GridFixture.Get<GridSettings>(fx.Viewer, "gridset").GridFont);
+				picked = GridFixture.Get<FontDialog>(fx.Viewer, "dlgFont").Font.Size;
+				Assert.Equal(picked, fx.Grid.Font.Size);
+			}
+			// a new viewer takes the font from gridview.xml
+			using (var fx = new GridFixture())
+			{
+				GridSettings gridset = GridFixture.Get<GridSettings>(fx.Viewer, "gridset");
+				Assert.Equal(picked, gridset.GridFont.Size);
+				Assert.Equal(picked, fx.Grid.Font.Size);
+				gridset.GridFont = null;
+				gridset.SendChanged(fx.Viewer);
 			}
 		}
 
@@ -259,7 +273,7 @@ namespace Grid.Tests
 			using (var fx = new GridFixture(2, true))
 			{
 				string png = Path.Combine(fx.Folder, "front.png");
-				File.WriteAllBytes(png, Mp3.Png());
+				File.WriteAllBytes(png, GridFixture.Png());
 				using (new OnDialog(f =>
 				{
 					GridFixture.Call(f, "OnActivated", EventArgs.Empty);   // the window manager activates it

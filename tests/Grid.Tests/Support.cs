@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
-using System.Text;
 using System.Windows.Forms;
+using ID3.Tests;
 using Talritix.NTag;
 using Talritix.Onyx5.Export;
 using Talritix.Onyx5.Plugin.GridViewer;
@@ -11,70 +12,6 @@ using Xunit;
 
 namespace Grid.Tests
 {
-	/// <summary>Builds small MP3 files (an ID3v2.3 tag and one silent MPEG frame).</summary>
-	static class Mp3
-	{
-		static byte[] Frame(string id, byte[] data)
-		{
-			var b = new List<byte>(Encoding.ASCII.GetBytes(id));
-			int n = data.Length;
-			b.AddRange(new[] { (byte)(n >> 24), (byte)(n >> 16), (byte)(n >> 8), (byte)n, (byte)0, (byte)0 });
-			b.AddRange(data);
-			return b.ToArray();
-		}
-
-		static byte[] Text(string id, string text)
-		{
-			var d = new List<byte> { 0 };
-			d.AddRange(Encoding.GetEncoding("ISO-8859-1").GetBytes(text));
-			return Frame(id, d.ToArray());
-		}
-
-		public static byte[] Png()
-		{
-			using (var bmp = new System.Drawing.Bitmap(4, 4))
-			using (var ms = new MemoryStream())
-			{
-				bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
-				return ms.ToArray();
-			}
-		}
-
-		public static string Write(string folder, string name, string title, string artist = "Artist",
-			bool picture = false)
-		{
-			var frames = new List<byte>();
-			frames.AddRange(Text("TIT2", title));
-			frames.AddRange(Text("TPE1", artist));
-			frames.AddRange(Text("TALB", "Album"));
-			frames.AddRange(Text("TRCK", "1"));
-			frames.AddRange(Text("TYER", "2001"));
-			frames.AddRange(Text("TCON", "(17)"));
-			frames.AddRange(Text("TMED", "CD"));
-			frames.AddRange(Text("TMCL", "guitar\0Bob"));
-			if (picture)
-			{
-				var d = new List<byte> { 0 };
-				d.AddRange(Encoding.ASCII.GetBytes("image/png\0"));
-				d.Add(3);
-				d.Add(0);
-				d.AddRange(Png());
-				frames.AddRange(Frame("APIC", d.ToArray()));
-			}
-			var tag = new List<byte>(Encoding.ASCII.GetBytes("ID3"));
-			int size = frames.Count + 64;                       // some padding
-			tag.AddRange(new byte[] { 3, 0, 0, (byte)((size >> 21) & 0x7f), (byte)((size >> 14) & 0x7f), (byte)((size >> 7) & 0x7f), (byte)(size & 0x7f) });
-			tag.AddRange(frames);
-			tag.AddRange(new byte[64]);
-			var audio = new byte[417];
-			audio[0] = 0xFF; audio[1] = 0xFB; audio[2] = 0x90; audio[3] = 0x64;
-			tag.AddRange(audio);
-			string path = Path.Combine(folder, name);
-			File.WriteAllBytes(path, tag.ToArray());
-			return path;
-		}
-	}
-
 	/// <summary>A temp folder of MP3s, the processor manager and a GridViewer showing the folder in a form.</summary>
 	class GridFixture : IDisposable
 	{
@@ -99,7 +36,12 @@ namespace Grid.Tests
 			Folder = Path.Combine(Path.GetTempPath(), "gridtests_" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(Folder);
 			for (int i = 1; i <= files; i++)
-				Mp3.Write(Folder, string.Format("0{0} - Song {0}.mp3", i), "Song " + i, "Artist", picture);
+			{
+				var frames = Mp3.Texts("TIT2", "Song " + i, "TPE1", "Artist", "TALB", "Album", "TRCK", "1", "TYER", "2001",
+					"TCON", "(17)", "TMED", "CD", "TMCL", "guitar\0Bob").ToList();
+				if (picture) frames.Add(Mp3.F("APIC", Mp3.Cat(Mp3.Text("image/png"), Mp3.B(0, 3, 0), Png())));
+				Mp3.Save(Path.Combine(Folder, string.Format("0{0} - Song {0}.mp3", i)), frames.ToArray());
+			}
 			var opts = new ProcessorOptions();
 			opts.PluginFolder = Path.GetDirectoryName(typeof(GridFixture).Assembly.Location);
 			Manager = new ProcessorManager(opts);
@@ -121,6 +63,16 @@ namespace Grid.Tests
 			var result = new ScanResultSet { FolderName = Folder, Scanset = scanner.OpenSet };
 			((IViewerControl)Viewer).DisplayScanResults(result);
 			Pump();
+		}
+
+		public static byte[] Png()
+		{
+			using (var bmp = new System.Drawing.Bitmap(4, 4))
+			using (var ms = new MemoryStream())
+			{
+				bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+				return ms.ToArray();
+			}
 		}
 
 		public DataGridView Grid { get { return Get<DataGridView>(Viewer, "gridFiles"); } }

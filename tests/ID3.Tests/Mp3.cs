@@ -6,7 +6,7 @@ using ICSharpCode.SharpZipLib.Zip.Compression.Streams;
 
 namespace ID3.Tests
 {
-	/// <summary>Builds small MP3 files (tags + a little audio) from bytes.</summary>
+	/// <summary>Builds small MP3 files (tags + a little audio) from bytes; the other test projects link this file.</summary>
 	static class Mp3
 	{
 		public static readonly Encoding Latin1 = Encoding.GetEncoding(28591);
@@ -39,6 +39,17 @@ namespace ID3.Tests
 		{
 			byte[] body = Cat(Cat(frames), new byte[padding]);
 			return Cat(L1("ID3"), B(major, 0, 0), SynchSafe(body.Length), body);
+		}
+
+		/// <summary>Latin-1 text frames from ID, text pairs.</summary>
+		public static byte[][] Texts(params string[] pairs) => Enumerable.Range(0, pairs.Length / 2).Select(i => F(pairs[2 * i], Text(pairs[2 * i + 1]))).ToArray();
+
+		/// <summary>Writes a v2.3 tag of the frames and the audio to the file, making its folder; returns the path.</summary>
+		public static string Save(string path, params byte[][] frames)
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(path));
+			File.WriteAllBytes(path, Cat(V2(3, 64, frames), Audio()));
+			return path;
 		}
 
 		/// <summary>Audio: a frame sync then non-uniform bytes (so no V1 "steal").</summary>

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using ID3.Tests;
 using Talritix.NTag;
 using Talritix.Onyx5.Export;
 using Talritix.Onyx5.Plugin.ExplorerViewer;
@@ -91,7 +92,7 @@ namespace Onyx5.Tests
 
 			string big = Kit.NewFolder("big");
 			for (int i = 0; i < 300; i++) {
-				Kit.Mp3(Path.Combine(big, "f" + i + ".mp3"), "TIT2", "T" + i);
+				Mp3.Save(Path.Combine(big, "f" + i + ".mp3"), Mp3.Texts("TIT2", "T" + i));
 			}
 			Kit.UI(() => {
 				OpenDialog dlg = new OpenDialog(Kit.Manager(), new OpenParameters(big) { MaximumFiles = 1000 });

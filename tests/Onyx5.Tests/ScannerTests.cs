@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using ID3.Tests;
 using Talritix.NTag;
 using Talritix.Onyx5.Export;
 using Xunit;
@@ -97,8 +98,8 @@ namespace Onyx5.Tests
 		[Fact]
 		public void OpenSetRow_RoundTripsThroughTheParseResults()
 		{
-			string file = Kit.Mp3(Path.Combine(Kit.NewFolder("row"), "t.mp3"),
-				"TIT2", "Title", "TPE1", "Artist", "TALB", "Album", "TRCK", "3/10", "TYER", "1999", "TCON", "(17)");
+			string file = Mp3.Save(Path.Combine(Kit.NewFolder("row"), "t.mp3"),
+				Mp3.Texts("TIT2", "Title", "TPE1", "Artist", "TALB", "Album", "TRCK", "3/10", "TYER", "1999", "TCON", "(17)"));
 			ITagProcessor id3 = Kit.Manager().GetProcessorForFile(file);
 			ParseResults results = id3.OpenParse(file);
 			id3.Close();

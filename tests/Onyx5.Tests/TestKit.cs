@@ -3,14 +3,14 @@ using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
-using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using ID3.Tests;
 using Talritix.NTag;
 
 namespace Onyx5.Tests
 {
-	/// <summary>Test folders, MP3 bytes and a UI thread to drive the windows on.</summary>
+	/// <summary>Test folders, MP3 files and a UI thread to drive the windows on.</summary>
 	static class Kit
 	{
 		static Kit()
@@ -28,39 +28,6 @@ namespace Onyx5.Tests
 
 		public static void Init() { }
 
-		static byte[] Frame(string id, string text)
-		{
-			byte[] data = Encoding.GetEncoding("ISO-8859-1").GetBytes("\0" + text);
-			byte[] head = Encoding.ASCII.GetBytes(id);
-			byte[] f = new byte[10 + data.Length];
-			Array.Copy(head, f, 4);
-			f[4] = (byte)(data.Length >> 24); f[5] = (byte)(data.Length >> 16); f[6] = (byte)(data.Length >> 8); f[7] = (byte)data.Length;
-			Array.Copy(data, 0, f, 10, data.Length);
-			return f;
-		}
-
-		/// <summary>An ID3v2.3 tag of text frames (id, text pairs) followed by a few MPEG frames.</summary>
-		public static string Mp3(string path, params string[] frames)
-		{
-			MemoryStream body = new MemoryStream();
-			for (int i = 0; i < frames.Length; i += 2) {
-				byte[] f = Frame(frames[i], frames[i + 1]);
-				body.Write(f, 0, f.Length);
-			}
-			int n = (int)body.Length;
-			MemoryStream file = new MemoryStream();
-			file.Write(new byte[] { (byte)'I', (byte)'D', (byte)'3', 3, 0, 0, (byte)((n >> 21) & 0x7f), (byte)((n >> 14) & 0x7f), (byte)((n >> 7) & 0x7f), (byte)(n & 0x7f) }, 0, 10);
-			body.WriteTo(file);
-			for (int k = 0; k < 3; k++) {
-				byte[] audio = new byte[417];
-				audio[0] = 0xff; audio[1] = 0xfb; audio[2] = 0x90;
-				file.Write(audio, 0, audio.Length);
-			}
-			Directory.CreateDirectory(Path.GetDirectoryName(path));
-			File.WriteAllBytes(path, file.ToArray());
-			return path;
-		}
-
 		/// <summary>A tag whose size runs past the end of the file: the ID3 processor throws on it.</summary>
 		public static string BrokenMp3(string path)
 		{
@@ -72,11 +39,11 @@ namespace Onyx5.Tests
 		public static string MusicFolder()
 		{
 			string dir = NewFolder("music");
-			Mp3(Path.Combine(dir, "a1.mp3"), "TIT2", "Song One", "TPE1", "Abba", "TALB", "Gold");
-			Mp3(Path.Combine(dir, "a2.mp3"), "TIT2", "Song Two", "TPE1", "Abba", "TALB", "Gold");
-			Mp3(Path.Combine(dir, "b1.mp3"), "TIT2", "Blue", "TPE1", "Beatles", "TALB", "Red");
-			Mp3(Path.Combine(dir, "c1.mp3"), "TIT2", "Cold", "TPE1", "Coldplay", "TALB", "X");
-			Mp3(Path.Combine(dir, "sub", "d1.mp3"), "TIT2", "Deep", "TPE1", "Doors", "TALB", "Live");
+			Mp3.Save(Path.Combine(dir, "a1.mp3"), Mp3.Texts("TIT2", "Song One", "TPE1", "Abba", "TALB", "Gold"));
+			Mp3.Save(Path.Combine(dir, "a2.mp3"), Mp3.Texts("TIT2", "Song Two", "TPE1", "Abba", "TALB", "Gold"));
+			Mp3.Save(Path.Combine(dir, "b1.mp3"), Mp3.Texts("TIT2", "Blue", "TPE1", "Beatles", "TALB", "Red"));
+			Mp3.Save(Path.Combine(dir, "c1.mp3"), Mp3.Texts("TIT2", "Cold", "TPE1", "Coldplay", "TALB", "X"));
+			Mp3.Save(Path.Combine(dir, "sub", "d1.mp3"), Mp3.Texts("TIT2", "Deep", "TPE1", "Doors", "TALB", "Live"));
 			File.WriteAllText(Path.Combine(dir, "notes.txt"), "not music");
 			return dir;
 		}

@@ -5,8 +5,8 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text;
 using System.Windows.Forms;
+using ID3.Tests;
 using Talritix.NTag;
 using Talritix.NTag.SimpleWinClient;
 using Xunit;
@@ -68,38 +68,11 @@ namespace SimpleWinClient.Tests
             return form;
         }
 
-        // ---- ID3v2.3 MP3 built from bytes ----
-        static byte[] Frame(string id, params object[] parts)
-        {
-            var body = new List<byte>();
-            foreach (object p in parts)
-                body.AddRange(p is string s ? Encoding.GetEncoding(28591).GetBytes(s) : p is byte[] b ? b : new[] { (byte)(int)p });
-            var f = new List<byte>(Encoding.ASCII.GetBytes(id));
-            f.AddRange(new[] { (byte)(body.Count >> 24), (byte)(body.Count >> 16), (byte)(body.Count >> 8), (byte)body.Count, (byte)0, (byte)0 });
-            f.AddRange(body);
-            return f.ToArray();
-        }
-
         static void WriteMp3(string path, string title)
         {
-            var frames = new List<byte>();
-            frames.AddRange(Frame("TIT2", 0, title));
-            frames.AddRange(Frame("TPE1", 0, "Artist"));
-            frames.AddRange(Frame("TALB", 0, "Album"));
-            frames.AddRange(Frame("TRCK", 0, "3/12"));
-            frames.AddRange(Frame("TMED", 0, "CD"));
-            frames.AddRange(Frame("COMM", 0, "eng", 0, "one\r\ntwo\nthree"));
-            frames.AddRange(Frame("TXXX", 0, "note", 0, "user text"));
-            frames.AddRange(Frame("WXXX", 0, "home", 0, "http://example.org/"));
-            frames.AddRange(Frame("APIC", 0, "image/png", 0, 3, 0, new byte[] { 0x89, 0x50, 0x4E, 0x47 }));
-            int size = frames.Count + 16;
-            var file = new List<byte> { (byte)'I', (byte)'D', (byte)'3', 3, 0, 0,
-                (byte)((size >> 21) & 0x7F), (byte)((size >> 14) & 0x7F), (byte)((size >> 7) & 0x7F), (byte)(size & 0x7F) };
-            file.AddRange(frames);
-            file.AddRange(new byte[16]);
-            file.AddRange(new byte[] { 0xFF, 0xFB, 0x90, 0x00 });
-            file.AddRange(new byte[413]);
-            File.WriteAllBytes(path, file.ToArray());
+            Mp3.Save(path, Mp3.Texts("TIT2", title, "TPE1", "Artist", "TALB", "Album", "TRCK", "3/12", "TMED", "CD",
+                "COMM", "eng\0one\r\ntwo\nthree", "TXXX", "note\0user text", "WXXX", "home\0http://example.org/",
+                "APIC", "image/png\0\u0003\0\u0089PNG"));
         }
 
         [Theory]
@@ -132,7 +105,7 @@ namespace SimpleWinClient.Tests
                 Assert.Equal("Artist", cells["colArtist"]);
                 Assert.Equal("Album", cells["colAlbum"]);
                 Assert.Equal("3/12", cells["colTrack"]);
-                Assert.False(string.IsNullOrEmpty(cells["colMedia"]));
+                Assert.Equal("CD", cells["colMedia"]);
                 Assert.Equal("http://example.org/", cells["colUserUrl"]);
                 Assert.Equal("1", cells["colPicCount"]);
                 Assert.Equal("one¶two•three", cells["colComment"]);
