@@ -198,7 +198,7 @@ namespace Talritix.NTag.FramesManager {
 					// Duplicates are allowed after confirmation because some formats accept
 					// repeated frames of a type.
 					string txt = string.Format("Are you sure you want to create a duplicate {0} frame?\n\nSome tag formats will not save duplicate frames of certain types. Click Yes only if you are sure this duplicate frame is allowed.", id);
-					if (MessageBox.Show(this, NTagUtils.ExpandWrapString(txt, 80), Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) return;
+					if (MessageBox.Show(this, NTagUtils.ExpandWrapString(txt, 80), Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes) return;
 				}
 
 				IMetaFrame frame = Frames.CreateFrameForID(id);
@@ -215,7 +215,7 @@ namespace Talritix.NTag.FramesManager {
 			IMetaFrame frame = (IMetaFrame) lvi.Tag;
 
 			string txt = string.Format("Are you sure you want to remove the {0} frame from the tag?", frame.ID);
-			if (MessageBox.Show(this, NTagUtils.ExpandWrapString(txt, 80), Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) return;
+			if (MessageBox.Show(this, NTagUtils.ExpandWrapString(txt, 80), Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes) return;
 
 			bool b = parsedata.Tag.Frames.Remove(frame);
 			// The list item is removed only if the tag actually dropped the frame, keeping the

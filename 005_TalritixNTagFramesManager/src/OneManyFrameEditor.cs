@@ -507,7 +507,7 @@ namespace Talritix.NTag.FramesManager
 			// Button2 makes No the default, so pressing Enter does not delete.
 			if (MessageBox.Show(this, msg, Application.ProductName,
 				MessageBoxButtons.YesNo, MessageBoxIcon.Question,
-				MessageBoxDefaultButton.Button2) == DialogResult.No) return;
+				MessageBoxDefaultButton.Button2) != DialogResult.Yes) return;
 
 			// The tag must be read before Remove, which detaches the node and changes the
 			// selection.
@@ -547,7 +547,7 @@ namespace Talritix.NTag.FramesManager
 			
 			if (MessageBox.Show(this, msg, Application.ProductName,
 				MessageBoxButtons.YesNo, MessageBoxIcon.Question,
-				MessageBoxDefaultButton.Button2) == DialogResult.No) return;
+				MessageBoxDefaultButton.Button2) != DialogResult.Yes) return;
 
 			NodeData data = (NodeData)treeCtl.SelectedNode.Tag;
 			OneManyItem item = data.item;

@@ -76,6 +76,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
         private List<tblOpenRow> uniqueSelectedDataRows;        // Unique list of selected rows that update data
         private List<int> uniqueSelectedRowIndexes;             // Unique list of selected row indexes
         private CellEvent lastCellEvent;                        // last cell event
+        private string lastCellError;                           // last cell error shown in this edit
         private tblOpenRow editRow;                             // row being edited by the row editor
         private int selectCellCount;                            // count of selected cells
         private int readonlyCellCount;                          // count of selected read-only cells
@@ -1017,6 +1018,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
         private void gridFiles_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
         {
             lastCellEvent = CellEvent.BeginEdit;
+            lastCellError = null;
         }
 
         /// <summary>
@@ -1100,9 +1102,9 @@ namespace Talritix.Onyx5.Plugin.GridViewer
                     string fileOldName = Path.GetFileName(row.FileName);
                     string fileNewName = Path.GetFileName(filenameold);
 
-                    // Changing only the case of the file name counts as the same name, so no
-                    // File.Move is attempted.
-                    if (String.Compare(fileOldName, fileNewName, true) != 0)
+                    // File names are case-sensitive, so changing only the case of the file name
+                    // is a rename too.
+                    if (String.Compare(fileOldName, fileNewName, false) != 0)
                     {
                         sink.Trace(this, "## {0} -> {1}", row.FileName, filenameold);
 
@@ -1129,16 +1131,8 @@ namespace Talritix.Onyx5.Plugin.GridViewer
                 try
                 {
                     // do the non simple case
-                    object proposedValue = cell.FormattedValue;
-                    // While the current cell is being edited, FormattedValue still holds the
-                    // committed value, so the text being typed has to be read from
-                    // EditedFormattedValue.
-                    if (gridFiles.CurrentCell == cell && gridFiles.IsCurrentCellDirty)
-                    {
-                        proposedValue = cell.EditedFormattedValue;
-                    }
-
-                    this.WillCellAccept("CellValidating", cell, proposedValue, true);
+                    // The value being validated is the event's, not the cell's committed value.
+                    this.WillCellAccept("CellValidating", cell, e.FormattedValue, true);
                 }
                 catch (ArgumentException ex)
                 {
@@ -2177,6 +2171,11 @@ namespace Talritix.Onyx5.Plugin.GridViewer
                 val, colName, strMessage);
 
             DataGridViewCell cell = gridFiles.Rows[rowIndex].Cells[columnIndex];
+
+            // Under Mono, closing the box gives the focus back to the grid, which validates the
+            // same cell again; the same refusal in one edit is shown only once.
+            if (errTxt == lastCellError) return;
+            lastCellError = errTxt;
 
             GuiUtils.Popup(this, 100, MessageBoxIcon.Exclamation, errTxt);
         }

@@ -169,5 +169,41 @@ namespace Grid.Tests
 				Assert.Equal(new[] { "Bob", "Al" }, item.GetNames().OrderByDescending(n => n).ToArray());
 			}
 		}
+
+		[Fact]
+		public void EscapeOnAYesNoQuestionDeletesAndAddsNothing()
+		{
+			using (var fx = new GridFixture(1))
+			{
+				Action<Form> escape = m => GridFixture.Call(m, "ProcessDialogKey", Keys.Escape);
+				BigEdit(fx, (f, ed) =>
+				{
+					Select(ed, FrameID.Album);
+					using (new OnDialog(escape))
+						GridFixture.Get<Button>(ed, "btnListDelete").PerformClick();
+					OnDialog question = null;
+					using (new OnDialog(p =>
+					{
+						GridFixture.Get<ListBox>(p, "lbFrames").SelectedItem = FrameID.Album;
+						question = new OnDialog(escape);
+						Click(p, "btnOK");
+					}))
+						GridFixture.Get<Button>(ed, "btnListAdd").PerformClick();
+					question.Dispose();
+					Assert.Single(Frames(ed).Items.Cast<ListViewItem>(), i => i.Text == FrameID.Album.ToString());
+					Select(ed, FrameID.MusicianCredits);
+					TreeView tree = GridFixture.Get<TreeView>(Active(ed), "treeCtl");
+					foreach (string menu in new[] { "menuChildDelete", "menuParentDelete" })
+					{
+						tree.SelectedNode = menu == "menuChildDelete" ? tree.Nodes[0].Nodes[0] : tree.Nodes[0];
+						using (new OnDialog(escape))
+							GridFixture.Get<ToolStripMenuItem>(Active(ed), menu).PerformClick();
+					}
+					Assert.Equal("Bob", tree.Nodes[0].Nodes[0].Text);
+					Assert.False(ed.IsDirty);
+					Click(f, "btnCancel");
+				});
+			}
+		}
 	}
 }

@@ -287,6 +287,70 @@ namespace Grid.Tests
 				Assert.Equal(2, fx.Cell(1, "TagPicCount").Value);
 			}
 		}
+
+		/// <summary>Types into the cell as under Mono (the grid is not told the cell is dirty) and ends the edit; then
+		/// the grid leaves the cell as when the focus comes back from a box. Returns the boxes shown (closed by Escape).</summary>
+		static int Type(GridFixture fx, DataGridViewCell cell, string text)
+		{
+			int boxes = 0;
+			var before = Application.OpenForms.Cast<Form>().ToList();
+			using (var timer = new Timer { Interval = 50 })
+			{
+				timer.Tick += delegate
+				{
+					Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !before.Contains(f) && f.Visible);
+					if (box != null) { boxes++; GridFixture.Call(box, "ProcessDialogKey", Keys.Escape); }
+				};
+				timer.Start();
+				fx.Grid.CurrentCell = cell;
+				fx.Grid.BeginEdit(true);
+				fx.Grid.EditingControl.Text = text;
+				fx.Grid.EndEdit();
+				GridFixture.Pump(200);
+				GridFixture.Call(fx.Grid, "OnLeave", EventArgs.Empty);
+				GridFixture.Pump(200);
+			}
+			if (fx.Grid.IsCurrentCellInEditMode) fx.Grid.CancelEdit();    // Escape restores a refused value
+			return boxes;
+		}
+
+		[Fact]
+		public void TypedValuesAreCheckedEachRefusalShowsOneBoxAndEditsSave()
+		{
+			using (var fx = new GridFixture())
+			{
+				string[] cols = { "TagYear", "TagTrack", "FileName", "FileName", "FileName" };
+				string[] bad = { "20x4", "abc", "", Path.Combine(fx.Folder, "sub", "a.mp3"), (string)fx.Cell(1, "FileName").Value };
+				for (int i = 0; i < bad.Length; i++)
+				{
+					object old = fx.Cell(0, cols[i]).Value;
+					Assert.Equal(1, Type(fx, fx.Cell(0, cols[i]), bad[i]));
+					Assert.Equal(old, fx.Cell(0, cols[i]).Value);
+				}
+				fx.Cell(0, "TagYear").Value = "20x4";
+				Assert.Equal(0, Type(fx, fx.Cell(0, "TagYear"), "1999"));
+				fx.Command("Clear", fx.Cell(2, "DropGenre"));
+				Assert.Equal(0, Type(fx, fx.Cell(2, "DropGenre"), "A Cappella"));
+				Assert.True(((IViewerControl)fx.Viewer).SaveAll());
+				fx.Open();
+				Assert.Equal("1999", fx.Cell(0, "TagYear").Value);
+				Assert.Equal(123, fx.Cell(2, "TagGenre").Value);
+			}
+		}
+
+		[Fact]
+		public void ChangingOnlyTheCaseOfTheFileNameRenamesTheFile()
+		{
+			using (var fx = new GridFixture(1))
+			{
+				string upper = Path.Combine(fx.Folder, "01 - SONG 1.mp3");
+				Edit(fx, fx.Cell(0, "FileName"), upper);
+				Assert.Equal(new[] { upper }, Directory.GetFiles(fx.Folder));
+				Edit(fx, fx.Cell(0, "TagTitle"), "Upper");
+				Assert.True(((IViewerControl)fx.Viewer).SaveAll());
+				Assert.Equal("Upper", fx.TextOf(upper, FrameID.Title));
+			}
+		}
 	
 }
 }
