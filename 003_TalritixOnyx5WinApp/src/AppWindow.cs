@@ -374,6 +374,10 @@ namespace Talritix.Onyx5.WinApp
             OpenAdvancedDialog dlg = new OpenAdvancedDialog(openParams);
             if (dlg.ShowDialog(this) == DialogResult.OK)
             {
+                // Only the patterns and their matching are kept; the rest holds for this open.
+                ComData.Settings.OpenPatterns = openParams.Patterns;
+                ComData.Settings.Matching = openParams.Matching;
+                ComData.BroadcastSettingsChanged();
                 OpenFolder(openParams);
             }
         }
@@ -424,6 +428,27 @@ namespace Talritix.Onyx5.WinApp
             {
                 logWindow.Activate();
             }
+        }
+
+        //------------------------------------------------------------------
+        private void DoCommandToolbar(object sender, CommandEventArgs e)
+        {
+            ComData.Settings.ShowToolbar = !ComData.Settings.ShowToolbar;
+            ComData.BroadcastSettingsChanged();
+        }
+
+        //------------------------------------------------------------------
+        private void DoCommandStatusbar(object sender, CommandEventArgs e)
+        {
+            ComData.Settings.ShowStatusbar = !ComData.Settings.ShowStatusbar;
+            ComData.BroadcastSettingsChanged();
+        }
+
+        //------------------------------------------------------------------
+        private void DoCommandLargeIcons(object sender, CommandEventArgs e)
+        {
+            ComData.Settings.LargeIcons = !ComData.Settings.LargeIcons;
+            ComData.BroadcastSettingsChanged();
         }
 
         //------------------------------------------------------------------
@@ -572,7 +597,14 @@ namespace Talritix.Onyx5.WinApp
             AppSettings settings = ComData.Settings;
             toolMain.Visible = settings.ShowToolbar;
             statusMain.Visible = settings.ShowStatusbar;
+            toolMain.ImageScalingSize = settings.LargeIcons ? new Size(32, 32) : new Size(16, 16);
+            // Mono sizes a toolbar by its own height, not by its items, so the height follows the
+            // icons.
+            toolMain.Height = toolMain.ImageScalingSize.Height + 9;
             commander.SetButtonSize(settings.LargeIcons ? ToolButtonSize.Medium : ToolButtonSize.Small);
+            commander.SetChecked("Toolbar", settings.ShowToolbar);
+            commander.SetChecked("Statusbar", settings.ShowStatusbar);
+            commander.SetChecked("LargeIcons", settings.LargeIcons);
             if (logWindow != null)
             {
                 logWindow.ApplySettings();
@@ -620,6 +652,9 @@ namespace Talritix.Onyx5.WinApp
         private ToolStripMenuItem menuView;
         private ToolStripSeparator menuViewSep;
         private ToolStripMenuItem menuViewLog;
+        private ToolStripMenuItem menuViewToolbar;
+        private ToolStripMenuItem menuViewStatusbar;
+        private ToolStripMenuItem menuViewLargeIcons;
         private ToolStripMenuItem menuTools;
         private ToolStripMenuItem menuToolsProcSettings;
         private ToolStripMenuItem menuToolsOptions;
@@ -660,6 +695,9 @@ namespace Talritix.Onyx5.WinApp
             this.menuView = new ToolStripMenuItem();
             this.menuViewSep = new ToolStripSeparator();
             this.menuViewLog = new ToolStripMenuItem();
+            this.menuViewToolbar = new ToolStripMenuItem();
+            this.menuViewStatusbar = new ToolStripMenuItem();
+            this.menuViewLargeIcons = new ToolStripMenuItem();
             this.menuTools = new ToolStripMenuItem();
             this.menuToolsProcSettings = new ToolStripMenuItem();
             this.menuToolsOptions = new ToolStripMenuItem();
@@ -720,7 +758,7 @@ namespace Talritix.Onyx5.WinApp
             //
             // menuView
             //
-            this.menuView.DropDownItems.AddRange(new ToolStripItem[] { this.menuViewSep, this.menuViewLog });
+            this.menuView.DropDownItems.AddRange(new ToolStripItem[] { this.menuViewSep, this.menuViewLog, this.menuViewToolbar, this.menuViewStatusbar, this.menuViewLargeIcons });
             this.menuView.Name = "menuView";
             this.menuView.Text = "&View";
             this.commander.SetCommandName(this.menuViewLog, "Log");
@@ -728,6 +766,18 @@ namespace Talritix.Onyx5.WinApp
             this.commander.SetMenuIconKey(this.menuViewLog, "log");
             this.menuViewLog.Name = "menuViewLog";
             this.menuViewLog.Text = "menuTextLog";
+            this.commander.SetCommandName(this.menuViewToolbar, "Toolbar");
+            this.commander.SetTextKey(this.menuViewToolbar, "menuTextToolbar");
+            this.menuViewToolbar.Name = "menuViewToolbar";
+            this.menuViewToolbar.Text = "menuTextToolbar";
+            this.commander.SetCommandName(this.menuViewStatusbar, "Statusbar");
+            this.commander.SetTextKey(this.menuViewStatusbar, "menuTextStatusbar");
+            this.menuViewStatusbar.Name = "menuViewStatusbar";
+            this.menuViewStatusbar.Text = "menuTextStatusbar";
+            this.commander.SetCommandName(this.menuViewLargeIcons, "LargeIcons");
+            this.commander.SetTextKey(this.menuViewLargeIcons, "menuTextLargeIcons");
+            this.menuViewLargeIcons.Name = "menuViewLargeIcons";
+            this.menuViewLargeIcons.Text = "menuTextLargeIcons";
             //
             // menuTools
             //

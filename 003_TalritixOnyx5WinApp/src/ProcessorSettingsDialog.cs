@@ -97,7 +97,6 @@ namespace Talritix.Onyx5.WinApp
       // btnOK
       //
       this.btnOK.Anchor = ((System.Windows.Forms.AnchorStyles )(System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right));
-      this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
       this.btnOK.Location = new System.Drawing.Point(215, 5);
       this.btnOK.Name = "btnOK";
       this.btnOK.Size = new System.Drawing.Size(75, 25);
@@ -306,6 +305,9 @@ namespace Talritix.Onyx5.WinApp
 		void btnOK_Click(object sender, EventArgs e)
 		{
 		  EndCurrentEditing();
+		  // Set here, after the commit: under Mono a button's DialogResult closes the form (and
+		  // OnClosed cancels the edit) before Click runs.
+		  this.DialogResult = DialogResult.OK;
 		}
 		
 		

@@ -266,14 +266,18 @@ namespace Talritix.Onyx5.Plugin.ExplorerViewer
 
 		private void menuTree_Opening(object sender, CancelEventArgs e)
 		{
+			menuLargeico.Checked=treeCtl.ImageList==imglistTree32;
+			menuSmallico.Checked=treeCtl.ImageList==imglistTree16;
 		}
 
 		private void menuLargeico_Click(object sender, EventArgs e)
 		{
+			treeCtl.ImageList=imglistTree32;
 		}
 
 		private void menuSmallico_Click(object sender, EventArgs e)
 		{
+			treeCtl.ImageList=imglistTree16;
 		}
 
 
@@ -486,7 +490,7 @@ namespace Talritix.Onyx5.Plugin.ExplorerViewer
             // imglistTree32
             // 
             this.imglistTree32.ColorDepth = System.Windows.Forms.ColorDepth.Depth8Bit;
-            this.imglistTree32.ImageSize = new System.Drawing.Size(16, 16);
+            this.imglistTree32.ImageSize = new System.Drawing.Size(32, 32);
             this.imglistTree32.TransparentColor = System.Drawing.Color.Transparent;
             // 
             // detailTitlesCtl

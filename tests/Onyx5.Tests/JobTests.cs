@@ -174,6 +174,119 @@ namespace Onyx5.Tests
 		}
 
 		[Fact]
+		public void ProcessorSettings_OkKeepsTheEdit_SoTheNextSaveWritesNoTagGenerator()
+		{
+			ITagProcessor id3 = Kit.Manager().GetProcessor("ID3");
+			var generator = System.ComponentModel.TypeDescriptor.GetProperties(id3.Options)["SaveTagGeneratorFrame"];
+			Kit.UI(() => {
+				Kit.When<ProcessorSettingsDialog>(d => true, d => {
+					ComboBox drop = Kit.Ctl<ComboBox>(d, "dropProcessor");
+					drop.SelectedIndex = drop.Items.Cast<object>().ToList().FindIndex(i => i.ToString().StartsWith("ID3"));
+					generator.SetValue(id3.Options, false);
+					Kit.RaiseEdited(d);
+					Kit.Ctl<Button>(d, "btnOK").PerformClick();
+				});
+				Assert.Equal(DialogResult.OK, new ProcessorSettingsDialog(Kit.Manager()).ShowDialog());
+			});
+			string f = Kit.Mp3(Path.Combine(Kit.NewFolder("gen"), "g.mp3"), "TIT2", "T");
+			id3.Update(id3.OpenParse(f, true));
+			id3.Close();
+			generator.SetValue(id3.Options, true);
+			Assert.DoesNotContain("TagGenerator", File.ReadAllText(f));
+		}
+
+		[Fact]
+		public void OpenAdvanced_KeepsItsPatterns_ForThePlainOpenAndTheNextStart()
+		{
+			string music = Kit.MusicFolder();
+			Kit.UI(() => {
+				AppWindow w = new AppWindow();
+				w.Show();
+				Kit.When<OpenAdvancedDialog>(d => true, d => {
+					Kit.Ctl<TextBox>(d, "textFolder").Text = music;
+					Kit.Ctl<ComboBox>(d, "dropPatternType").SelectedIndex = (int)OpenPatternMatching.Simple;
+					Kit.Ctl<TextBox>(d, "textAddPattern").Text = "a*";
+					Kit.Ctl<Button>(d, "btnPattAdd").PerformClick();
+					Kit.Ctl<Button>(d, "btnOK").PerformClick();
+				});
+				((ToolStripMenuItem)Kit.Field(w, "menuFileOpenAdvanced")).PerformClick();
+				Kit.Mp3(Path.Combine(music, "a3.mp3"), "TIT2", "Three");
+				Kit.When<Form>(d => d.Text == "Browse For Folder", d => d.AcceptButton.PerformClick());
+				((ToolStripMenuItem)Kit.Field(w, "menuFileOpen")).PerformClick();
+				string status = ((ToolStripStatusLabel)Kit.Field(w, "statusMessage")).Text;
+				// What the next start reads; then the settings go back to none for the other tests.
+				AppSettings saved = new AppSettings();
+				saved.Load(ComData.UniqueInfo.GetUniqueFile("onyx5.xml", true));
+				ComData.Settings.OpenPatterns = null;
+				ComData.Settings.Matching = OpenPatternMatching.None;
+				w.Close();
+				Assert.Equal("3 files opened from " + music, status);
+				Assert.Equal(new[] { "a*" }, saved.OpenPatterns);
+				Assert.Equal(OpenPatternMatching.Simple, saved.Matching);
+			});
+		}
+
+		static void ToggleView(AppWindow w)
+		{
+			foreach (string item in new[] { "menuViewToolbar", "menuViewStatusbar", "menuViewLargeIcons" })
+				((ToolStripMenuItem)Kit.Field(w, item)).PerformClick();
+		}
+
+		[Fact]
+		public void View_ToolbarStatusBarAndLargeIcons_SwitchAtOnce_AndAreKeptForTheNextStart()
+		{
+			int large = 0;
+			Kit.UI(() => {
+				AppWindow w = new AppWindow();
+				w.Show();
+				ToolStrip bar = (ToolStrip)Kit.Field(w, "toolMain");
+				int small = bar.Height;
+				try {
+					ToggleView(w);
+					large = bar.Height;
+					Assert.True(large > small);
+					Assert.False(bar.Visible || ((StatusStrip)Kit.Field(w, "statusMain")).Visible);
+					Assert.True(((ToolStripMenuItem)Kit.Field(w, "menuViewLargeIcons")).Checked);
+				} finally { w.Close(); }
+			});
+			Kit.UI(() => {
+				AppWindow w = new AppWindow();
+				w.Show();
+				ToolStrip bar = (ToolStrip)Kit.Field(w, "toolMain");
+				try {
+					Assert.Equal(large, bar.Height);
+					Assert.False(bar.Visible || ((StatusStrip)Kit.Field(w, "statusMain")).Visible);
+					Assert.False(((ToolStripMenuItem)Kit.Field(w, "menuViewToolbar")).Checked);
+				} finally { ToggleView(w); w.Close(); }
+			});
+		}
+
+		[Fact]
+		public void Explorer_TreeMenuShowsAndSwitchesTheIconSize()
+		{
+			Kit.UI(() => {
+				ExplorerViewer explorer = new ExplorerViewer();
+				Form host = new Form();
+				explorer.Dock = DockStyle.Fill;
+				host.Controls.Add(explorer);
+				host.Show();
+				explorer.DisplayScanResults(null);
+				TreeView tree = Kit.Ctl<TreeView>(explorer, "treeCtl");
+				ContextMenuStrip menu = tree.ContextMenuStrip;
+				int small = tree.Nodes[0].Bounds.Height;
+				menu.Show(tree, Point.Empty);
+				Assert.True(((ToolStripMenuItem)menu.Items[1]).Checked);
+				menu.Items[0].PerformClick();
+				Assert.True(tree.Nodes[0].Bounds.Height >= 32);
+				menu.Show(tree, Point.Empty);
+				Assert.True(((ToolStripMenuItem)menu.Items[0]).Checked && !((ToolStripMenuItem)menu.Items[1]).Checked);
+				menu.Items[1].PerformClick();
+				Assert.Equal(small, tree.Nodes[0].Bounds.Height);
+				host.Close();
+			});
+		}
+
+		[Fact]
 		public void LogWindow_ShowsBufferedAndNewLines_CopiesAndClears()
 		{
 			if (ComData.Settings == null) ComData.Settings = new AppSettings();
