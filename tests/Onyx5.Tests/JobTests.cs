@@ -189,7 +189,7 @@ namespace Onyx5.Tests
 				});
 				Assert.Equal(DialogResult.OK, new ProcessorSettingsDialog(Kit.Manager()).ShowDialog());
 			});
-			string f = Kit.Mp3(Path.Combine(Kit.NewFolder("gen"), "g.mp3"), "TIT2", "T");
+			string f = Mp3.Save(Path.Combine(Kit.NewFolder("gen"), "g.mp3"), Mp3.Texts("TIT2", "T"));
 			id3.Update(id3.OpenParse(f, true));
 			id3.Close();
 			generator.SetValue(id3.Options, true);
@@ -211,7 +211,7 @@ namespace Onyx5.Tests
 					Kit.Ctl<Button>(d, "btnOK").PerformClick();
 				});
 				((ToolStripMenuItem)Kit.Field(w, "menuFileOpenAdvanced")).PerformClick();
-				Kit.Mp3(Path.Combine(music, "a3.mp3"), "TIT2", "Three");
+				Mp3.Save(Path.Combine(music, "a3.mp3"), Mp3.Texts("TIT2", "Three"));
 				Kit.When<Form>(d => d.Text == "Browse For Folder", d => d.AcceptButton.PerformClick());
 				((ToolStripMenuItem)Kit.Field(w, "menuFileOpen")).PerformClick();
 				string status = ((ToolStripStatusLabel)Kit.Field(w, "statusMessage")).Text;
