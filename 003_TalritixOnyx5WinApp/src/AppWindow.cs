@@ -372,13 +372,13 @@ namespace Talritix.Onyx5.WinApp
         {
             OpenParameters openParams = MakeOpenParameters(LastFolder());
             OpenAdvancedDialog dlg = new OpenAdvancedDialog(openParams);
-            if (dlg.ShowDialog(this) == DialogResult.OK)
+            if (dlg.ShowDialog(this) == DialogResult.OK && OpenFolder(openParams))
             {
-                // Only the patterns and their matching are kept; the rest holds for this open.
+                // Only the patterns and their matching are kept, once the open succeeded; the rest
+                // holds for this open.
                 ComData.Settings.OpenPatterns = openParams.Patterns;
                 ComData.Settings.Matching = openParams.Matching;
                 ComData.BroadcastSettingsChanged();
-                OpenFolder(openParams);
             }
         }
 
@@ -488,12 +488,12 @@ namespace Talritix.Onyx5.WinApp
         }
 
         //------------------------------------------------------------------
-        private void OpenFolder(OpenParameters openParams)
+        private bool OpenFolder(OpenParameters openParams)
         {
             OpenDialog dlg = new OpenDialog(ComData.Manager, openParams);
             if (dlg.ShowDialog(this) != DialogResult.OK)
             {
-                return;
+                return false;
             }
 
             result = dlg.Result;
@@ -506,6 +506,7 @@ namespace Talritix.Onyx5.WinApp
             Text = string.Format("{0} - {1}", Application.ProductName, openParams.FolderName);
             statusMessage.Text = string.Format("{0} files opened from {1}", result.Count, openParams.FolderName);
             SetControls();
+            return true;
         }
 
         //------------------------------------------------------------------

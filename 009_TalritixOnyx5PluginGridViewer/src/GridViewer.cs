@@ -1768,6 +1768,8 @@ namespace Talritix.Onyx5.Plugin.GridViewer
         /// <param name="rowIndex">row index of the of item in the set</param>
         private void EditRowData(int rowIndex)
         {
+            // A cell edit still open would be committed over the row editor's values.
+            gridFiles.EndEdit();
             editRowIndex = rowIndex;
             editOpenID = (int)gridFiles.Rows[rowIndex].Cells["OpenID"].Value;
             editRow = result.Scanset.tblOpen.FindByOpenID(editOpenID);
@@ -2177,7 +2179,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
             if (errTxt == lastCellError) return;
             lastCellError = errTxt;
 
-            GuiUtils.Popup(this, 100, MessageBoxIcon.Exclamation, errTxt);
+            GuiUtils.Popup(this, 100, MessageBoxIcon.Exclamation, "{0}", errTxt);
         }
 
         /// <summary>
@@ -2195,8 +2197,10 @@ namespace Talritix.Onyx5.Plugin.GridViewer
             SizeF origsize = g.MeasureString("MWIjpy", gridFiles.Font);
             SizeF newsize = g.MeasureString("MWIjpy", f);
 
-            // Change the gridview font here so it propagates
+            // Change the gridview font here so it propagates; Mono takes the cells' font from
+            // the grid only once, so the cell style gets it too
             gridFiles.Font = f;
+            gridFiles.DefaultCellStyle.Font = f;
 
             // Change the row heights and grid view font
             int newRowHeight = (int)Math.Ceiling(newsize.Height);

@@ -193,6 +193,7 @@ namespace Grid.Tests
 					fx.Command("Font", fx.Cell(0, "TagTitle"));
 				picked = GridFixture.Get<FontDialog>(fx.Viewer, "dlgFont").Font.Size;
 				Assert.Equal(picked, fx.Grid.Font.Size);
+				Assert.Equal(picked, fx.Grid.DefaultCellStyle.Font.Size);
 			}
 			// a new viewer takes the font from gridview.xml
 			using (var fx = new GridFixture())
@@ -256,12 +257,18 @@ namespace Grid.Tests
 		{
 			using (var fx = new GridFixture())
 			{
+				// a double-click also opens the cell's own edit under Mono
+				fx.Grid.CurrentCell = fx.Cell(1, "TagTitle");
+				fx.Grid.BeginEdit(true);
 				using (new OnDialog(f =>
 				{
+					GridFixture.Get<TextBox>(f, "textTitle").Text = "Title Edited";
 					GridFixture.Get<TextBox>(f, "textAlbum").Text = "Row Edited";
 					GridFixture.Get<Button>(f, "btnOK").PerformClick();
 				}))
 					fx.Command("Rowedit", fx.Cell(1, "TagTitle"));
+				fx.Grid.EndEdit();
+				Assert.Equal("Title Edited", fx.Cell(1, "TagTitle").Value);
 				Assert.Equal("Row Edited", fx.Cell(1, "TagAlbum").Value);
 				Assert.Equal(1, fx.Viewer.DirtyCount);
 			}
@@ -334,7 +341,7 @@ namespace Grid.Tests
 			using (var fx = new GridFixture())
 			{
 				string[] cols = { "TagYear", "TagTrack", "FileName", "FileName", "FileName" };
-				string[] bad = { "20x4", "abc", "", Path.Combine(fx.Folder, "sub", "a.mp3"), (string)fx.Cell(1, "FileName").Value };
+				string[] bad = { "20{4", "abc", "", Path.Combine(fx.Folder, "sub", "a.mp3"), (string)fx.Cell(1, "FileName").Value };
 				for (int i = 0; i < bad.Length; i++)
 				{
 					object old = fx.Cell(0, cols[i]).Value;

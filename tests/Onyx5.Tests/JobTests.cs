@@ -25,10 +25,15 @@ namespace Onyx5.Tests
 			return (ExplorerViewer)Kit.Ctl<Control>(w, "ExplorerViewer");
 		}
 
-		static void OpenAdvanced(AppWindow w, string folder)
+		static void OpenAdvanced(AppWindow w, string folder, OpenPatternMatching matching = OpenPatternMatching.None, string pattern = null)
 		{
 			Kit.When<OpenAdvancedDialog>(d => true, d => {
 				Kit.Ctl<TextBox>(d, "textFolder").Text = folder;
+				if (pattern != null) {
+					Kit.Ctl<ComboBox>(d, "dropPatternType").SelectedIndex = (int)matching;
+					Kit.Ctl<TextBox>(d, "textAddPattern").Text = pattern;
+					Kit.Ctl<Button>(d, "btnPattAdd").PerformClick();
+				}
 				Kit.Ctl<Button>(d, "btnOK").PerformClick();
 			});
 			((ToolStripMenuItem)Kit.Field(w, "menuFileOpenAdvanced")).PerformClick();
@@ -203,14 +208,10 @@ namespace Onyx5.Tests
 			Kit.UI(() => {
 				AppWindow w = new AppWindow();
 				w.Show();
-				Kit.When<OpenAdvancedDialog>(d => true, d => {
-					Kit.Ctl<TextBox>(d, "textFolder").Text = music;
-					Kit.Ctl<ComboBox>(d, "dropPatternType").SelectedIndex = (int)OpenPatternMatching.Simple;
-					Kit.Ctl<TextBox>(d, "textAddPattern").Text = "a*";
-					Kit.Ctl<Button>(d, "btnPattAdd").PerformClick();
-					Kit.Ctl<Button>(d, "btnOK").PerformClick();
-				});
-				((ToolStripMenuItem)Kit.Field(w, "menuFileOpenAdvanced")).PerformClick();
+				// a bad pattern fails the open and is not kept for the next one
+				Kit.When<Form>(d => d.GetType().Name == "MessageBoxForm", d => d.AcceptButton.PerformClick());
+				OpenAdvanced(w, music, OpenPatternMatching.Regex, "([");
+				OpenAdvanced(w, music, OpenPatternMatching.Simple, "a*");
 				Mp3.Save(Path.Combine(music, "a3.mp3"), Mp3.Texts("TIT2", "Three"));
 				Kit.When<Form>(d => d.Text == "Browse For Folder", d => d.AcceptButton.PerformClick());
 				((ToolStripMenuItem)Kit.Field(w, "menuFileOpen")).PerformClick();
