@@ -54,10 +54,16 @@ namespace Talritix.NTag {
 				// A slice already present by == is rejected and the map is not rebuilt.
 				if (slice == slices[i]) return false;
 			}
+			List<FileMapSlice> before = new List<FileMapSlice>(slices);
 			slices.Add(slice);
-			// Throws while FileSize is still -1, by which point the slice has already been added;
-			// set FileSize before adding slices.
-			this.AdjustMap();
+			// Throws while FileSize is still -1, so set FileSize before adding slices. A slice that
+			// makes the map throw is taken back out, and the map is left as it was.
+			try {
+				this.AdjustMap();
+			} catch (NTagException) {
+				slices = before;
+				throw;
+			}
 			return true;
 		}
 

@@ -587,8 +587,9 @@ namespace Talritix.NTag
 							try {
 								// Only TypeLoadException is caught around creation and startup.
 								// Any other exception from the constructor or StartupProcessor
-								// leaves this method, and processors stays null, so the manager
-								// still reports itself as not started.
+								// leaves this method once the processors already started are shut
+								// down, and processors stays null, so the manager still reports
+								// itself as not started.
 								ITagProcessor proc = (ITagProcessor) Activator.CreateInstance(types[t]);
 
 								TagLogger.Trace(this, "Loaded processor {0} from {1}", types[t].Name, dlls[a].FullName);
@@ -612,9 +613,15 @@ namespace Talritix.NTag
 				} catch (TypeLoadException tl) {
 					TagLogger.Error(this, tl,
 						NTagCommon.GetString("ProcessorTypeLoadFail", dlls[a].FullName));
+				} catch (ReflectionTypeLoadException rtl) {
+					TagLogger.Error(this, rtl,
+						NTagCommon.GetString("ProcessorTypeLoadFail", dlls[a].FullName));
 				} catch (System.Security.SecurityException sec) {
 					TagLogger.Error(this, sec,
 						NTagCommon.GetString("ProcessorLoadFailSecurity", dlls[a].FullName));
+				} catch (Exception) {
+					foreach (ITagProcessor started in procs) started.ShutdownProcessor();
+					throw;
 				}
 			}
 
@@ -700,8 +707,8 @@ namespace Talritix.NTag
 			if (string.IsNullOrEmpty(s))
 				return 0;
 
-			// Only exactly four ASCII-style digits pass, so values like "99" or "2004-01" give -1.
-			if (!Regex.Match(s, "^\\d\\d\\d\\d$").Success)
+			// Only exactly four ASCII digits pass, so values like "99" or "2004-01" give -1.
+			if (!Regex.Match(s, "^[0-9][0-9][0-9][0-9]$").Success)
 				return -1;
 
 			int year = int.Parse(s, System.Globalization.NumberFormatInfo.InvariantInfo);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
+using System.Linq;
 
 
 namespace Talritix.NTag
@@ -527,9 +528,9 @@ namespace Talritix.NTag
             }
             else 
 			{
-                // Equality is decided by comparing hash codes alone, so two distinct items whose
-                // hashes collide compare equal.
-                return this.GetHashCode() == obj.GetHashCode();
+                // Equal items have the same key and the same names in the same order.
+                OneManyItem other = (OneManyItem) obj;
+                return key == other.key && nameList.SequenceEqual(other.nameList);
 			}
         }
 

@@ -65,15 +65,15 @@ namespace Talritix.NTag {
 				return;
 			}
 			// Any other Image is copied into a new Bitmap before conversion.
-			SetImage(new Bitmap(img));
+			using (Bitmap copy = new Bitmap(img)) SetImage(copy);
 		}
 
 		public void SetImage (string filename) {
 			// The image is turned into bytes inside SetImage, before the stream is closed; the
 			// file itself is read completely first.
-			MemoryStream ms = new MemoryStream(File.ReadAllBytes(filename));
-			SetImage(new Bitmap(ms));
-			ms.Close();
+			using (MemoryStream ms = new MemoryStream(File.ReadAllBytes(filename)))
+			using (Bitmap bmp = new Bitmap(ms))
+				SetImage(bmp);
 		}
 
 		[FrameData]

@@ -49,6 +49,7 @@ namespace Talritix.NTag
 		public XmlOptionBase()
 		{
 			sb = new StringBuilder();
+			adhocs = new Dictionary<string, object>();
 		}
 
 		/// <summary>
@@ -79,8 +80,7 @@ namespace Talritix.NTag
 				ro += data[n].ReadOnly ? 1 : 0;
 				hide += data[n].Hidden ? 1 : 0;
 			}
-			// When baggage or adhocs have never been created, the word "null" is printed in place
-			// of a count.
+			// When baggage has never been created, the word "null" is printed in place of its count.
 			return StringForm("{0}[total:{1},ReadOnly:{2},Hidden:{3},Baggage:{4},Adhoc:{5}]", GetType().Name, data.Length, ro,hide,baggage == null ? NullAttrName : baggage.Count.ToString(), adhocs == null ? NullAttrName : adhocs.Count.ToString()  );
 		}
 
@@ -310,8 +310,7 @@ namespace Talritix.NTag
 		/// <param name="data">Item value, can be null</param>
 		public void Put( string key, object data )
 		{
-			// Throws NullReferenceException until Load has created the dictionary. A null key
-			// throws from the dictionary.
+			// A null key throws from the dictionary.
 			adhocs[key] = data;
 		}
 

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using Talritix.NTag;
 using Xunit;
 
@@ -131,6 +132,25 @@ namespace Core.Tests
 			Assert.Equal("No tag processors were found", Assert.Throws<NTagException>(() => m.Startup()).Message);
 			Assert.False(m.Started);
 		}
+
+		[Fact]
+		public void AssemblyWithUnloadableTypeIsSkipped()
+		{
+			// Talritix.Broken.dll holds a type whose base class lives in Gone.dll, which is never saved.
+			string dir = Path.Combine(f.Root, "broken");
+			Directory.CreateDirectory(dir);
+			File.Copy(Path.Combine(f.Plugins, "Talritix.NTag.Processor.Lyrics.dll"), Path.Combine(dir, "Talritix.NTag.Processor.Lyrics.dll"));
+			AssemblyBuilder gone = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName("Gone"), AssemblyBuilderAccess.Save, dir);
+			Type baseType = gone.DefineDynamicModule("Gone.dll").DefineType("Gone", TypeAttributes.Public).CreateType();
+			AssemblyBuilder broken = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName("Talritix.Broken"), AssemblyBuilderAccess.Save, dir);
+			broken.DefineDynamicModule("Talritix.Broken.dll").DefineType("Broken", TypeAttributes.Public, baseType).CreateType();
+			broken.Save("Talritix.Broken.dll");
+
+			ProcessorManager m = new ProcessorManager(new ProcessorOptions { PluginFolder = dir });
+			m.Startup();
+			Assert.Equal("Lyrics", Assert.Single(m.GetProcessors()).Name);
+			m.Shutdown();
+		}
 	}
 
 	public class FrameRules
@@ -258,6 +278,21 @@ namespace Core.Tests
 			Assert.Equal(17, g.GetLowestStandardGenre());
 		}
 
+	}
+
+	public class OptionRules
+	{
+		class Opts : XmlOptionBase { }
+
+		[Fact]
+		public void AdhocsWorkBeforeLoad()
+		{
+			Opts o = new Opts();
+			Assert.Null(o.Get("k"));
+			Assert.Equal(3, o.GetInt("n", 3));
+			o.Put("k", "v");
+			Assert.Equal("v", o.Get("k"));
+		}
 	}
 
 	public class FileMapRules
