@@ -177,7 +177,7 @@ namespace Talritix.NTag
 			if(string.IsNullOrEmpty(s)) return TrackNumParseFormat.Empty;
 			// Only 1–99 is accepted. "0" and "00" match the pattern but fail the range check, and
 			// three digits never match.
-			Match m = Regex.Match(s, @"^(\d{1,2})$");
+			Match m = Regex.Match(s, @"^([0-9]{1,2})$");
 			if(m.Success)
 			{
 				int trackNumber= int.Parse(m.Groups[1].Value,NumberFormatInfo.InvariantInfo);
@@ -189,7 +189,7 @@ namespace Talritix.NTag
 			}
 			else
 			{
-				m = Regex.Match(s, @"^(\d{1,2})/(\d{1,2})$");
+				m = Regex.Match(s, @"^([0-9]{1,2})/([0-9]{1,2})$");
 				if(m.Success)
 				{
 					int trackNumber = int.Parse(m.Groups[1].Value,NumberFormatInfo.InvariantInfo);
