@@ -205,7 +205,9 @@ namespace Talritix.NTag.FramesManager
 				}
 
 				if( item.Key is NumericUpDown )
-					((NumericUpDown)item.Key).ValueChanged -= new EventHandler(Trap_BindChange1);
+				{	((NumericUpDown)item.Key).ValueChanged -= new EventHandler(Trap_BindChange1);
+					((NumericUpDown)item.Key).KeyPress -= new KeyPressEventHandler(spin_KeyPress);
+				}
 
 				if( item.Key is DateTimePicker )
 					((DateTimePicker)item.Key).ValueChanged -= new EventHandler(Trap_BindChange1);
@@ -310,12 +312,14 @@ namespace Talritix.NTag.FramesManager
 		
 		protected Icon GetIconMedium(string name)
 		{
-			return new Icon((Icon)resman.GetObject(name), 32, 32);
+			using( Icon source = (Icon)resman.GetObject(name) )
+				return new Icon(source, 32, 32);
 		}
 		
 		protected Icon GetIconSmall(string name)
 		{
-			return new Icon((Icon)resman.GetObject(name), 16, 16);
+			using( Icon source = (Icon)resman.GetObject(name) )
+				return new Icon(source, 16, 16);
 		}
 		
 		

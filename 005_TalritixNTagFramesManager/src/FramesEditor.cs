@@ -20,7 +20,7 @@ namespace Talritix.NTag.FramesManager {
 		FrameID startFrameID;
 		int loadHash;
 
-		Dictionary<Type, IFrameEditor> editors = null;
+		Dictionary<Type, IFrameEditor> editors = new Dictionary<Type, IFrameEditor>();
 		IFrameEditor activeEditor;
 
 		private System.ComponentModel.IContainer components = null;
@@ -32,11 +32,8 @@ namespace Talritix.NTag.FramesManager {
 		protected override void OnCreateControl() {
 			base.OnCreateControl();
 
-			// Created here rather than in the constructor, so EditTag and selection events must
-			// come after the control has been created or editors is still null.
-			editors = new Dictionary<Type, IFrameEditor>();
-
-			DisplayNonEditMessage("Loading...");
+			// EditTag may come before the control is created; what it shows then stays.
+			if (parsedata == null) DisplayNonEditMessage("Loading...");
 		}
 
 		public bool IsDirty {
@@ -189,7 +186,7 @@ namespace Talritix.NTag.FramesManager {
 		}
 
 		private void btnListAdd_Click(object sender, EventArgs e) {
-			FramePicker fpg = new FramePicker();
+			using (FramePicker fpg = new FramePicker())
 			if (fpg.ShowDialog(this) == DialogResult.OK) {
 				FrameID id = fpg.SelectedFrameID;
 

@@ -48,9 +48,15 @@ namespace Talritix.NTag.FramesManager
 			gframe = (GenresFrame)frame;
 			int[] frame_genres = gframe.Genres;
 			
-			// Setting Text raises textRefine_TextChanged, so loading the frame also writes back
-			// and sends FrameChanged.
+			// While activating, the handlers that write back and send FrameChanged do nothing, so
+			// loading the frame leaves it as it is. The previous frame's marks and genres go first.
+			activating = true;
 			textRefine.Text = gframe.Refinement;
+			chkRemix.Checked = false;
+			chkCover.Checked = false;
+			for( int j = 0; j < ds.tblPick.Count; ++j)
+				ds.tblPick[j].GenreSelected = false;
+			ds.tblPick.AcceptChanges();
 			
 			for( int i = 0; i < frame_genres.Length; ++i)
 			{
@@ -79,6 +85,7 @@ namespace Talritix.NTag.FramesManager
 					// if not listed in available list linear search; not found do nothing
 				}
 			}
+			activating = false;
 			
 			SetControls();
 			SetTitles();
@@ -92,12 +99,14 @@ namespace Talritix.NTag.FramesManager
 		
 		void textRefine_TextChanged(object sender, EventArgs e)
 		{
+			if( activating ) return;
 			gframe.Refinement = String.IsNullOrEmpty(textRefine.Text) ? null : textRefine.Text;
 			FrameChange();
 		}
 
 		void chkRemix_CheckedChanged(object sender, EventArgs e)
 		{
+			if( activating ) return;
 			if( chkRemix.Checked )
 				gframe.AddGenre((GenreID)(-1));
 			else
@@ -109,6 +118,7 @@ namespace Talritix.NTag.FramesManager
 		
 		void chkCover_CheckedChanged(object sender, EventArgs e)
 		{
+			if( activating ) return;
 			if( chkCover.Checked )
 				gframe.AddGenre((GenreID)(-2));
 			else
@@ -214,6 +224,7 @@ namespace Talritix.NTag.FramesManager
 		#region Windows Forms Designer Code
 		
 		GenresFrame gframe;
+		bool activating;
 		GenrePickDS ds;
 		DataView viewSel;
 		DataView viewAvail;

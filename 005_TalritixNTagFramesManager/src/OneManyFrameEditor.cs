@@ -296,7 +296,8 @@ namespace Talritix.NTag.FramesManager
 			config = GetConfig();
 			labelTitle.Text = config.title;
 			// The image list is rebuilt on each activation from the current config's icons, in
-			// PicIndex order.
+			// PicIndex order; the previous list is disposed first.
+			imagesCtl.Dispose();
 			imagesCtl = new ImageList();
 			imagesCtl.ImageSize = new System.Drawing.Size(32, 32);
 			imagesCtl.Images.Add(config.parentIconClosed.ToBitmap());

@@ -445,8 +445,10 @@ namespace Talritix.NTag.FramesManager
 			catch (Exception ex)
 			{
 				// not a valid image
-				ShowNothing();
-				// Any failure, from the dialog to SetImage, clears the display before reporting.
+				ShowFramePic();
+				SetControls();
+				// Any failure, from the dialog to SetImage, leaves the frame as it was, so its
+				// picture is shown again before reporting.
 				PopError("The data cannot be converted into an image.", ex);
 			}
 		}

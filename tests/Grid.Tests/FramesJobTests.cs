@@ -171,6 +171,87 @@ namespace Grid.Tests
 		}
 
 		[Fact]
+		public void ATagLoadedBeforeTheEditorIsCreatedStaysShown()
+		{
+			using (var fx = new GridFixture(1))
+			using (var host = new Form())
+			using (var ed = new FramesEditor())
+			{
+				ParseResults r = fx.Parse((string)fx.Cell(0, "FileName").Value);
+				foreach (IMetaFrame frame in r.Tag.Frames.GetFrames()) r.Tag.Frames.Remove(frame);
+				host.Controls.Add(ed);
+				ed.EditTag(fx.Manager, r, FrameID.Title);
+				host.Show();
+				GridFixture.Pump();
+				Assert.Equal("No frames exist", GridFixture.Get<Label>(ed, "labelTemp").Text);
+			}
+		}
+
+		class SpinEditor : FrameEditorBase
+		{
+			public readonly NumericUpDown Spin = new NumericUpDown();
+			public int Number { get; set; }
+			public int Changes;
+			public void Bind() { CleanBindings(); SetBinding(Spin, "Value", this, "Number"); }
+			protected override void OnBindChange(Control ctl, BindItem bind) { Changes++; }
+		}
+
+		[Fact]
+		public void AnEditorShowingTheNextFrameKeepsNothingOfTheLast()
+		{
+			var remixed = (GenresFrame)Talritix.NTag.Frames.CreateFrameForID(FrameID.Genre);
+			remixed.AddGenre(17);
+			remixed.AddGenre(-1);
+			var blues = (GenresFrame)Talritix.NTag.Frames.CreateFrameForID(FrameID.Genre);
+			blues.AddGenre(0);
+			using (var host = new Form())
+			using (var ed = new GenresFrameEditor())
+			using (var spin = new SpinEditor())
+			{
+				int changes = 0;
+				ed.FrameChanged += delegate { changes++; };
+				host.Controls.Add(ed);
+				ed.Startup();
+				host.Show();
+				ed.Activate(remixed);
+				ed.Activate(blues);
+				Assert.Equal(0, changes);
+				Assert.False(GridFixture.Get<CheckBox>(ed, "chkRemix").Checked);
+				ListBox sel = GridFixture.Get<ListBox>(ed, "lbSel");
+				Assert.Equal(new[] { "Blues" }, sel.Items.Cast<object>().Select(sel.GetItemText).ToArray());
+				for (int i = 0; i < 3; i++) spin.Bind();
+				GridFixture.Call(spin.Spin, "OnKeyPress", new KeyPressEventArgs('5'));
+				Assert.Equal(1, spin.Changes);
+			}
+		}
+
+		[Fact]
+		public void AFileThatIsNoImageLeavesSaveMatchingThePicture()
+		{
+			using (var fx = new GridFixture(1, true))
+			{
+				string bad = Path.Combine(fx.Folder, "bad.png");
+				File.WriteAllText(bad, "no image");
+				BigEdit(fx, (f, ed) =>
+				{
+					Select(ed, FrameID.Picture);
+					object pic = Active(ed);
+					OnDialog error = null;
+					using (new OnDialog(d =>
+					{
+						GridFixture.Get<ComboBox>(GridFixture.Get<OpenFileDialog>(pic, "loadDlg"), "fileNameComboBox").Text = bad;
+						error = new OnDialog(m => m.Controls.OfType<Button>().First().PerformClick());
+						d.AcceptButton.PerformClick();
+					}))
+						GridFixture.Get<Button>(pic, "btnLoad").PerformClick();
+					error.Dispose();
+					Assert.Equal(GridFixture.Get<PictureBox>(pic, "picboxCtl").Image != null, GridFixture.Get<Button>(pic, "btnSave").Enabled);
+					Click(f, "btnCancel");
+				});
+			}
+		}
+
+		[Fact]
 		public void EscapeOnAYesNoQuestionDeletesAndAddsNothing()
 		{
 			using (var fx = new GridFixture(1))
