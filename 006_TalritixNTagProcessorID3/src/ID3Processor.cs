@@ -284,12 +284,12 @@ namespace Talritix.NTag.Processor.ID3
             if (dataSliceIndex >= slices.Length) return null;
             FileMapSlice slice = slices[dataSliceIndex];
             if (length < 0) length = slice.Length;
-            // offset is subtracted from the capped length, but the read still starts at
-            // slice.Offset. Example: slice length 1000, length -1, offset 200 reads 800 bytes from
-            // the slice start.
+            // offset is subtracted from the capped length, and the read starts offset bytes into
+            // the slice. Example: slice length 1000, length -1, offset 200 reads the last 800 bytes
+            // of the slice.
             int readLen = Math.Min(slice.Length, length) - offset;
             if (readLen < 0) throw new ArgumentOutOfRangeException(string.Format("Cannot copy {0}:{1} from {2} bytes", offset, length, slice.Length));
-            int readcount = Read(slice.Offset, readLen);
+            int readcount = Read(slice.Offset + offset, readLen);
             byte[] output = new byte[readcount];
             // The bytes are copied out because buffer is reused by the next Read.
             System.Buffer.BlockCopy(buffer, 0, output, 0, readcount);
@@ -440,59 +440,65 @@ namespace Talritix.NTag.Processor.ID3
                 string path = Path.Combine(tempName, tempName);
                 Trace(1, "Using temporary file {0}", path);
                 FileStream outStream = new FileStream(path, FileMode.Create, FileAccess.Write, FileShare.None);
-
-                // write the header - in padding size blocks if writing an actual V2 tag
-                if (activeSaveV2Type != V2VersionType.None)
+                int v2Length = 0; // the padded V2 tag written, 0 for none
+                try
                 {
-                    // calculate the greater of 2 blocks or padding rounded up size
-                    double leftOver = (double)newV2.Length / (double)id3com.Options.PaddingSize + 0.5;
-                    int leftOverInt = (int)(id3com.Options.PaddingSize * Math.Ceiling(leftOver));
-                    byte[] paddedbuff = new byte[leftOverInt];
-                    NTagUtils.ZeroBuff(paddedbuff);
-                    Buffer.BlockCopy(newV2, 0, paddedbuff, 0, newV2.Length);
-                    Trace(1, "Writing V2 tag total size 0x{0:x} data size 0x{1:x}", paddedbuff.Length, newV2.Length);
-                    outStream.Write(paddedbuff, 0, paddedbuff.Length);
-                }
-
-                // write the data in 1/2MB chunks
-                if (aslices.Length > 0)
-                {
-                    int files = aslices[0].Length;
-                    // When a V1 tag is stolen, the last 128 audio bytes are left out so the
-                    // appended V1 tag takes their place and the file does not grow.
-                    if (stealV1) files -= TagV1.ID3V1TagLength;
-                    Debug.Assert(files >= 0);
-                    // The audio is copied in 524288-byte chunks followed by a remainder. Example:
-                    // 1,200,000 bytes is 2 full chunks plus 151,424 bytes.
-                    int loops = files / 524288;
-                    int remain = files % 524288;
-                    int offset = aslices[0].Offset;
-                    Trace(1, "Writing data slice original size 0x{0:x} datalen 0x{1:x} BuffSize 0x{2:x} full=0x{3:x} remain=0x{4:x}", aslices[0].Length, files, 524288, loops, remain);
-                    for (int i = 0; i < loops; i++)
+                    // write the header - in padding size blocks if writing an actual V2 tag
+                    if (activeSaveV2Type != V2VersionType.None)
                     {
-                        int readcount = Read(offset, 524288);
-                        Debug.Assert(readcount == 524288);
-                        Trace(1, "- Write 0x{0,8:x8} bytes from 0x{1,8:x8}", 524288, offset);
-                        outStream.Write(buffer, 0, 524288);
-                        offset += 524288;
+                        // calculate the greater of 2 blocks or padding rounded up size
+                        double leftOver = (double)newV2.Length / (double)id3com.Options.PaddingSize + 0.5;
+                        int leftOverInt = (int)(id3com.Options.PaddingSize * Math.Ceiling(leftOver));
+                        byte[] paddedbuff = new byte[leftOverInt];
+                        NTagUtils.ZeroBuff(paddedbuff);
+                        Buffer.BlockCopy(newV2, 0, paddedbuff, 0, newV2.Length);
+                        Trace(1, "Writing V2 tag total size 0x{0:x} data size 0x{1:x}", paddedbuff.Length, newV2.Length);
+                        outStream.Write(paddedbuff, 0, paddedbuff.Length);
+                        v2Length = paddedbuff.Length;
                     }
-                    if (remain > 0)
-                    {
-                        int readcount = Read(offset, remain);
-                        Debug.Assert(readcount == remain);
-                        Trace(1, "- Write 0x{0,8:x8} bytes from 0x{1,8:x8}", remain, offset);
-                        outStream.Write(buffer, 0, remain);
-                    }
-                }
-                if (activeSaveV1)
-                {
-                    if (v1 == null) v1 = new TagV1();
-                    byte[] v1Buffer = v1.GenerateV1BufferFromFrames(results.Tag);
-                    Trace(1, "Writing V1 tag");
-                    outStream.Write(v1Buffer, 0, TagV1.ID3V1TagLength);
-                }
 
-                outStream.Close();
+                    // write the data in 1/2MB chunks
+                    if (aslices.Length > 0)
+                    {
+                        int files = aslices[0].Length;
+                        // When a V1 tag is stolen, the last 128 audio bytes are left out so the
+                        // appended V1 tag takes their place and the file does not grow.
+                        if (stealV1) files -= TagV1.ID3V1TagLength;
+                        Debug.Assert(files >= 0);
+                        // The audio is copied in 524288-byte chunks followed by a remainder. Example:
+                        // 1,200,000 bytes is 2 full chunks plus 151,424 bytes.
+                        int loops = files / 524288;
+                        int remain = files % 524288;
+                        int offset = aslices[0].Offset;
+                        Trace(1, "Writing data slice original size 0x{0:x} datalen 0x{1:x} BuffSize 0x{2:x} full=0x{3:x} remain=0x{4:x}", aslices[0].Length, files, 524288, loops, remain);
+                        for (int i = 0; i < loops; i++)
+                        {
+                            int readcount = Read(offset, 524288);
+                            Debug.Assert(readcount == 524288);
+                            Trace(1, "- Write 0x{0,8:x8} bytes from 0x{1,8:x8}", 524288, offset);
+                            outStream.Write(buffer, 0, 524288);
+                            offset += 524288;
+                        }
+                        if (remain > 0)
+                        {
+                            int readcount = Read(offset, remain);
+                            Debug.Assert(readcount == remain);
+                            Trace(1, "- Write 0x{0,8:x8} bytes from 0x{1,8:x8}", remain, offset);
+                            outStream.Write(buffer, 0, remain);
+                        }
+                    }
+                    if (activeSaveV1)
+                    {
+                        if (v1 == null) v1 = new TagV1();
+                        byte[] v1Buffer = v1.GenerateV1BufferFromFrames(results.Tag);
+                        Trace(1, "Writing V1 tag");
+                        outStream.Write(v1Buffer, 0, TagV1.ID3V1TagLength);
+                    }
+                }
+                finally
+                {
+                    outStream.Close();
+                }
                 Trace(1, "Closing {0}", openFileName);
                 // The source stream must be closed before File.Delete and File.Move, because it
                 // was opened with FileShare.None. It is then reopened so the processor keeps an
@@ -504,9 +510,17 @@ namespace Talritix.NTag.Processor.ID3
                 File.Move(path, openFileName);
                 Trace(1, "Re-opening {0}", openFileName);
                 TagLogger.Info(this, "Updated '{0}' (copy required) V1={1} V2={2} stealV1={3}", openFileName, activeSaveV1, activeSaveV2Type, stealV1);
-                // The map and the has* fields are not rescanned here, so they still describe the
-                // file as it was before the rewrite.
                 InnerFileOpen(openFileName, update);
+                // The map and the has* fields are set to describe the rewritten file, so a further
+                // update on the open file works on its new layout.
+                map = new FileMap();
+                map.FileSize = (int)stream.Length;
+                hasV2 = (v2Length > 0);
+                v2IsFooter = false;
+                hasV1 = activeSaveV1;
+                id3tag.V2TotalSize = v2Length;
+                if (hasV2) map.AddSlice(new FileMapSlice(0, v2Length, SliceType.Tag, "V2-Head"));
+                if (hasV1) map.AddSlice(new FileMapSlice(map.FileSize - TagV1.ID3V1TagLength, TagV1.ID3V1TagLength, SliceType.Tag, "V1"));
             }
             else
             {
@@ -533,6 +547,9 @@ namespace Talritix.NTag.Processor.ID3
                     {
                         v1Offset = aslices[0].Offset + aslices[0].Length - TagV1.ID3V1TagLength;
                         Trace(1, "Writing V1 tag over stolen bytes at 0x{0:x}", v1Offset);
+                        // the stolen bytes are a V1 tag from now on, for a further update
+                        hasV1 = true;
+                        map.AddSlice(new FileMapSlice(v1Offset, TagV1.ID3V1TagLength, SliceType.Tag, "V1"));
                     }
                     else
                     {
@@ -708,11 +725,11 @@ namespace Talritix.NTag.Processor.ID3
 
             // keep looking until the BUFFER length is reached - NOT the specified tagged size
             // note the spec says extended header is "optional"
-            while (true)
+            while (pos < endTagOffset)
             {
-                // Unlike the v2.3/2.4 loop, this loop checks the end only after parsing a frame,
-                // so the first frame is parsed even when the tag is exactly 10 bytes.
-                // CheckFrameLength is the guard against running past the tag end.
+                // The loop condition stops at once for a tag of exactly 10 bytes (no frames); later
+                // the end is checked after parsing each frame. CheckFrameLength is the guard
+                // against running past the tag end.
                 string id3id = NTagUtils.StringFromBytes(buffer, pos, 3);
                 // version 2.2 has a three byte id and 3 byte length
                 int frameLen = NTagUtils.BigBytes3ToInt32(buffer, pos + 3) + 6;
@@ -804,9 +821,9 @@ namespace Talritix.NTag.Processor.ID3
                     }
                 }
 
-                // v2.3/2.4 frame headers are 10 bytes: a 4-byte ID, a 4-byte size read here as
-                // plain big-endian, and 2 flag bytes.
-                int frameLen = NTagUtils.BigBytesToInt32(buffer, pos + 4) + 10;
+                // v2.3/2.4 frame headers are 10 bytes: a 4-byte ID, a 4-byte size (plain
+                // big-endian in v2.3, synch-safe in v2.4), and 2 flag bytes.
+                int frameLen = (id3tag.MajorVer == 4 ? NTagUtils.SizeFromSynchSafe(buffer, pos + 4, 4) : NTagUtils.BigBytesToInt32(buffer, pos + 4)) + 10;
                 CheckFrameLength(id3id, pos, frameLen, 10);
                 ParseFrame(id3id, pos, frameLen, id3tag.Unsynch);
                 pos += frameLen;

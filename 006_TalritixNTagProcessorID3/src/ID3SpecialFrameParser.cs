@@ -332,7 +332,10 @@ namespace Talritix.NTag.Processor.ID3 {
                 return true;
             }
         
-            return true;
+            SendMalformedFrame(
+                "ID3V2.{0} Frame ID '{1}' unparsable track number '{2}' offset 0x{3,4:x4}", 
+                    new object[] { majorVer, id3id, s, offset });
+            return false;
         }
                 
         private int WriteTrackNum(int majorVer, IMetaFrame frame, MemoryStream ms) {
@@ -766,14 +769,16 @@ namespace Talritix.NTag.Processor.ID3 {
             ms.WriteByte((byte)enc);
             for (int b = 0; b < items.Length; b++) {
                 OneManyItem item = items[b];
-                ID3Utils.WriteEncodedString(item.Key, enc, false, true, ms);
-                ms.WriteByte(0);
+                // one encoded string in all: the BOM leads it, and the separators take the width
+                // of a character in the encoding
+                ID3Utils.WriteEncodedString(item.Key, enc, false, b == 0, ms);
+                ID3Utils.WriteEncodedString("\0", enc, false, false, ms);
                 string[] names = item.GetNames();
                 for (int s = 0; s < names.Length; s++) {
-                    if (s > 0) ms.WriteByte(0x2c); // ","
-                    ID3Utils.WriteEncodedString(names[s], enc, false, true, ms);
+                    if (s > 0) ID3Utils.WriteEncodedString(",", enc, false, false, ms);
+                    ID3Utils.WriteEncodedString(names[s], enc, false, false, ms);
                 }
-                ms.WriteByte(0);
+                ID3Utils.WriteEncodedString("\0", enc, false, false, ms);
             }
             return ms.ToArray();            
         }
@@ -893,7 +898,7 @@ namespace Talritix.NTag.Processor.ID3 {
         public override int WriteID3Frame(int majorVer, IMetaFrame frame, MemoryStream ms) {
             for (int b = 0; b < FrameIDs.GetLength(0); ++b) {
                 SpecItem si = FrameIDs[b];
-                if (si.id == frame.ID && si.ver >= majorVer) {                
+                if (si.id == frame.ID && si.ver == majorVer) {                
                     // set the external
                     frame.ExternalID = si.id3id;
                     
@@ -953,7 +958,7 @@ namespace Talritix.NTag.Processor.ID3 {
             
             // 5   "(21)"                 Numeric string inside parenthesis.
             // 7   "(26)(53)(34)Fusion"   Several numeric strings inside parenthesis, maybe followed by refinement.
-            m = Regex.Match(s, @"^((\((?:\d+|RX|CR)\))*)(.*)$", RegexOptions.None);
+            m = Regex.Match(s, @"^((\((?:\d+|RX|CR)\))*)([^\x00]*)$", RegexOptions.None);
             if (m.Success == true && m.Groups.Count == 4) {
                 if (m.Groups[3].Value.Length > 0) f.Refinement = m.Groups[3].Value;
                 
@@ -1056,7 +1061,7 @@ namespace Talritix.NTag.Processor.ID3 {
             
             if (s.Length > 0) {
                 try {
-                    f.Price = Decimal.Parse(s);
+                    f.Price = Decimal.Parse(s, NumberFormatInfo.InvariantInfo);
                 } catch (FormatException) {
                     SendMalformedFrame(
                         "ID3V2.{0} Frame ID '{1}' bad price string '{2}' offset 0x{3,4:x4}", 
@@ -1398,8 +1403,9 @@ namespace Talritix.NTag.Processor.ID3 {
             
             // write the desc
             if (f.Description != null) ID3Utils.WriteEncodedString(f.Description, fe, false, true, temp);
-            // pad the null
+            // pad the null (two bytes in UTF-16)
             temp.WriteByte(0);
+            if (fe != FrameEncoding.ASCII) temp.WriteByte(0);
             
             byte[] ts = new byte[4];
             for (int b = 0; b < pcs.Length; b++) {
@@ -1408,6 +1414,7 @@ namespace Talritix.NTag.Processor.ID3 {
                 // write the text
                 ID3Utils.WriteEncodedString(sp.Text, fe, false, true, temp);
                 temp.WriteByte(0);
+                if (fe != FrameEncoding.ASCII) temp.WriteByte(0);
                 NTagUtils.Int32ToBigBytes(sp.Time, ts, 0);
                 temp.Write(ts, 0, 4);
             }

@@ -473,7 +473,7 @@ namespace Talritix.NTag.Processor.ID3 {
 		TextXlateItem FindTXItemByFrameID(int majorVer,FrameID frameID) {
             for (int i=0;i<XlateTable.Length;i++) {
 				// Rows are scanned in table order and the first hit is returned.
-				if (XlateTable[i].frameID == frameID && XlateTable[i].ver >= majorVer) {
+				if (XlateTable[i].frameID == frameID && XlateTable[i].ver == majorVer) {
                     return XlateTable[i];
                 }
             }

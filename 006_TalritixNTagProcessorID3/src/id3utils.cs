@@ -268,6 +268,11 @@ namespace Talritix.NTag.Processor.ID3
 						dataLength = data.Length - dataOffset;
 				}
 
+				// The data is compressed by now, so the decompressed size (the first extra field)
+				// is taken from it
+				if(frame.Compressed)
+					NTagUtils.Int32ToBigBytes(DecompressBuffer(data, dataOffset, dataLength).Length, buff, 10);
+
 				// Write in the length of *this frame's*
 				NTagUtils.Int32ToBigBytes(dataLength + extraBytes, buff, 4);
 

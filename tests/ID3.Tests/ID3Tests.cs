@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -173,6 +174,8 @@ namespace ID3.Tests
 			ParseResults r = p.OpenParse(f, true);
 			Assert.True(p.UpdateCopyRequired(r));
 			Assert.True(p.Update(r));
+			// a second update on the still open file works on the file the first one wrote
+			Assert.False(p.Update(r));
 			p.Close();
 
 			byte[] b = File.ReadAllBytes(f);
@@ -183,6 +186,21 @@ namespace ID3.Tests
 			Assert.True(((ID3Tag)r2.Tag).V2Found);
 			Assert.True(((ID3Tag)r2.Tag).V1Found);
 			Assert.Equal("V1only Title", TextOf(r2, FrameID.Title));
+		}
+
+		// the first update writes the V1 tag over the uniform audio end; the second finds it there
+		[Fact]
+		public void Update_Twice_AfterAV1TagTookTheAudioEnd_KeepsTheFileSize()
+		{
+			string f = Write("s.mp3", Cat(V2(3, 1024, F("TIT2", Text("Steal"))), Audio(), new byte[128]));
+			long len = new FileInfo(f).Length;
+			ParseResults r = p.OpenParse(f, true);
+			Assert.False(p.Update(r));
+			Assert.False(p.Update(r));
+			p.Close();
+
+			Assert.Equal(len, new FileInfo(f).Length);
+			Assert.Equal("TAGSteal", Latin1.GetString(File.ReadAllBytes(f), (int)len - 128, 8));
 		}
 
 		[Theory]
@@ -270,8 +288,23 @@ namespace ID3.Tests
 			Assert.Equal(7, First<TrackNumFrame>(r, FrameID.TrackNum).TrackNumber);
 			Assert.Equal(new[] { 13 }, First<GenresFrame>(r, FrameID.Genre).Genres);
 			byte[] v1 = p.GetTagBuffer(1, 1);
+			byte[] audioEnd = p.GetAudioBuffer(0, 200, -1);
 			p.Close();
+			Assert.Equal(Audio().Skip(200).ToArray(), audioEnd);
 			Assert.Equal(V1("V1only Title", "V1 Artist", "V1 Album", "1999", "V1 comment", 7, 13), v1);
+		}
+
+		// v2.4 frame sizes are synch-safe; v2.4 taggers separate genres with nulls
+		[Fact]
+		public void Parse_V24_LongFrameAndNullSeparatedGenres()
+		{
+			byte[] title = Text(new string('x', 200));
+			string f = Write("l.mp3", Cat(V2(4, 16, Cat(L1("TIT2"), SynchSafe(title.Length), B(0, 0), title),
+				F("TPE1", Text("After")), F("TCON", Text("17\0Jazz"))), Audio()));
+			ParseResults r = Parse(f);
+			Assert.Equal(200, TextOf(r, FrameID.Title).Length);
+			Assert.Equal("After", TextOf(r, FrameID.LeadArtist));
+			Assert.Equal(new[] { 8, 17 }, First<GenresFrame>(r, FrameID.Genre).Genres);
 		}
 
 		[Fact]
@@ -337,6 +370,39 @@ namespace ID3.Tests
 			var added = pics.Single(x => x.Type == PictureType.Band);
 			Assert.Equal(("image/jpeg", "\u00dcber \u4e00"), (added.MimeType, added.Description));
 			Assert.Equal(B(0xFF, 0xD8, 0, 1), added.ImageBytes);
+		}
+
+		// credits and synchronised lyrics in UTF-16, and a price read under a comma-decimal culture
+		[Fact]
+		public void SpecialFrames_RoundTrip()
+		{
+			string f = Write("a.mp3", Full(1024));
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				ParseResults r = p.OpenParse(f, true);
+				var credits = new MusicianListFrame();
+				credits.CreateNewItem("Gitarre", new[] { "J\u00fcrgen", "Ann" });
+				credits.CreateNewItem("Drums", new[] { "Bo" });
+				var lyrics = new SynchronizedLyricsFrame { Language = "deu", Description = "\u00dcber" };
+				lyrics.AddPiece(new SyncLyricPiece { Text = "Eins \u4e00", Time = 1000 });
+				lyrics.AddPiece(new SyncLyricPiece { Text = "Zwei", Time = 2000 });
+				r.Tag.Frames.Add(credits);
+				r.Tag.Frames.Add(lyrics);
+				r.Tag.Frames.Add(new OwnershipFrame { CurrencyCode = "USD", Price = 12.50m, Purchased = new DateTime(2020, 1, 2), Seller = "Shop" });
+				p.Update(r);
+				p.Close();
+
+				ParseResults r2 = Parse(f);
+				Assert.Equal(new[] { "Gitarre:J\u00fcrgen,Ann", "Drums:Bo" },
+					First<MusicianListFrame>(r2, FrameID.MusicianCredits).Items.Select(i => i.Key + ":" + string.Join(",", i.GetNames())));
+				var lyrics2 = First<SynchronizedLyricsFrame>(r2, FrameID.LyricsSynch);
+				Assert.Equal("\u00dcber", lyrics2.Description);
+				Assert.Equal(new[] { "Eins \u4e00@1000", "Zwei@2000" }, lyrics2.Pieces.Select(x => x.Text + "@" + x.Time));
+				Assert.Equal(12.50m, First<OwnershipFrame>(r2, FrameID.Ownership).Price);
+			}
+			finally { CultureInfo.CurrentCulture = culture; }
 		}
 
 		[Fact]
