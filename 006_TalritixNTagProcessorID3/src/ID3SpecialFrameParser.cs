@@ -332,6 +332,8 @@ namespace Talritix.NTag.Processor.ID3 {
                 return true;
             }
         
+            // an empty text is no track number; any other form is reported and kept unparsed
+            if (s.Length == 0) return true;
             SendMalformedFrame(
                 "ID3V2.{0} Frame ID '{1}' unparsable track number '{2}' offset 0x{3,4:x4}", 
                     new object[] { majorVer, id3id, s, offset });
