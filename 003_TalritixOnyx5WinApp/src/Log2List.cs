@@ -128,7 +128,7 @@ namespace Talritix.Onyx5.WinApp
 		[Browsable(false)]
 		public int Count
 		{
-			get { return logCount % capacity; }
+			get { return Math.Min( logCount, capacity ); }
 		}
 
 		private ColorThemeName colorTheme;
@@ -246,7 +246,7 @@ namespace Talritix.Onyx5.WinApp
 		/// "14:03:07.042".
 		/// </summary>
 		const string TimeDecimalPattern = ".fff";
-		bool popping;
+		volatile bool popping;
 		bool resizing;
 		Stack<ItemData> stack;
 		ItemData[] items;
@@ -726,6 +726,8 @@ namespace Talritix.Onyx5.WinApp
 			timerPopItems.Stop();
 			ItemData[] array = null;
 			lock( stack ) {
+				// Reset before the drain, so a line logged from here on starts the timer again.
+				popping = false;
 				array = stack.ToArray();
 				stack.Clear();
 			}
@@ -764,8 +766,6 @@ namespace Talritix.Onyx5.WinApp
 			// Selecting the last row scrolls the newest line into view.
 			listCtl.SelectedIndex = listCtl.Items.Count - 1;
 			listCtl.EndUpdate();
-
-			popping = false;
 		}
 
 		private void ForceRedraw()

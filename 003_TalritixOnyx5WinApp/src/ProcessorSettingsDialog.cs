@@ -405,6 +405,7 @@ namespace Talritix.Onyx5.WinApp
         if(currentProcessor != null && currentProcessor.Options != null)
         {
 	       currentProcessor.Options.EndEdit();
+	       SendChanged();
         }        
       }
 

@@ -144,8 +144,9 @@ namespace Talritix.Onyx5.Export
 					results.Tag.Frames.Add(year);
 				}
                 else {
-					// Only the year is replaced; month and day of the existing timestamp are kept.
-					year.Timestamp = new DateTime(yearInt, year.Timestamp.Month, year.Timestamp.Day);
+					// Only the year is replaced; month and day of the existing timestamp are kept,
+					// save that 29 February becomes the 28th in a common year.
+					year.Timestamp = new DateTime(yearInt, year.Timestamp.Month, Math.Min(year.Timestamp.Day, DateTime.DaysInMonth(yearInt, year.Timestamp.Month)));
 				}
 			}
 

@@ -195,8 +195,8 @@ namespace Talritix.Onyx5.Tools.DummyTool
         /// </summary>
         private void SetControls()
         {
-            // Start is enabled only when the typed folder exists.
-            btnStart.Enabled = folderFound;
+            // Start is enabled only when the typed folder exists; Stop stays enabled while busy.
+            btnStart.Enabled = folderFound || worker.IsBusy;
             bool isBusy = worker.IsBusy;
 
             btnClose.Enabled = !isBusy;

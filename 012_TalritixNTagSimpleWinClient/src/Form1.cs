@@ -99,7 +99,7 @@ namespace Talritix.NTag.SimpleWinClient
                     // failed files leave gaps in the sequence.
                     row.LoadSeq = i + 1;
                     row.FileName = files[i].FullName;
-                    row.FileLength = (int)files[i].Length;
+                    row.FileLength = files[i].Length;
 
                     // The processor is closed in the finally block
                     ITagProcessor proc = null;
@@ -162,7 +162,7 @@ namespace Talritix.NTag.SimpleWinClient
                     }
                 }
             }
-            catch (NTagException ex)
+            catch (Exception ex) when (ex is NTagException || ex is IOException || ex is UnauthorizedAccessException)
             {
                 // The grid keeps showing the previous results when a scan fails.
                 data.Dispose();
@@ -312,6 +312,7 @@ namespace Talritix.NTag.SimpleWinClient
         {
             AboutDialog dialog = new AboutDialog();
             dialog.ShowDialog(this);
+            dialog.Dispose();
         }
 
         private void InnerScan()

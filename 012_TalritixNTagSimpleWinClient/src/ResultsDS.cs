@@ -31,7 +31,7 @@ namespace Talritix.NTag.SimpleWinClient
             {
                 Columns.Add("LoadSeq", typeof(int));
                 Columns.Add("FileName", typeof(string));
-                Columns.Add("FileLength", typeof(int));
+                Columns.Add("FileLength", typeof(long));
                 Columns.Add("TagTitle", typeof(string));
                 Columns.Add("TagArtist", typeof(string));
                 Columns.Add("TagAlbum", typeof(string));
@@ -75,7 +75,7 @@ namespace Talritix.NTag.SimpleWinClient
 
             public int LoadSeq { get { return (int)this["LoadSeq"]; } set { this["LoadSeq"] = value; } }
             public string FileName { get { return (string)this["FileName"]; } set { this["FileName"] = value; } }
-            public int FileLength { get { return (int)this["FileLength"]; } set { this["FileLength"] = value; } }
+            public long FileLength { get { return (long)this["FileLength"]; } set { this["FileLength"] = value; } }
             public string TagTitle { get { return (string)this["TagTitle"]; } set { this["TagTitle"] = value; } }
             public string TagArtist { get { return (string)this["TagArtist"]; } set { this["TagArtist"] = value; } }
             public string TagAlbum { get { return (string)this["TagAlbum"]; } set { this["TagAlbum"] = value; } }

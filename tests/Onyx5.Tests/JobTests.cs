@@ -305,6 +305,25 @@ namespace Onyx5.Tests
 				Assert.Contains("while open", GuiUtils.GetClipboardText());
 				list.ClearLog();
 				Assert.Equal("", list.GetLinesAsText());
+
+				// a line a worker logs while the list takes in the last batch still shows
+				ListBox lb = (ListBox)Kit.Field(list, "listCtl");
+				EventHandler late = null;
+				late = delegate {
+					lb.SelectedIndexChanged -= late;
+					var t = new System.Threading.Thread(() => list.Info(this, "from a worker"));
+					t.Start();
+					t.Join();
+				};
+				lb.SelectedIndexChanged += late;
+				list.Info(this, "first");
+				Kit.Until(() => list.GetLinesAsText().Contains("from a worker"), 3000);
+
+				// Count is the number of lines held, also once the buffer is full
+				list.Capacity = 10;
+				for (int i = 0; i < 12; i++) list.Info(this, "line {0}", i);
+				Kit.Until(() => list.GetLinesAsText().Contains("line 11"));
+				Assert.Equal(10, list.Count);
 				win.Close();
 			});
 		}

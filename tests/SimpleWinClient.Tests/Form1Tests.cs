@@ -5,6 +5,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using ID3.Tests;
 using Talritix.NTag;
@@ -114,8 +115,11 @@ namespace SimpleWinClient.Tests
             finally { Close(form); }
         }
 
+        [DllImport("libc")] static extern int chmod(string path, int mode);
+        [DllImport("libc")] static extern int seteuid(int uid);
+
         [Fact]
-        public void ScanOfMissingFolderIsReported()
+        public void ScanOfMissingOrUnreadableFolderIsReported()
         {
             var form = Open();
             try
@@ -124,6 +128,16 @@ namespace SimpleWinClient.Tests
                 Modal(() => Call(form, "GenerateTagDataset"), form);
                 Assert.Contains(dialogs, d => d.Contains("gone{0}") && d.Contains("not found"));
                 Assert.Equal("Folder not found", Get<StatusBarPanel>(form, "statpaneInfo").Text);
+
+                // a subfolder the user may not read (as root the scan runs as nobody, to whom it is closed)
+                WriteMp3(Path.Combine(temp, "a.mp3"), "Song");
+                chmod(Path.Combine(temp, "sub"), 0);
+                typeof(Form1).GetField("loadRoot", Any).SetValue(form, temp);
+                bool asNobody = seteuid(65534) == 0;
+                try { Modal(() => Call(form, "GenerateTagDataset"), form); }
+                finally { if (asNobody) seteuid(0); chmod(Path.Combine(temp, "sub"), 0x1ed); }
+                Assert.Contains(dialogs, d => d.Contains("Failed to scan folder") && d.Contains("UnauthorizedAccessException"));
+                Assert.Equal("Scan failed", Get<StatusBarPanel>(form, "statpaneInfo").Text);
             }
             finally { Close(form); }
         }

@@ -32,6 +32,7 @@ namespace ALTATEC.Common
 
 			e.Graphics.FillRectangle(brush,ClientRectangle);
 			brush.Dispose();
+			base.OnPaint(e);
 		}
 
 		private void ForceChange()

@@ -187,7 +187,8 @@ namespace Talritix.Onyx5.UICommon {
 						// throw InvalidCastException.
 						Icon ico=(Icon)resman.GetObject(kvp.Value.menuIconKey);
 						if (ico!=null)
-							((ToolStripMenuItem)kvp.Key).Image=new Icon(ico,16,16).ToBitmap();
+							using (Icon small=new Icon(ico,16,16))
+								((ToolStripMenuItem)kvp.Key).Image=small.ToBitmap();
 					}
 				}
 				if (kvp.Key is SizableToolButton) {

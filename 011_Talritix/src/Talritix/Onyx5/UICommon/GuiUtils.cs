@@ -118,6 +118,7 @@ namespace Talritix.Onyx5.UICommon
 				// Note: for some strange reason, the first column always seems to have room for a bitmap item in it...
 				lv.Columns[i].Width = mx[i] + extra + (i==0&&hasImages ? 20 : 0);
 			}
+			g.Dispose();
 		}
 
 		// Auto size the columns of a listview according to the column contents.

@@ -40,20 +40,20 @@ namespace Talritix.Onyx5.UICommon
 
 		public Bitmap GetIconBitmapSmall(string name)
 		{
-			Icon ico = InnerGetIcon(name, (int)ToolButtonSize.Small);
-			return ico == null ? null : ico.ToBitmap();
+			using (Icon ico = InnerGetIcon(name, (int)ToolButtonSize.Small))
+				return ico == null ? null : ico.ToBitmap();
 		}
 
 		public Bitmap GetIconBitmapMedium(string name)
 		{
-			Icon ico = InnerGetIcon(name, (int)ToolButtonSize.Medium);
-			return ico == null ? null : ico.ToBitmap();
+			using (Icon ico = InnerGetIcon(name, (int)ToolButtonSize.Medium))
+				return ico == null ? null : ico.ToBitmap();
 		}
 
 		public Bitmap GetIconBitmapLarge(string name)
 		{
-			Icon ico = InnerGetIcon(name, (int)ToolButtonSize.Large);
-			return ico == null ? null : ico.ToBitmap();
+			using (Icon ico = InnerGetIcon(name, (int)ToolButtonSize.Large))
+				return ico == null ? null : ico.ToBitmap();
 		}
 
 		public Bitmap GetBitmap(string name)
