@@ -151,7 +151,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 				processor = this.manager.GetProcessorForFile(filename);
 				if (processor == null)
 				{
-					throw new ApplicationException(String.Format("No tag processor found for file {0}", filename));
+					throw new NTagException(String.Format("No tag processor found for file {0}", filename));
 				}
 
 				// Writable access is requested only when the row is not read-only.

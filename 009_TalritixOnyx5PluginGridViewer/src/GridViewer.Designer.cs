@@ -677,9 +677,9 @@ namespace Talritix.Onyx5.Plugin.GridViewer
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Controls.Add(this.gridFiles);
             this.Controls.Add(this.toolstripGrid);
             this.Controls.Add(this.menustripGrid);
-            this.Controls.Add(this.gridFiles);
             this.Name = "GridViewer";
             this.Size = new System.Drawing.Size(576, 488);
             this.gridMenu.ResumeLayout(false);

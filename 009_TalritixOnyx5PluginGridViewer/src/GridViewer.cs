@@ -582,6 +582,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
             SettingsDialog dlg = new SettingsDialog(tempset, resman.GetIcon("viewer_grid"), "Grid Viewer Settings");
             dlg.OnSaveSettings += new EventHandler(SettingsDialog_OnSaveSettings);
             dlg.ShowDialog(this);
+            dlg.Dispose();
         }
 
         /// <summary>
@@ -918,7 +919,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
         private void FillGrid()
         {
             gridFilling = true;
-            DataSet set = result.Scanset;
+            DataSet set = view == null ? null : view.Table.DataSet;   // the set shown until now
 
             int currx = -1;
             int curry = -1;
@@ -937,7 +938,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 
             SetQuickFilter();
 
-            if (set != null) set.Dispose();
+            if (set != null && set != result.Scanset) set.Dispose();
 
             if (currx >= 0 && curry >= 0)
             {
@@ -1602,7 +1603,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
                 layout = (GridLayout)ser.Deserialize(reader);
                 AppLogger.Info(this, "Grid layout loaded from {0}", path);
             }
-            catch (IOException ex)
+            catch (Exception ex) when (ex is IOException || ex is InvalidOperationException)
             {
                 AppLogger.Error(this, ex, "Failed to load grid layout");
                 return null;
@@ -1789,6 +1790,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
             }
 
             win.ShowDialog(this);
+            win.Dispose();
         }
 
         /// <summary>
@@ -2403,6 +2405,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
             }
             catch (NTagException ex)
             {
+                processor.Close();
                 AppLogger.Error(this, ex, "Failed to save {0}", row.FileName);
                 string msg = string.Format("Failed to save '{0}'\n\n{1} : {2}\n\nClick OK to ignore the error. Click Cancel to abort and cancel further saves.",
                     row.FileName, ex.GetType().Name, ex.Message);

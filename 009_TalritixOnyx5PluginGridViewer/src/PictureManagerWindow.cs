@@ -223,6 +223,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 		{
 			if (lbSel.SelectedIndex >= 0)
 			{
+				((SelItem)lbSel.SelectedItem).Picture.Dispose();
 				lbSel.Items.RemoveAt(lbSel.SelectedIndex);
 			}
 			SetControls();
@@ -500,7 +501,6 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 				{
 					MemoryStream ms = new MemoryStream((Byte[])cel.Value);
 					Bitmap bmp = new Bitmap(ms);
-					ms.Close();
 
 					int maxW = e.CellBounds.Width - 3;
 					if (bmp.Height > maxH || bmp.Width > maxW)
@@ -521,6 +521,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 						e.Graphics.DrawImageUnscaled(bmp, e.CellBounds.Left + toX, e.CellBounds.Top + toY);
 					}
 					bmp.Dispose();
+					ms.Close();
 				}
 			}
 		}
@@ -738,6 +739,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 				}
 				catch (Exception ex)
 				{
+					processor.Close();
 					LogError(ex, "Failed to open parse for update: {0}", filename);
 				}
 			}
@@ -747,9 +749,9 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 					ShowProgress("Reloading list");
 				}));
 			Thread.Sleep(200);
-			// Reload runs on the worker thread, so the fresh hashes become the new clean baseline
-			// before the completed handler rebuilds the grid.
-			LoadTagsFromSelectedFiles();
+			// Reload runs on the UI thread, where the grid's handlers read fileItems, so the fresh
+			// hashes become the new clean baseline before the completed handler rebuilds the grid.
+			this.Invoke(new MethodInvoker(LoadTagsFromSelectedFiles));
 		}
 
 		private void saveWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)

@@ -70,6 +70,37 @@ namespace Grid.Tests
 		}
 
 		[Fact]
+		public void BigEditorOfAFileNoProcessorClaimsShowsTheErrorAndCloses()
+		{
+			using (var fx = new GridFixture(1))
+			using (var timer = new Timer { Interval = 50 })
+			{
+				Edit(fx, fx.Cell(0, "FileName"), Path.Combine(fx.Folder, "song.txt"));
+				int boxes = 0;
+				timer.Tick += delegate
+				{
+					Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Owner is BigEditorWindow);
+					if (box != null) { boxes++; GridFixture.Call(box, "ProcessDialogKey", Keys.Escape); }
+				};
+				timer.Start();
+				fx.Command("Bigedit", fx.Cell(0, "TagTitle"));
+				Assert.Equal(1, boxes);
+				Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is BigEditorWindow);
+			}
+		}
+
+		[Fact]
+		public void TheGridStaysBelowItsShownStrips()
+		{
+			using (var fx = new GridFixture(1))
+			{
+				fx.Viewer.ViewerMenu.Visible = fx.Viewer.ViewerButtons.Visible = true;
+				GridFixture.Pump();
+				Assert.True(fx.Grid.Top >= Math.Max(fx.Viewer.ViewerMenu.Bottom, fx.Viewer.ViewerButtons.Bottom), "the strips cover the grid");
+			}
+		}
+
+		[Fact]
 		public void QuickFilterShowsMatchingFileNames()
 		{
 			using (var fx = new GridFixture())
@@ -249,6 +280,11 @@ namespace Grid.Tests
 				GridFixture.Pump(700);
 				fx.Open();
 				Assert.Equal(171, fx.Grid.Columns["TagAlbum"].Width);
+				// a spoilt layout file is passed over
+				string dir = Path.GetDirectoryName(GridFixture.Get<string>(fx.Viewer, "settingsFile"));
+				File.WriteAllText(Path.Combine(dir, "grid_layout_" + NTagUtils.HashPath(fx.Folder) + ".xml"), "<GridLayout><version>x");
+				fx.Open();
+				Assert.Equal(3, fx.Grid.Rows.Count);
 			}
 		}
 
