@@ -81,7 +81,7 @@ namespace Talritix.NTag
 				hide += data[n].Hidden ? 1 : 0;
 			}
 			// When baggage has never been created, the word "null" is printed in place of its count.
-			return StringForm("{0}[total:{1},ReadOnly:{2},Hidden:{3},Baggage:{4},Adhoc:{5}]", GetType().Name, data.Length, ro,hide,baggage == null ? NullAttrName : baggage.Count.ToString(), adhocs == null ? NullAttrName : adhocs.Count.ToString()  );
+			return StringForm("{0}[total:{1},ReadOnly:{2},Hidden:{3},Baggage:{4},Adhoc:{5}]", GetType().Name, data.Length, ro,hide,baggage == null ? NullAttrName : baggage.Count.ToString(), adhocs.Count.ToString()  );
 		}
 
 		/// <summary>
@@ -787,10 +787,8 @@ namespace Talritix.NTag
 
 		private void InnerSaveAdhocs(XmlTextWriter writer)
 		{
-			// Load always creates adhocs, so after any Load the group is written, possibly empty.
-			// The summary says adhoc values are non-persisted, but they are saved whenever the
-			// dictionary exists.
-			if(adhocs == null) return;
+			// The dictionary always exists, so the group is always written, possibly empty.
+			// The summary says adhoc values are non-persisted, but they are saved.
 			writer.WriteStartElement(AdhocGroupNodeName);
 
 			foreach( KeyValuePair<string, object> kvp in adhocs )
