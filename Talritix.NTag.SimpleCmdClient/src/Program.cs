@@ -1,5 +1,4 @@
 using Talritix.NTag;
-using Talritix.NTag.SimpleCmdClient;
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -34,7 +33,6 @@ namespace Talritix.NTag.SimpleCmdClient
 		public int Run( )
 		{
 			FileInfo[ ] files;
-			FileInfo file;
 			ITagProcessor p;
 			ParseResults result;
 			IMetaFrame[ ] frames;
@@ -78,9 +76,8 @@ namespace Talritix.NTag.SimpleCmdClient
 				// Only files directly in the folder are scanned, not subfolders.
 				try { files = scanFolder.GetFiles( ); }
 				catch ( Exception exc ) { Info( "Folder '{0}' is inaccessible or an invalid name\n{1}: {2}", scanFolder.FullName, exc.GetType( ).Name, exc.Message ); manager.Shutdown( ); return 3; }
-				foreach ( var item in files )
+				foreach ( FileInfo file in files )
 				{
-					file = item;
 					totalFileCount++;
 
 					// Process the file
