@@ -48,8 +48,6 @@ namespace Talritix.NTag.Processor.Lyrics
         /// </summary>
         public override int Priority
         {
-            // The value 50 is what the existing summary calls low; how it ranks against other
-            // processors depends on ProcessorBase and its callers.
             get { return 50; }
         }
     }
