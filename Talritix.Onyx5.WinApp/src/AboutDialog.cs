@@ -211,8 +211,8 @@ namespace Talritix.Onyx5.WinApp
 		protected override void OnCreateControl()
 		{
 			base.OnCreateControl();
-			// The notes page is the "about" string resource, so ResMan must be a ResourceManager.
-			browserAbout.DocumentText = (string)((System.Resources.ResourceManager)ComData.ResMan).GetObject("about");
+			// The notes page is the "about" string resource.
+			browserAbout.DocumentText = (string)ComData.ResMan.GetObject("about");
 
 			// Populate the version info
 			var verlist = new System.Collections.Generic.List<VerItem>();

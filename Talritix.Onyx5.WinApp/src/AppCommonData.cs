@@ -114,9 +114,8 @@ namespace Talritix.Onyx5.WinApp
          // only the last is kept.
          if(resman == null)
          {
-            Type myType = typeof(AppCommonData); 
             resman = new ResxManager ("Talritix.Onyx5.WinApp.onyx5", 
-                  myType.Assembly);
+                  typeof(AppCommonData).Assembly);
             // Logged through AppLogger, so this message also goes back into this hub's own buffer.
             AppLogger.Info(this, "Resources Loaded");        
          }

@@ -654,8 +654,7 @@ namespace Talritix.Onyx5.WinApp
 				// AddPaddingSubMenus do.
 				int padding = (int)menuLogLinePadding.DropDownItems[i].Tag;
 				var subm = (ToolStripMenuItem)menuLogLinePadding.DropDownItems[i];
-				bool chk = LineHeightPadding == padding;
-				subm.Checked = chk;
+				subm.Checked = LineHeightPadding == padding;
 			}
 		}
 

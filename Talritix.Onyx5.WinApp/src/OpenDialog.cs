@@ -42,7 +42,7 @@ namespace Talritix.Onyx5.WinApp
             //
             this.separator = ";".ToCharArray();
 
-            picboxOpen.Image = (System.Drawing.Image)ComData.ResMan.GetBitmap("SEARCH_00");
+            picboxOpen.Image = ComData.ResMan.GetBitmap("SEARCH_00");
         }
 
         public ScanResultSet Result
