@@ -65,7 +65,7 @@ namespace Talritix.Onyx5.WinApp
             this.textFolder.Name = "textFolder";
             this.textFolder.Size = new System.Drawing.Size(292, 20);
             this.textFolder.TabIndex = 1;
-            this.textFolder.TextChanged += new System.EventHandler(this.Trap_Change1);
+            this.textFolder.TextChanged += new System.EventHandler(this.Trap_Change);
             // 
             // labelFolder
             // 
@@ -85,7 +85,7 @@ namespace Talritix.Onyx5.WinApp
             this.chkRecurse.TabIndex = 4;
             this.chkRecurse.Text = "Recursive scan";
             this.chkRecurse.UseVisualStyleBackColor = true;
-            this.chkRecurse.CheckedChanged += new System.EventHandler(this.Trap_Change1);
+            this.chkRecurse.CheckedChanged += new System.EventHandler(this.Trap_Change);
             // 
             // chkIgnoreError
             // 
@@ -96,7 +96,7 @@ namespace Talritix.Onyx5.WinApp
             this.chkIgnoreError.TabIndex = 5;
             this.chkIgnoreError.Text = "Ignore errors";
             this.chkIgnoreError.UseVisualStyleBackColor = true;
-            this.chkIgnoreError.CheckedChanged += new System.EventHandler(this.Trap_Change1);
+            this.chkIgnoreError.CheckedChanged += new System.EventHandler(this.Trap_Change);
             // 
             // spinMaxFiles
             // 
@@ -119,7 +119,7 @@ namespace Talritix.Onyx5.WinApp
             0,
             0,
             0});
-            this.spinMaxFiles.ValueChanged += new System.EventHandler(this.Trap_Change1);
+            this.spinMaxFiles.ValueChanged += new System.EventHandler(this.Trap_Change);
             // 
             // labelMaxFiles
             // 
@@ -171,7 +171,7 @@ namespace Talritix.Onyx5.WinApp
             this.textAddPattern.Name = "textAddPattern";
             this.textAddPattern.Size = new System.Drawing.Size(235, 20);
             this.textAddPattern.TabIndex = 1;
-            this.textAddPattern.TextChanged += new System.EventHandler(this.Trap_Change1);
+            this.textAddPattern.TextChanged += new System.EventHandler(this.Trap_Change);
             // 
             // btnPattClear
             // 
@@ -217,7 +217,7 @@ namespace Talritix.Onyx5.WinApp
             this.listPatterns.Size = new System.Drawing.Size(235, 95);
             this.listPatterns.Sorted = true;
             this.listPatterns.TabIndex = 2;
-            this.listPatterns.SelectedIndexChanged += new System.EventHandler(this.Trap_Change1);
+            this.listPatterns.SelectedIndexChanged += new System.EventHandler(this.Trap_Change);
             // 
             // openselDlg
             // 

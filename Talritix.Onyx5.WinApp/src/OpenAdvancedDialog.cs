@@ -58,7 +58,7 @@ namespace Talritix.Onyx5.WinApp
         #region Trappers
 
         //------------------------------------------------------------------
-        void Trap_Change1(object sender, EventArgs e)
+        void Trap_Change(object sender, EventArgs e)
         {
             SetControls();
         }
