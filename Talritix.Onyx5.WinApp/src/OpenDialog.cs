@@ -34,7 +34,7 @@ namespace Talritix.Onyx5.WinApp
             this.manager = manager;
             this.openParams = openParams;
             sink = new LogSink();
-            sink.OnLog += new LogSinkEventHandler(sink_TagLog);
+            sink.OnLog += new LogSinkEventHandler(sink_OnLog);
             InitializeComponent();
 
             //
@@ -132,9 +132,9 @@ namespace Talritix.Onyx5.WinApp
             this.scanner.ScanEvent += new ScanEventHandler(this.scanner_ScanEvent);
             this.scanner.IgnoreErrors = this.openParams.IgnoreErrors;
             // The file limit is the caller's value, or the global setting when the caller gave none.
-            int mymax = this.openParams.MaximumFiles > 0 ? this.openParams.MaximumFiles : ComData.Settings.MaximumFiles;
+            int maxFiles = this.openParams.MaximumFiles > 0 ? this.openParams.MaximumFiles : ComData.Settings.MaximumFiles;
             // A false return is treated as cancellation. In that case Scanset is never assigned.
-            if (!scanner.StartScan(this.openParams.FolderName, null, this.openParams.Recursive, mymax, e,
+            if (!scanner.StartScan(this.openParams.FolderName, null, this.openParams.Recursive, maxFiles, e,
                                    this.openParams.Patterns, this.openParams.Matching))
             {
                 e.Cancel = true;
@@ -292,7 +292,7 @@ namespace Talritix.Onyx5.WinApp
 
         #region Event handlers
 
-        private void sink_TagLog(object sender, LogSinkEventArgs e)
+        private void sink_OnLog(object sender, LogSinkEventArgs e)
         {
             AppLogger.Log(sender, e);
         }
