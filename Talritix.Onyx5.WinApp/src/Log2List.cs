@@ -478,14 +478,14 @@ namespace Talritix.Onyx5.WinApp
 			// paints its focus.
 			if( e.Index < 0 ) { return; }
 			var item = (ItemData)listCtl.Items[e.Index];
-			var ip = Array.IndexOf<LogLevel>( levels, item.Level );
+			var levelIndex = Array.IndexOf<LogLevel>( levels, item.Level );
 
-			var bc = activeBackColors[ip];
+			var bc = activeBackColors[levelIndex];
 			SolidBrush backbrush = new SolidBrush(bc.IsEmpty ? listCtl.BackColor : bc);
 			e.Graphics.FillRectangle(backbrush, e.Bounds);
 			backbrush.Dispose();
 
-			var fc = activeForeColors[ip];
+			var fc = activeForeColors[levelIndex];
 			SolidBrush textbrush = new SolidBrush(fc.IsEmpty ? listCtl.ForeColor : fc);
 
 			StringFormat sfL = new StringFormat(StringFormatFlags.NoWrap);
@@ -494,50 +494,50 @@ namespace Talritix.Onyx5.WinApp
 			StringFormat sfC = new StringFormat(sfL);
 			sfC.Alignment = StringAlignment.Center;
 
-			int wi = 0;
+			int offset = 0;
 			if( showDate ) {
 				// Stored UTC times are converted to local time only for display.
 				string sDate = item.Time.ToLocalTime().ToString( shortDatePattern );
-				var rc = new RectangleF( e.Bounds.X + wi, e.Bounds.Top, colwideDate + 1, rowHeight + 1);
+				var rc = new RectangleF( e.Bounds.X + offset, e.Bounds.Top, colwideDate + 1, rowHeight + 1);
 				// A column starting beyond the visible right edge is not drawn at all.
 				if( rc.Left < listCtl.ClientRectangle.Right ) {
 					e.Graphics.DrawString( sDate, listCtl.Font, textbrush, rc, sfL );
 				}
-				wi += colwideDate;
+				offset += colwideDate;
 			}
 
 			if( showTime ) {
 				string sTime = item.Time.ToLocalTime().ToString( showMilliseconds ? longTimePattern + TimeDecimalPattern : longTimePattern );
-				var rc = new RectangleF( e.Bounds.X + wi, e.Bounds.Top, colwideTime + 1, rowHeight + 1);
+				var rc = new RectangleF( e.Bounds.X + offset, e.Bounds.Top, colwideTime + 1, rowHeight + 1);
 				if( rc.Left < listCtl.ClientRectangle.Right ) {
 					e.Graphics.DrawString( sTime, listCtl.Font, textbrush, rc, sfL );
 				}
-				wi += colwideTime;
+				offset += colwideTime;
 			}
 
 			if( showLevel ) {
 				// One letter per level; colwideLevel is measured with "M" as a wide letter.
 				string ss = item.Level.ToString().Substring(0, 1);
-				var rc = new RectangleF( e.Bounds.X + wi, e.Bounds.Top, colwideLevel + 1, rowHeight + 1);
+				var rc = new RectangleF( e.Bounds.X + offset, e.Bounds.Top, colwideLevel + 1, rowHeight + 1);
 				if( rc.Left < listCtl.ClientRectangle.Right ) {
 					e.Graphics.DrawString( ss, listCtl.Font, textbrush, rc, sfC );
 				}
-				wi += colwideLevel;
+				offset += colwideLevel;
 			}
 
 			if( showThread ) {
 				string st = string.Format("{0:##0}", item.ThreadId);
-				var rc = new RectangleF( e.Bounds.X + wi, e.Bounds.Top, colwideThread + 1, rowHeight + 1);
+				var rc = new RectangleF( e.Bounds.X + offset, e.Bounds.Top, colwideThread + 1, rowHeight + 1);
 				if( rc.Left < listCtl.ClientRectangle.Right ) {
 					e.Graphics.DrawString( st, listCtl.Font, textbrush, rc, sfC );
 				}
-				wi += colwideThread;
+				offset += colwideThread;
 			}
 
 			string line = showSender ? string.Format("{0} {1}", item.Sender, item.Message) : item.Message;
 			// The message takes whatever width is left after the enabled columns.
-			int remWidth = e.Bounds.Right - wi - e.Bounds.Left;
-			var rcl = new RectangleF( e.Bounds.X + wi, e.Bounds.Top, remWidth + 1, rowHeight + 1);
+			int remWidth = e.Bounds.Right - offset - e.Bounds.Left;
+			var rcl = new RectangleF( e.Bounds.X + offset, e.Bounds.Top, remWidth + 1, rowHeight + 1);
 			if( rcl.Left < listCtl.ClientRectangle.Right ) {
 				e.Graphics.DrawString( line, listCtl.Font, textbrush, rcl, sfL );
 			}
