@@ -198,7 +198,7 @@ namespace Talritix.Onyx5.WinApp
     /// </summary>
     public void BroadcastPopLogMessage(LogLevel level, Exception ex, string format, params object[] args)
     {
-      // The format and arguments are passed on unformatted, so subscribers do the formatting.
+      // PopLogMessageEventArgs formats the message, so subscribers get it ready to show.
       if(OnPopLogMessage != null) OnPopLogMessage(this, 
           new PopLogMessageEventArgs(level, ex, format, args));
     }

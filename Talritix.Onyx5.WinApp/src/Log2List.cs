@@ -28,7 +28,7 @@ namespace Talritix.Onyx5.WinApp
 			// Initialise the 'Standard' theme array
 			ForeColorsStandard = new Color[] { 
 				Color.Black,      // Info
-				Color.Magenta,    // Warn
+				Color.Magenta,    // Warning
 				Color.Red,        // Error
 				Color.White,      // Fatal
 				Color.Blue,       // Audit
@@ -41,7 +41,7 @@ namespace Talritix.Onyx5.WinApp
 			// listCtl.BackColor or ForeColor for it.
 			BackColorsStandard = new Color[] { 
 				Color.Empty,    // Info
-				Color.Empty,    // Warn
+				Color.Empty,    // Warning
 				Color.Empty,    // Error
 				Color.Red,      // Fatal
 				Color.Empty,    // Audit
@@ -53,7 +53,7 @@ namespace Talritix.Onyx5.WinApp
 			// Initialise the 'Reverse' theme array
 			ForeColorsReverse = new Color[] { 
 				Color.White,    // Info
-				Color.Magenta,  // Warn
+				Color.Magenta,  // Warning
 				Color.Red,      // Error
 				Color.White,    // Fatal
 				Color.Cyan,     // Audit
@@ -64,7 +64,7 @@ namespace Talritix.Onyx5.WinApp
 
 			BackColorsReverse = new Color[] { 
 				Color.Empty,    // Info
-				Color.Empty,    // Warn
+				Color.Empty,    // Warning
 				Color.Empty,    // Error
 				Color.Red,      // Fatal
 				Color.Empty,    // Audit
