@@ -34,7 +34,7 @@ namespace Talritix.Onyx5.WinApp
             this.manager = manager;
             this.openParams = openParams;
             sink = new LogSink();
-            sink.OnLog += new LogSinkEventHandler(sink_OnLog);
+            sink.OnLog += new LogSinkEventHandler(sink_TagLog);
             InitializeComponent();
 
             //
@@ -292,7 +292,7 @@ namespace Talritix.Onyx5.WinApp
 
         #region Event handlers
 
-        private void sink_OnLog(object sender, LogSinkEventArgs e)
+        private void sink_TagLog(object sender, LogSinkEventArgs e)
         {
             AppLogger.Log(sender, e);
         }
