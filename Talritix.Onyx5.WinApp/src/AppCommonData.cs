@@ -114,9 +114,8 @@ namespace Talritix.Onyx5.WinApp
          // only the last is kept.
          if(resman == null)
          {
-            Type myType = typeof(AppCommonData); 
             resman = new ResxManager ("Talritix.Onyx5.WinApp.onyx5", 
-                  myType.Assembly);
+                  typeof(AppCommonData).Assembly);
             // Logged through AppLogger, so this message also goes back into this hub's own buffer.
             AppLogger.Info(this, "Resources Loaded");        
          }
@@ -199,7 +198,7 @@ namespace Talritix.Onyx5.WinApp
     /// </summary>
     public void BroadcastPopLogMessage(LogLevel level, Exception ex, string format, params object[] args)
     {
-      // The format and arguments are passed on unformatted, so subscribers do the formatting.
+      // PopLogMessageEventArgs formats the message, so subscribers get it ready to show.
       if(OnPopLogMessage != null) OnPopLogMessage(this, 
           new PopLogMessageEventArgs(level, ex, format, args));
     }

@@ -42,7 +42,7 @@ namespace Talritix.Onyx5.WinApp
             //
             this.separator = ";".ToCharArray();
 
-            picboxOpen.Image = (System.Drawing.Image)ComData.ResMan.GetBitmap("SEARCH_00");
+            picboxOpen.Image = ComData.ResMan.GetBitmap("SEARCH_00");
         }
 
         public ScanResultSet Result
@@ -132,9 +132,9 @@ namespace Talritix.Onyx5.WinApp
             this.scanner.ScanEvent += new ScanEventHandler(this.scanner_ScanEvent);
             this.scanner.IgnoreErrors = this.openParams.IgnoreErrors;
             // The file limit is the caller's value, or the global setting when the caller gave none.
-            int mymax = this.openParams.MaximumFiles > 0 ? this.openParams.MaximumFiles : ComData.Settings.MaximumFiles;
+            int maxFiles = this.openParams.MaximumFiles > 0 ? this.openParams.MaximumFiles : ComData.Settings.MaximumFiles;
             // A false return is treated as cancellation. In that case Scanset is never assigned.
-            if (!scanner.StartScan(this.openParams.FolderName, null, this.openParams.Recursive, mymax, e,
+            if (!scanner.StartScan(this.openParams.FolderName, null, this.openParams.Recursive, maxFiles, e,
                                    this.openParams.Patterns, this.openParams.Matching))
             {
                 e.Cancel = true;
