@@ -134,24 +134,24 @@ namespace Talritix.NTag.FramesManager
 			if( ctl is TextBox )
 			{	TextBox box = (TextBox)ctl;
 				box.Text = value == null ? null : value.ToString();
-				box.TextChanged += new EventHandler(Trap_BindChange1);
+				box.TextChanged += new EventHandler(Trap_BindChange);
 			}
 			
 			if( ctl is RichTextBox )
 			{	RichTextBox box = (RichTextBox)ctl;
 				box.Text = value == null ? null : value.ToString();
-				box.TextChanged += new EventHandler(Trap_BindChange1);
+				box.TextChanged += new EventHandler(Trap_BindChange);
 			}
 
 			if( ctl is ComboBox )
 			{	ComboBox box = (ComboBox)ctl;
 				if( value == null ) box.SelectedIndex = -1;
 				else box.SelectedValue = value;
-				box.SelectedIndexChanged += new EventHandler(Trap_BindChange1);
+				box.SelectedIndexChanged += new EventHandler(Trap_BindChange);
 				// A DropDownList box cannot be typed into, so only editable combos also listen for
 				// text changes.
 				if( box.DropDownStyle != ComboBoxStyle.DropDownList )
-					box.TextChanged += new EventHandler(Trap_BindChange1);
+					box.TextChanged += new EventHandler(Trap_BindChange);
 			}
 
 			if( ctl is NumericUpDown )
@@ -159,7 +159,7 @@ namespace Talritix.NTag.FramesManager
 				// Convert.ToInt32 turns null into 0; a value outside the spinner's
 				// Minimum..Maximum range throws.
 				spinner.Value = Convert.ToInt32(value);
-				spinner.ValueChanged += new EventHandler(Trap_BindChange1);
+				spinner.ValueChanged += new EventHandler(Trap_BindChange);
 				spinner.KeyPress += new KeyPressEventHandler(spin_KeyPress);
 			}
 
@@ -167,7 +167,7 @@ namespace Talritix.NTag.FramesManager
 			{	DateTimePicker picker = (DateTimePicker)ctl;
 				// This cast needs a non-null DateTime; a null value throws.
 				picker.Value = (DateTime)value;
-				picker.ValueChanged += new EventHandler(Trap_BindChange1);
+				picker.ValueChanged += new EventHandler(Trap_BindChange);
 			}
 			
 			if( ctl is HScrollBar )
@@ -177,8 +177,8 @@ namespace Talritix.NTag.FramesManager
 				int val = Convert.ToInt32(value);
 				if( val < hs.Minimum) val = hs.Minimum;
 				if( val > hs.Maximum) val = hs.Maximum;
-				hs.Value = Convert.ToInt32(val);
-				hs.ValueChanged += new EventHandler(Trap_BindChange1);
+				hs.Value = val;
+				hs.ValueChanged += new EventHandler(Trap_BindChange);
 			}
 		}
 		
@@ -192,28 +192,28 @@ namespace Talritix.NTag.FramesManager
 			foreach( KeyValuePair<Control, BindItem> item in bindmap )
 			{
 				if( item.Key is TextBox )
-					((TextBox)item.Key).TextChanged -= new EventHandler(Trap_BindChange1);
+					((TextBox)item.Key).TextChanged -= new EventHandler(Trap_BindChange);
 	
 				if( item.Key is RichTextBox )
-					((RichTextBox)item.Key).TextChanged -= new EventHandler(Trap_BindChange1);
+					((RichTextBox)item.Key).TextChanged -= new EventHandler(Trap_BindChange);
 
 				if( item.Key is ComboBox )
 				{	ComboBox box = (ComboBox)item.Key;
-					box.SelectedIndexChanged -= new EventHandler(Trap_BindChange1);
+					box.SelectedIndexChanged -= new EventHandler(Trap_BindChange);
 					if( box.DropDownStyle != ComboBoxStyle.DropDownList )
-						box.TextChanged -= new EventHandler(Trap_BindChange1);
+						box.TextChanged -= new EventHandler(Trap_BindChange);
 				}
 
 				if( item.Key is NumericUpDown )
-				{	((NumericUpDown)item.Key).ValueChanged -= new EventHandler(Trap_BindChange1);
+				{	((NumericUpDown)item.Key).ValueChanged -= new EventHandler(Trap_BindChange);
 					((NumericUpDown)item.Key).KeyPress -= new KeyPressEventHandler(spin_KeyPress);
 				}
 
 				if( item.Key is DateTimePicker )
-					((DateTimePicker)item.Key).ValueChanged -= new EventHandler(Trap_BindChange1);
+					((DateTimePicker)item.Key).ValueChanged -= new EventHandler(Trap_BindChange);
 				
 				if( item.Key is HScrollBar )
-					((HScrollBar)item.Key).ValueChanged -= new EventHandler(Trap_BindChange1);
+					((HScrollBar)item.Key).ValueChanged -= new EventHandler(Trap_BindChange);
 			}
 			
 			bindmap.Clear();
@@ -226,14 +226,14 @@ namespace Talritix.NTag.FramesManager
 		/// </summary>
 		private void spin_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			Trap_BindChange1(sender, e);
+			Trap_BindChange(sender, e);
 		}
 		
 		/// <summary>
 		/// Shared handler that copies the current control value back into the bound property, then
 		/// calls OnBindChange.
 		/// </summary>
-		private void Trap_BindChange1(object sender, EventArgs e)
+		private void Trap_BindChange(object sender, EventArgs e)
 		{
 			Control ctl = (Control)sender;
 			
@@ -351,7 +351,7 @@ namespace Talritix.NTag.FramesManager
 			{
 				message = String.Format("{0}. {1}: {2}", message, ex.GetType().Name, ex.Message);
 		
-				MessageBox.Show((IWin32Window)this, NTagUtils.ExpandWrapString(message, 100), 
+				MessageBox.Show(this, NTagUtils.ExpandWrapString(message, 100), 
 				                Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
