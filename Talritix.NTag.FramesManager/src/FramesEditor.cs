@@ -99,8 +99,6 @@ namespace Talritix.NTag.FramesManager {
 			if (lvFrames.SelectedIndices.Count == 0) {
 				DisplayNonEditMessage("No Frame Selected");
 			} else if (lvFrames.SelectedIndices.Count == 1) {
-				string val = lvFrames.SelectedItems[0].Text;
-
 				ActivateEditor((IMetaFrame) lvFrames.SelectedItems[0].Tag);
 			} else if (lvFrames.SelectedIndices.Count > 1) {
 				DisplayNonEditMessage("Multiple Frames Selected");
@@ -214,10 +212,10 @@ namespace Talritix.NTag.FramesManager {
 			string txt = string.Format("Are you sure you want to remove the {0} frame from the tag?", frame.ID);
 			if (MessageBox.Show(this, NTagUtils.ExpandWrapString(txt, 80), Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes) return;
 
-			bool b = parsedata.Tag.Frames.Remove(frame);
+			bool removed = parsedata.Tag.Frames.Remove(frame);
 			// The list item is removed only if the tag actually dropped the frame, keeping the
 			// list and the tag in step.
-			if (b) {
+			if (removed) {
 				lvFrames.Items.Remove(lvi);
 			}
 			CommonChanged();
@@ -259,8 +257,7 @@ namespace Talritix.NTag.FramesManager {
 			// The dirty check compares only this hash against the one taken at load, so it relies
 			// on the frame collection's GetHashCode changing when its contents change; if it does
 			// not, edits never mark the control dirty. A null parsedata hashes as 0.
-			int newHash = (parsedata == null) ? 0 : parsedata.Tag.Frames.GetHashCode();
-			return newHash;
+			return (parsedata == null) ? 0 : parsedata.Tag.Frames.GetHashCode();
 		}
 
 		bool CalcValid() {
@@ -271,7 +268,7 @@ namespace Talritix.NTag.FramesManager {
 			btnListDelete.Enabled = (lvFrames.SelectedIndices.Count == 1);
 		}
 
-		private void panel1_SizeChanged(object sender, EventArgs e) {
+		private void panelFrames_SizeChanged(object sender, EventArgs e) {
 			// SizeChanged can fire while InitializeComponent is still building the layout, before
 			// panelEdList exists.
 			if (panelEdList == null) return;
@@ -368,7 +365,7 @@ namespace Talritix.NTag.FramesManager {
 			this.panelFrames.Name = "panelFrames";
 			this.panelFrames.Size = new System.Drawing.Size(533, 444);
 			this.panelFrames.TabIndex = 3;
-			this.panelFrames.SizeChanged += new System.EventHandler(this.panel1_SizeChanged);
+			this.panelFrames.SizeChanged += new System.EventHandler(this.panelFrames_SizeChanged);
 			// 
 			// panelEdHold
 			// 
