@@ -61,11 +61,11 @@ namespace Talritix.NTag.FramesManager
 			for( int i = 0; i < frame_genres.Length; ++i)
 			{
 				// special case: some files have remix mark in addition to the real genre.
-				if( frame_genres[i] == -1 )	// G_remix
+				if( frame_genres[i] == (int)GenreID.RX )
 					chkRemix.Checked = true;
 				
 				// special case: some files have cover mark in addition to the real genre.
-				else if( frame_genres[i] == -2 ) // G_cover
+				else if( frame_genres[i] == (int)GenreID.CR )
 					chkCover.Checked = true;
 				
 				else
@@ -108,9 +108,9 @@ namespace Talritix.NTag.FramesManager
 		{
 			if( activating ) return;
 			if( chkRemix.Checked )
-				gframe.AddGenre((GenreID)(-1));
+				gframe.AddGenre(GenreID.RX);
 			else
-				gframe.DeleteGenre((GenreID)(-1));
+				gframe.DeleteGenre(GenreID.RX);
 			
 			FrameChange();
 		}
@@ -120,9 +120,9 @@ namespace Talritix.NTag.FramesManager
 		{
 			if( activating ) return;
 			if( chkCover.Checked )
-				gframe.AddGenre((GenreID)(-2));
+				gframe.AddGenre(GenreID.CR);
 			else
-				gframe.DeleteGenre((GenreID)(-2));
+				gframe.DeleteGenre(GenreID.CR);
 			
 			FrameChange();
 		}
