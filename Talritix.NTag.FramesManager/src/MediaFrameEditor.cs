@@ -38,7 +38,7 @@ namespace Talritix.NTag.FramesManager
 			dropMedia.DisplayMember = "PickDescription";
 		}
 
-		private void Trap_Change1(object sender, EventArgs e)
+		private void Trap_Change(object sender, EventArgs e)
 		{
 			SendFrameChanged();
 		}
