@@ -148,10 +148,10 @@ namespace Talritix.NTag {
 			string[] names = Enum.GetNames(typeof (PictureType));
 			Array values = Enum.GetValues(typeof (PictureType));
 			// Values below this are skipped; with 0, only negative values are left out.
-			int keepFirsts = 0;
+			int minValue = 0;
 			for (int i = 0; i < names.Length; i++) {
 				int value = (int) values.GetValue(i);
-				if (value < keepFirsts) continue;
+				if (value < minValue) continue;
 				PickDS.tblPickRow row = picks.tblPick.NewtblPickRow();
 				row.PickID = value;
 				row.PickName = names[i];
@@ -164,47 +164,47 @@ namespace Talritix.NTag {
 		/// Get Type value of type list. Return item of adequate name.
 		/// </summary>
 		public static PicTypeItem[] GetTypeArray () {
-			// Items follow P1List order, not enum order, and are new on each call, so callers may
+			// Items follow PicTypeEntries order, not enum order, and are new on each call, so callers may
 			// change them.
-			PicTypeItem[] items = new PicTypeItem[P1List.Length];
+			PicTypeItem[] items = new PicTypeItem[PicTypeEntries.Length];
 			for (int i = 0; i < items.Length; i++) {
-				items[i] = new PicTypeItem(P1List[i].type, P1List[i].description);
+				items[i] = new PicTypeItem(PicTypeEntries[i].type, PicTypeEntries[i].description);
 			}
 			return items;
 		}
 
-		private class P1 {
+		private class PicTypeEntry {
 			public PictureType type;
             public string description;
-			public P1 (PictureType type, string description) {
+			public PicTypeEntry (PictureType type, string description) {
 				this.type = type;
 				this.description = description;
 			}
 		};
 
 		//keep this order.Tested with other apps.
-		private static P1[] P1List = new P1[] {
-			new P1(PictureType.Other,"Other"),
-			new P1(PictureType.Icon, "Icon"),
-			new P1(PictureType.OtherIcon, "Other Icon"),
-			new P1(PictureType.CoverFront, "Front Cover"),
-			new P1(PictureType.CoverBack, "Back Cover"),
-			new P1(PictureType.LeafletPage, "Leaflet Page"),
-			new P1(PictureType.Media, "Media"),
-			new P1(PictureType.LeadArtist, "Lead Artist"),
-			new P1(PictureType.Performer, "Performer"),
-			new P1(PictureType.Conductor, "Conductor"),
-			new P1(PictureType.Band, "Band"),
-			new P1(PictureType.Composer, "Composer"),
-			new P1(PictureType.Lyricist, "Lyricist"),
-			new P1(PictureType.RecordingLocation, "Recording Location"),
-			new P1(PictureType.DuringRecording, "During Recording"),
-			new P1(PictureType.DuringPerformance, "During Performance"),
-			new P1(PictureType.MovieScreenCapture, "Movie Screen Capture"),
-			new P1(PictureType.ColouredFish, "Coloured Fish"),
-			new P1(PictureType.Illustration, "Illustration"),
-			new P1(PictureType.BandLogoType, "Band Logo Type"),
-			new P1(PictureType.PublisherLogotype, "Publisher Logo Type"),
+		private static PicTypeEntry[] PicTypeEntries = new PicTypeEntry[] {
+			new PicTypeEntry(PictureType.Other,"Other"),
+			new PicTypeEntry(PictureType.Icon, "Icon"),
+			new PicTypeEntry(PictureType.OtherIcon, "Other Icon"),
+			new PicTypeEntry(PictureType.CoverFront, "Front Cover"),
+			new PicTypeEntry(PictureType.CoverBack, "Back Cover"),
+			new PicTypeEntry(PictureType.LeafletPage, "Leaflet Page"),
+			new PicTypeEntry(PictureType.Media, "Media"),
+			new PicTypeEntry(PictureType.LeadArtist, "Lead Artist"),
+			new PicTypeEntry(PictureType.Performer, "Performer"),
+			new PicTypeEntry(PictureType.Conductor, "Conductor"),
+			new PicTypeEntry(PictureType.Band, "Band"),
+			new PicTypeEntry(PictureType.Composer, "Composer"),
+			new PicTypeEntry(PictureType.Lyricist, "Lyricist"),
+			new PicTypeEntry(PictureType.RecordingLocation, "Recording Location"),
+			new PicTypeEntry(PictureType.DuringRecording, "During Recording"),
+			new PicTypeEntry(PictureType.DuringPerformance, "During Performance"),
+			new PicTypeEntry(PictureType.MovieScreenCapture, "Movie Screen Capture"),
+			new PicTypeEntry(PictureType.ColouredFish, "Coloured Fish"),
+			new PicTypeEntry(PictureType.Illustration, "Illustration"),
+			new PicTypeEntry(PictureType.BandLogoType, "Band Logo Type"),
+			new PicTypeEntry(PictureType.PublisherLogotype, "Publisher Logo Type"),
 		};
 
 		// avoid copying byte array back and forth for Undo support
