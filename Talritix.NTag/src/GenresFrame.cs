@@ -278,14 +278,14 @@ namespace Talritix.NTag
 			if (data == null)
 				return string.Empty;
 
-			Type tipe = data.GetType();
+			Type dataType = data.GetType();
 
 			//
 			// Start of Default Frame Rule Set.
 			//
-			if (tipe == typeof(int) || tipe == typeof(long) || tipe == typeof(decimal)) {
+			if (dataType == typeof(int) || dataType == typeof(long) || dataType == typeof(decimal)) {
 				return data.ToString();
-			} else if (tipe == typeof(string)) {
+			} else if (dataType == typeof(string)) {
 				string useString = (string) data;
 				// Only modify long strings.
 				if (useString.Length > 256 && !fullExpand)
@@ -294,11 +294,11 @@ namespace Talritix.NTag
 						NTagUtils.EscapeString(useString.Substring(0, 220)));
 				else
 					return NTagUtils.EscapeString(useString);
-			} else if (tipe == typeof(bool)) {
+			} else if (dataType == typeof(bool)) {
 				// A true value prints as the element's name and false prints as empty, so in a
 				// concatenation the name appears only when the flag is set.
 				return ((bool) data) ? name : string.Empty;
-			} else if (tipe == typeof(DateTime)) {
+			} else if (dataType == typeof(DateTime)) {
 				DateTime theDate = (DateTime) data;
 
 				// MinValue and MaxValue act as "unset" and print as empty, just like null.
@@ -309,16 +309,16 @@ namespace Talritix.NTag
 				// 5 March 2004 at 14:07:09 prints as 20040305140709.
 				return theDate.ToString("yyyyMMddHHmmss",
 					System.Globalization.DateTimeFormatInfo.InvariantInfo);
-			} else if (tipe.IsEnum) {
+			} else if (dataType.IsEnum) {
 				return data.ToString();
-			} else if (tipe == typeof(System.Drawing.Bitmap)) {
+			} else if (dataType == typeof(System.Drawing.Bitmap)) {
 				System.Drawing.Bitmap bitm = (System.Drawing.Bitmap) data;
 
 				return string.Format("{0}x{1}:{2}",
 					bitm.Width,
 					bitm.Height,
 					NTagUtils.PrintByteArray(NTagUtils.BitmapToBytes((System.Drawing.Bitmap) data), 0, -1, 32));
-			} else if (tipe.IsArray && tipe.GetElementType() == typeof(byte)) {
+			} else if (dataType.IsArray && dataType.GetElementType() == typeof(byte)) {
 				byte[] useData = (byte[]) data;
 
 				// Full expansion gives the whole array as Base64. Otherwise the output goes
@@ -574,8 +574,8 @@ namespace Talritix.NTag
 						continue;
 					// Catches here cover one assembly each. An IO, image, type load or security
 					// failure skips only this file and moves on to the next one.
-					Assembly o = Assembly.LoadFrom(dlls[a].FullName);
-					Type[] types = o.GetTypes();
+					Assembly assembly = Assembly.LoadFrom(dlls[a].FullName);
+					Type[] types = assembly.GetTypes();
 					for (int t = 0; t < types.Length; t++) {
 						// If this type is decorated with TagProcessor attribute, it's a supported type.
 						TagProcessorAttribute[] attrs =

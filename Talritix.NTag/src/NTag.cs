@@ -23,9 +23,9 @@ namespace Talritix.NTag
 			activeData = new MediaDataValues();
 		}
 
-		public MediaFrame( FrameID frameiD ):this()
+		public MediaFrame( FrameID frameID ):this()
 		{
-			ID = frameiD;
+			ID = frameID;
 		}
 		//----------
 
@@ -144,7 +144,7 @@ namespace Talritix.NTag
 		{
 			string pri = null;
 			string sec = null;
-			string th = null;
+			string refinement = null;
 			if ( !string.IsNullOrEmpty(s))
 			{
 				string[] parts = s.Split("/".ToCharArray());
@@ -159,14 +159,14 @@ namespace Talritix.NTag
 						// becomes the refinement, e.g. "CD/foo/bar" with no secondary "foo" gives
 						// Refinement "foo/bar".
 						if ( null == secondary ) 
-							th = String.Join("/",parts,1,parts.Length-1);
+							refinement = String.Join("/",parts,1,parts.Length-1);
 						else
 						{
 							// The secondary is stored as typed, not as the canonical
 							// secondary.Name, unlike the primary.
 							sec = parts[1];
 							if ( parts.Length > 2 )
-								th = String.Join("/",parts,2,parts.Length-2);
+								refinement = String.Join("/",parts,2,parts.Length-2);
 						}
 					}
 				}
@@ -174,14 +174,14 @@ namespace Talritix.NTag
 				{
 					// An unknown primary means the whole input, slashes included, is kept as the
 					// refinement.
-					th = s;// just treat as a refinement
+					refinement = s;// just treat as a refinement
 				}
 			}
 			// All three fields are overwritten every time, so a null or empty input clears the
 			// frame. No change notification is sent.
 			this.activeData.Primary = pri;
 			this.activeData.Secondary = sec;
-			this.activeData.Refinement = th;
+			this.activeData.Refinement = refinement;
 			return true;
 		}
 		#endregion

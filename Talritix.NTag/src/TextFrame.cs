@@ -86,10 +86,10 @@ namespace Talritix.NTag
 		}
 		// Chains to the parameterless constructor first so activeData exists before the ID is
 		// assigned.
-		public TextFrame(FrameID frameiD)
+		public TextFrame(FrameID frameID)
 			: this()
 		{
-			this.ID = frameiD;
+			this.ID = frameID;
 		}
 		// The allow flags have no setters and are fixed here for the life of the frame. Null is
 		// stored as given.

@@ -105,8 +105,8 @@ namespace Talritix.NTag
 			PropertyInfo[] pi = GetType().GetProperties();
 			for (int n = 0; n < pi.Length; n++)
 			{
-				object[] constr = pi[n].GetCustomAttributes(typeof(CategoryAttribute), false);
-				if (constr.Length != 1)
+				object[] categoryAttrs = pi[n].GetCustomAttributes(typeof(CategoryAttribute), false);
+				if (categoryAttrs.Length != 1)
 				{
 					continue;
 				}
@@ -222,20 +222,20 @@ namespace Talritix.NTag
 			PropertyInfo[] pi = GetType().GetProperties();
 			for( int n=0;n<pi.Length;n++)
 			{
-				object[] constr = pi[n].GetCustomAttributes(typeof(CategoryAttribute), false );
-				if(constr.Length != 1 )
+				object[] categoryAttrs = pi[n].GetCustomAttributes(typeof(CategoryAttribute), false );
+				if(categoryAttrs.Length != 1 )
 				{
 					continue;
 				}
 
 				// A category property with no DefaultValue keeps its current value.
-				object[] dvadd = pi[n].GetCustomAttributes(typeof(DefaultValueAttribute), false );
-				if(dvadd.Length != 1 )
+				object[] defaultAttrs = pi[n].GetCustomAttributes(typeof(DefaultValueAttribute), false );
+				if(defaultAttrs.Length != 1 )
 				{
 					continue;
 				}
 
-				object v = ((DefaultValueAttribute)dvadd[0]).Value;
+				object v = ((DefaultValueAttribute)defaultAttrs[0]).Value;
 				pi[n].SetValue(this, v, null);
 			}
 		}
@@ -876,35 +876,35 @@ namespace Talritix.NTag
 				// Only public properties with exactly one Category attribute become options.
 				data.Name = pi[n].Name;
 
-				object[] constr = pi[n].GetCustomAttributes(typeof(CategoryAttribute), false);
-				if (constr.Length != 1)
+				object[] categoryAttrs = pi[n].GetCustomAttributes(typeof(CategoryAttribute), false);
+				if (categoryAttrs.Length != 1)
 				{
 					continue;
 				}
-				data.Category = ((CategoryAttribute)constr[0]).Category;
+				data.Category = ((CategoryAttribute)categoryAttrs[0]).Category;
 
-				object[] roadd = pi[n].GetCustomAttributes(typeof(ReadOnlyAttribute), false);
-				if (roadd.Length == 1)
+				object[] readOnlyAttrs = pi[n].GetCustomAttributes(typeof(ReadOnlyAttribute), false);
+				if (readOnlyAttrs.Length == 1)
 				{
-					ReadOnlyAttribute roa = (ReadOnlyAttribute)roadd[0];
+					ReadOnlyAttribute roa = (ReadOnlyAttribute)readOnlyAttrs[0];
 					// A property marked ReadOnly(true) is dropped unless read-only options are
 					// asked for, and Browsable(false) is handled the same way for hidden ones.
 					if (roa.IsReadOnly && !includeReadonly) continue;
 					data.ReadOnly = roa.IsReadOnly;
 				}
 
-				object[] hiadd = pi[n].GetCustomAttributes(typeof(BrowsableAttribute), false);
-				if (hiadd.Length == 1)
+				object[] browsableAttrs = pi[n].GetCustomAttributes(typeof(BrowsableAttribute), false);
+				if (browsableAttrs.Length == 1)
 				{
-					BrowsableAttribute ba = (BrowsableAttribute)hiadd[0];
+					BrowsableAttribute ba = (BrowsableAttribute)browsableAttrs[0];
 					if (!ba.Browsable && !includeHidden) continue;
 					data.Hidden = !ba.Browsable;
 				}
 
-				object[] dvadd = pi[n].GetCustomAttributes(typeof(DefaultValueAttribute), false);
-				if (dvadd.Length == 1)
+				object[] defaultAttrs = pi[n].GetCustomAttributes(typeof(DefaultValueAttribute), false);
+				if (defaultAttrs.Length == 1)
 				{
-					DefaultValueAttribute dva = (DefaultValueAttribute)dvadd[0];
+					DefaultValueAttribute dva = (DefaultValueAttribute)defaultAttrs[0];
 					data.DefaultValue = dva.Value;
 				}
 
