@@ -69,8 +69,7 @@ namespace Talritix.NTag {
 
 		public FileMapSlice[] GetSlices (SliceType type) {
 			this.findType = type;
-			FileMapSlice[] sa = slices.FindAll((FileMapSlice slice) => slice.Type == type).ToArray();
-			return sa;
+			return slices.FindAll((FileMapSlice slice) => slice.Type == type).ToArray();
 		}
 
 		protected List<FileMapSlice> slices;

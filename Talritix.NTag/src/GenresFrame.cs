@@ -317,7 +317,7 @@ namespace Talritix.NTag
 				return string.Format("{0}x{1}:{2}",
 					bitm.Width,
 					bitm.Height,
-					NTagUtils.PrintByteArray(NTagUtils.BitmapToBytes((System.Drawing.Bitmap) data), 0, -1, 32));
+					NTagUtils.PrintByteArray(NTagUtils.BitmapToBytes(bitm), 0, -1, 32));
 			} else if (dataType.IsArray && dataType.GetElementType() == typeof(byte)) {
 				byte[] useData = (byte[]) data;
 

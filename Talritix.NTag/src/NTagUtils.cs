@@ -130,8 +130,7 @@ namespace Talritix.NTag
 		public static int FindNull(byte[] buffer, int offset, int length)
 		{
 			length = RealLength(buffer, offset, length);
-			int i = Array.IndexOf<byte>(buffer, 0, offset, Math.Max(0, Math.Min(length, buffer.Length - offset)));
-			return i;
+			return Array.IndexOf<byte>(buffer, 0, offset, Math.Max(0, Math.Min(length, buffer.Length - offset)));
 		}
 
 		/// <summary>UTF-8 never holds a 0 byte inside a character, so this is FindNull.</summary>

@@ -31,10 +31,10 @@ namespace Talritix.NTag {
 			return (
 				StringFormInv(
 					"SaveFormat[{0},{1},{2},{3}]",
-					(object) ((id == null) ? "(null)" : id),
+					((id == null) ? "(null)" : id),
 					selected,
-					(object) ((groupID == null) ? "(null)" : groupID),
-					(object) ((description == null) ? "(null)" : description)
+					((groupID == null) ? "(null)" : groupID),
+					((description == null) ? "(null)" : description)
 					));
 		}
 

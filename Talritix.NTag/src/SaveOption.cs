@@ -22,9 +22,9 @@ namespace Talritix.NTag {
 			return (
 				StringFormInv(
 					"SaveOption[{0},{1},{2}]",
-					(object) ((id == null) ? "(null)" : id),
+					((id == null) ? "(null)" : id),
 					selected,
-					(object) ((description == null) ? "(null)" : description)
+					((description == null) ? "(null)" : description)
 					));
 		}
 

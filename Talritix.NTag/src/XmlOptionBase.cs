@@ -557,8 +557,7 @@ namespace Talritix.NTag
 						{
 							// Invariant culture keeps numbers and dates readable on machines with
 							// other regional settings.
-							string write = converter.ConvertToString(null, CultureInfo.InvariantCulture, value);
-							writer.WriteString(write);
+							writer.WriteString(converter.ConvertToString(null, CultureInfo.InvariantCulture, value));
 						}
 						writer.WriteEndElement();
 					}
