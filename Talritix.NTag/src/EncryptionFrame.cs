@@ -4,7 +4,7 @@ using System.ComponentModel;
 
 namespace Talritix.NTag
 {
-	// NTagEncryptFrame ////////////////////////////////////////////////////////
+	// EncryptionFrame ////////////////////////////////////////////////////////
 	/// <summary>
 	/// Represents an encrypted frame.
 	/// </summary>
@@ -17,7 +17,7 @@ namespace Talritix.NTag
 		private EncryptDataValues backupData;
 
 		/// <summary>
-		/// Initializes a new instance of the EncryptFrame class.
+		/// Initializes a new instance of the EncryptionFrame class.
 		/// </summary>
 		public EncryptionFrame()
 			: base()

@@ -3,7 +3,7 @@ using System;
 namespace Talritix.NTag
 {
 	/// <summary>
-	/// Field of an IFrameItemHandler to be fed into the FrameWriter as a frame item. Matched in order with the IFrameItemHandler.Formats
+	/// Member of a frame to be fed into its IFrameDataConverter for the frame's hash code and text.
 	/// </summary>
 	[AttributeUsage(AttributeTargets.Property | AttributeTargets.Field,AllowMultiple=false)]
 	public sealed class FrameDataAttribute : Attribute
@@ -24,12 +24,12 @@ namespace Talritix.NTag
 		/// </summary>
 		public FrameDataAttribute(Type framerType)
 		{
-			// The type is stored without any check that it implements IFrameItemHandler.
+			// The type is stored without any check that it implements IFrameDataConverter.
 			this.framerType = framerType;
 		}
 
 		/// <summary>
-		/// The type of the converter for this item. Must implement IFrameItemHandler
+		/// The type of the converter for this item. Must implement IFrameDataConverter
 		/// </summary>
 		public Type FramerType
 		{
