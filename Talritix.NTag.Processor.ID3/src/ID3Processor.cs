@@ -49,7 +49,7 @@ namespace Talritix.NTag.Processor.ID3
         private IID3FrameParser unknownFrameParser = null;
         #endregion
 
-        #region myVoid Construction/Destruction
+        #region Construction/Destruction
 
         /// <summary>
         /// Constructor
@@ -85,7 +85,7 @@ namespace Talritix.NTag.Processor.ID3
 
         #endregion
 
-        #region IMyTagProcessor Members
+        #region ITagProcessor Members
 
         /// <summary>
         /// Name of the processor
