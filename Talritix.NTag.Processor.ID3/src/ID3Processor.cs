@@ -460,17 +460,17 @@ namespace Talritix.NTag.Processor.ID3
                     // write the data in 1/2MB chunks
                     if (aslices.Length > 0)
                     {
-                        int files = aslices[0].Length;
+                        int dataLength = aslices[0].Length;
                         // When a V1 tag is stolen, the last 128 audio bytes are left out so the
                         // appended V1 tag takes their place and the file does not grow.
-                        if (stealV1) files -= TagV1.ID3V1TagLength;
-                        Debug.Assert(files >= 0);
+                        if (stealV1) dataLength -= TagV1.ID3V1TagLength;
+                        Debug.Assert(dataLength >= 0);
                         // The audio is copied in 524288-byte chunks followed by a remainder. Example:
                         // 1,200,000 bytes is 2 full chunks plus 151,424 bytes.
-                        int loops = files / 524288;
-                        int remain = files % 524288;
+                        int loops = dataLength / 524288;
+                        int remain = dataLength % 524288;
                         int offset = aslices[0].Offset;
-                        Trace(1, "Writing data slice original size 0x{0:x} datalen 0x{1:x} BuffSize 0x{2:x} full=0x{3:x} remain=0x{4:x}", aslices[0].Length, files, 524288, loops, remain);
+                        Trace(1, "Writing data slice original size 0x{0:x} datalen 0x{1:x} BuffSize 0x{2:x} full=0x{3:x} remain=0x{4:x}", aslices[0].Length, dataLength, 524288, loops, remain);
                         for (int i = 0; i < loops; i++)
                         {
                             int readcount = Read(offset, 524288);
