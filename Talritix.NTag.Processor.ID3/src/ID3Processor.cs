@@ -447,7 +447,7 @@ namespace Talritix.NTag.Processor.ID3
                     if (activeSaveV2Type != V2VersionType.None)
                     {
                         // calculate the greater of 2 blocks or padding rounded up size
-                        double leftOver = (double)newV2.Length / (double)id3com.Options.PaddingSize + 0.5;
+                        double leftOver = (double)newV2.Length / id3com.Options.PaddingSize + 0.5;
                         int leftOverInt = (int)(id3com.Options.PaddingSize * Math.Ceiling(leftOver));
                         byte[] paddedbuff = new byte[leftOverInt];
                         NTagUtils.ZeroBuff(paddedbuff);
@@ -930,7 +930,7 @@ namespace Talritix.NTag.Processor.ID3
             string myTitle = GetAttr(asm, typeof(System.Reflection.AssemblyTitleAttribute), "Title");
             string myProduct = GetAttr(asm, typeof(System.Reflection.AssemblyProductAttribute), "Product");
             string myGuid = GetAttr(asm, typeof(System.Runtime.InteropServices.GuidAttribute), "Value");
-            string myVer = asm.GetName().Version.ToString(); ;
+            string myVer = asm.GetName().Version.ToString();
             string myUrl = GetAttr(asm, typeof(SupportUrlAttribute), "Url");
             string val = string.Format("LibraryTitle={0},LibraryProduct={1},LibraryGuid={2},LibraryVersion={3},Url={4}", myTitle, myProduct, myGuid, myVer, myUrl);
             // The entry assembly can be null, for example when the code is hosted from unmanaged
@@ -1106,7 +1106,7 @@ namespace Talritix.NTag.Processor.ID3
                 {
                     hasV2 = true;
                     // The reported version is 2 + major/10. Example: major byte 3 gives 2.3.
-                    id3tag.AddVersion(2 + (decimal)buffer[3] / 10.0m);
+                    id3tag.AddVersion(2 + buffer[3] / 10.0m);
                     id3tag.IncrementTagCount();
                     v2HeaderOffset = 0;
                     v2Header = new byte[10];
@@ -1129,7 +1129,7 @@ namespace Talritix.NTag.Processor.ID3
                     {
                         hasV2 = true;
                         v2IsFooter = true;
-                        id3tag.AddVersion(2 + (decimal)buffer[3] / 10.0m);
+                        id3tag.AddVersion(2 + buffer[3] / 10.0m);
                         id3tag.IncrementTagCount();
                         v2HeaderOffset = tempOffset;
                         v2Header = new byte[10];
@@ -1208,8 +1208,7 @@ namespace Talritix.NTag.Processor.ID3
                 this.buffer = new byte[newlen];
             }
             stream.Seek(offset, SeekOrigin.Begin);
-            int n = stream.Read(buffer, 0, length);
-            return n;
+            return stream.Read(buffer, 0, length);
         }
 
         /// <summary>

@@ -81,7 +81,7 @@ namespace Talritix.NTag.Processor.ID3 {
             }
 
             f.Email = sbdString;
-            f.Rating = (int) sbdByte;
+            f.Rating = sbdByte;
             f.Counter = NTagUtils.BigBytesToLong(realFrameData, off, remain);
             
             tag.Frames.Add(f);
@@ -175,7 +175,7 @@ namespace Talritix.NTag.Processor.ID3 {
             MediaPrimary mprim = Media.FindPrimary(primary);
             if (mprim != null) {
                 if (secondary != null) {
-                    MediaSecondary msec = (MediaSecondary)mprim.FindSecondary(secondary);
+                    MediaSecondary msec = mprim.FindSecondary(secondary);
                     if (msec == null) {
                         if (null == refinement) {
                             refinement = secondary;
@@ -556,7 +556,7 @@ namespace Talritix.NTag.Processor.ID3 {
             if (ParseStringByteData(majorVer, id3id, tagUnsynch, tag) == false) return false;
             
             f.Owner = sbdString;
-            f.Method = (int) sbdByte;
+            f.Method = sbdByte;
             if (remain > 0) {
                 f.Data = new byte[remain];
                 System.Buffer.BlockCopy(realFrameData, off, f.Data, 0, remain);
@@ -640,7 +640,7 @@ namespace Talritix.NTag.Processor.ID3 {
             }
 
             if (remain >= 1) {
-                f.Flags = (int)realFrameData[off];
+                f.Flags = realFrameData[off];
                 off += 1;
                 remain -= 1;
             }
@@ -685,7 +685,7 @@ namespace Talritix.NTag.Processor.ID3 {
             if (ParseStringByteData(majorVer, id3id, tagUnsynch, tag) == false) return false;
             
             f.Owner = sbdString;
-            f.Symbol = (int) sbdByte;
+            f.Symbol = sbdByte;
             if (remain > 0) {
                 f.Data = new byte[remain];
                 System.Buffer.BlockCopy(realFrameData, off, f.Data, 0, remain);
