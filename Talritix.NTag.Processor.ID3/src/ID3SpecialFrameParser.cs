@@ -377,8 +377,8 @@ namespace Talritix.NTag.Processor.ID3 {
                 return false;
             }
             
-            int bits = remain/5;
-            for (int b = 0; b < bits; b++) {
+            int count = remain/5;
+            for (int b = 0; b < count; b++) {
                 int f0 = 5*b + off;
                 
                 EventTimingItem item = new EventTimingItem();
@@ -1151,7 +1151,7 @@ namespace Talritix.NTag.Processor.ID3 {
 
             int enc = realFrameData[off];
             
-            int onebyte = ID3Utils.IsDoubleByteEncoding(enc) ? 2 : 1;
+            int nullLength = ID3Utils.IsDoubleByteEncoding(enc) ? 2 : 1;
             ++off; --remain;
             
             // mime type
@@ -1183,8 +1183,8 @@ namespace Talritix.NTag.Processor.ID3 {
             }
             s = ID3Utils.GetEncodedString(enc, realFrameData, off, nullpos - off);
             if (s.Length > 0) f.FileName = s;
-            off = nullpos + onebyte; 
-            remain = end - nullpos - onebyte;
+            off = nullpos + nullLength; 
+            remain = end - nullpos - nullLength;
             
             if (remain < 1) {
                 SendMalformedFrame(
@@ -1202,8 +1202,8 @@ namespace Talritix.NTag.Processor.ID3 {
             }
             s = ID3Utils.GetEncodedString(enc, realFrameData, off, nullpos - off);
             if (s.Length > 0) f.Description = s;
-            off = nullpos + onebyte;
-            remain = end - nullpos - onebyte;
+            off = nullpos + nullLength;
+            remain = end - nullpos - nullLength;
 
             if (remain > 0) {
                 f.Data = new byte[remain];
@@ -1317,7 +1317,7 @@ namespace Talritix.NTag.Processor.ID3 {
             f.ContentType = (LyricsContentType) realFrameData[off+5];
             off += 6; remain -= 6;
             
-            int onebyte = ID3Utils.IsDoubleByteEncoding(enc) ? 2 : 1;
+            int nullLength = ID3Utils.IsDoubleByteEncoding(enc) ? 2 : 1;
             
             // description
             int nextNull = ID3Utils.FindEncodedNull(enc, realFrameData, off, remain);
@@ -1329,8 +1329,8 @@ namespace Talritix.NTag.Processor.ID3 {
             }
             s = ID3Utils.GetEncodedString(enc, realFrameData, off, nextNull - off);
             if (s.Length > 0) f.Description = s;
-            off = nextNull + onebyte;
-            remain = end - nextNull - onebyte;
+            off = nextNull + nullLength;
+            remain = end - nextNull - nullLength;
             
             if (remain < 6) {
                 SendMalformedFrame(
@@ -1354,19 +1354,19 @@ namespace Talritix.NTag.Processor.ID3 {
                 // because unicode or not
                 SyncLyricPiece slp = new SyncLyricPiece();
                 if (string.IsNullOrEmpty(s) == false) {
-                    if (end - nextNull - onebyte < 4) {
+                    if (end - nextNull - nullLength < 4) {
                         SendMalformedFrame(
                             "Frame ID '{0}' lyrics piece timestamp truncated offset 0x{1:x}",
                                 new object[] { id3id, offset + off });
                         return false;
                     }
                     slp.Text = s;
-                    slp.Time = NTagUtils.BigBytesToInt32(realFrameData, nextNull + onebyte);
+                    slp.Time = NTagUtils.BigBytesToInt32(realFrameData, nextNull + nullLength);
                     f.AddPiece(slp);
                 }
                 
-                off += sublen + onebyte + 4;
-                remain -= sublen + onebyte + 4;
+                off += sublen + nullLength + 4;
+                remain -= sublen + nullLength + 4;
             } while (remain > 5);
             
             tag.Frames.Add(f);            

@@ -335,13 +335,13 @@ namespace Talritix.NTag.Processor.ID3 {
 			case 0:
 				if (textIsAscii) {	// 1(enc) + textlen
 					// Make buffer for total length with 1-byte enc
-					int enc = ID3Utils.GetStringLength(text, FrameEncoding.ASCII, true, true);
-					data = new byte[enc];
+					int enclen = ID3Utils.GetStringLength(text, FrameEncoding.ASCII, true, true);
+					data = new byte[enclen];
 					ID3Utils.WriteEncodedStringToBuff(text, FrameEncoding.ASCII, true, true, data, 0);
 				}
 				else {	// 1(enc) + textlen*2
-					int enc = ID3Utils.GetStringLength(text, FrameEncoding.UnicodeBOM, true, true);
-					data = new byte[enc];
+					int enclen = ID3Utils.GetStringLength(text, FrameEncoding.UnicodeBOM, true, true);
+					data = new byte[enclen];
 					ID3Utils.WriteEncodedStringToBuff(text, FrameEncoding.UnicodeBOM, true, true, data, 0);
 				}
 				break;

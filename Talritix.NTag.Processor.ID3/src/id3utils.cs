@@ -508,9 +508,9 @@ namespace Talritix.NTag.Processor.ID3
 					size += bom.Length;
 				}
 
-				byte[] preamble = e.GetBytes(s);
-				ms.Write(preamble, 0, preamble.Length);
-				size += preamble.Length;
+				byte[] bytes = e.GetBytes(s);
+				ms.Write(bytes, 0, bytes.Length);
+				size += bytes.Length;
 			}
 			return size;
 		}
