@@ -601,7 +601,7 @@ namespace Talritix.NTag.Processor.ID3
             if (!hasV2) return;
             // from the header we get the data size
             int v2DataSize = NTagUtils.SizeFromSynchSafe(v2Header, 6, 4);
-            id3tag.V2DataSize = 10 + v2DataSize;
+            id3tag.V2DataSize = ID3Metrics.ID3V2HeaderLength + v2DataSize;
             if (v2DataSize < 0 || id3tag.V2DataSize > stream.Length)
             {
                 throw new NTagException(string.Format("ID3V2 tag size 0x{0:x} exceeds the file length 0x{1:x}", id3tag.V2DataSize, stream.Length));
@@ -622,7 +622,7 @@ namespace Talritix.NTag.Processor.ID3
                     throw new NTagException(string.Format("ID3V2 footer at 0x{0:x} describes a tag of 0x{1:x} bytes before the file start", v2HeaderOffset, id3tag.V2DataSize));
                 }
                 id3tag.V2TotalSize = id3tag.V2DataSize;
-                map.AddSlice(new FileMapSlice(headerStart, id3tag.V2DataSize + 10, SliceType.Tag, "V2-Tail"));
+                map.AddSlice(new FileMapSlice(headerStart, id3tag.V2DataSize + ID3Metrics.ID3V2HeaderLength, SliceType.Tag, "V2-Tail"));
             }
             else
             {
@@ -713,14 +713,14 @@ namespace Talritix.NTag.Processor.ID3
             id3tag.Size = NTagUtils.SizeFromSynchSafe(buffer, 6, 4);
             // The end offset is relative to the start of the buffer: the 10-byte header plus the
             // declared size.
-            endTagOffset = 10 + id3tag.Size;
+            endTagOffset = ID3Metrics.ID3V2HeaderLength + id3tag.Size;
             Trace(0, " V2 size bytes {0} unsync to {1} (0x{1:x}) endTagOffset 0x{2:x}", NTagUtils.PrintByteArray(buffer, 6, 4), id3tag.Size, endTagOffset);
             // This rejects a declared size that is negative or larger than what is in the buffer,
             // before any frame is indexed.
             CheckTagEnd();
 
             // move pos after the header to the first frame
-            pos += 10;
+            pos += ID3Metrics.ID3V2HeaderLength;
             int frameCount = 0;
 
             // keep looking until the BUFFER length is reached - NOT the specified tagged size
@@ -732,8 +732,8 @@ namespace Talritix.NTag.Processor.ID3
                 // against running past the tag end.
                 string id3id = NTagUtils.StringFromBytes(buffer, pos, 3);
                 // version 2.2 has a three byte id and 3 byte length
-                int frameLen = NTagUtils.BigBytes3ToInt32(buffer, pos + 3) + 6;
-                CheckFrameLength(id3id, pos, frameLen, 6);
+                int frameLen = NTagUtils.BigBytes3ToInt32(buffer, pos + 3) + ID3Metrics.V22FrameHeaderLength;
+                CheckFrameLength(id3id, pos, frameLen, ID3Metrics.V22FrameHeaderLength);
                 ParseFrame(id3id, pos, frameLen, id3tag.Unsynch);
                 pos += frameLen;
                 if (pos >= endTagOffset)
@@ -770,12 +770,12 @@ namespace Talritix.NTag.Processor.ID3
             // work out the ending offset, by getting the Size and subtracting both from the start offset of the whole tag
             // the buffer - need to remove the 10 header bytes to get the actual tag data size and add those back
             id3tag.Size = NTagUtils.SizeFromSynchSafe(buffer, 6, 4);
-            endTagOffset = 10 + id3tag.Size;
+            endTagOffset = ID3Metrics.ID3V2HeaderLength + id3tag.Size;
             Trace(0, " V3/4 size bytes {0} unsync to {1} (0x{1:x}) endTagOffset 0x{2:x}", NTagUtils.PrintByteArray(buffer, 6, 4), id3tag.Size, endTagOffset);
             CheckTagEnd();
 
             // move pos after the header
-            pos += 10;
+            pos += ID3Metrics.ID3V2HeaderLength;
 
             // parse any extended bits
             if (id3tag.Extended)
@@ -871,7 +871,7 @@ namespace Talritix.NTag.Processor.ID3
         {
             // we only handle v2.3.0
             MemoryStream output = new MemoryStream(4096);
-            ID3Utils.WriteEncodedString("ID3", FrameEncoding.ASCII, false, false, output);
+            ID3Utils.WriteEncodedString(ID3Metrics.TagHeaderEyeCatcher, FrameEncoding.ASCII, false, false, output);
             output.WriteByte(3); // Version 2.3...
             output.WriteByte(0); // ...Revision 0
             output.WriteByte(0); // no flags
@@ -879,7 +879,7 @@ namespace Talritix.NTag.Processor.ID3
             // synch-safe count that excludes the 10 header bytes. The sum variable is not used for
             // that.
             output.Write(new byte[]{0,0,0,0}, 0, 4); // wrtie the tag size (reset when we know it)
-            int sum = 10;
+            int sum = ID3Metrics.ID3V2HeaderLength;
             id3tag.Frames.Sort();
             for (int i = 0; i < id3tag.Frames.Count; i++)
             {
@@ -896,7 +896,7 @@ namespace Talritix.NTag.Processor.ID3
             }
             byte[] outputBuff = output.ToArray();
             output.Close();
-            NTagUtils.SizeToSyncSafe(outputBuff.Length - 10, outputBuff, 6, 4);
+            NTagUtils.SizeToSyncSafe(outputBuff.Length - ID3Metrics.ID3V2HeaderLength, outputBuff, 6, 4);
             return outputBuff;
         }
 
@@ -1080,7 +1080,7 @@ namespace Talritix.NTag.Processor.ID3
             v2Header = null;
 
             // look for a V1 tag at the end of the file
-            if (stream.Length >= 128)
+            if (stream.Length >= TagV1.ID3V1TagLength)
             {
                 int offset = (int)stream.Length - TagV1.ID3V1TagLength;
                 Read(offset, TagV1.ID3V1TagLength);
@@ -1096,20 +1096,20 @@ namespace Talritix.NTag.Processor.ID3
             }
 
             // got to be big enough for another header
-            if (stream.Length >= 10)
+            if (stream.Length >= ID3Metrics.ID3V2HeaderLength)
             {
-                Read(0, 10);
+                Read(0, ID3Metrics.ID3V2HeaderLength);
 
                 // try to parse a front tag
-                string id3 = NTagUtils.StringFromBytes(buffer, 0, "ID3".Length);
-                if (id3 == "ID3")
+                string id3 = NTagUtils.StringFromBytes(buffer, 0, ID3Metrics.TagHeaderEyeCatcher.Length);
+                if (id3 == ID3Metrics.TagHeaderEyeCatcher)
                 {
                     hasV2 = true;
                     // The reported version is 2 + major/10. Example: major byte 3 gives 2.3.
                     id3tag.AddVersion(2 + buffer[3] / 10.0m);
                     id3tag.IncrementTagCount();
                     v2HeaderOffset = 0;
-                    v2Header = new byte[10];
+                    v2Header = new byte[ID3Metrics.ID3V2HeaderLength];
                     Buffer.BlockCopy(buffer, 0, v2Header, 0, v2Header.Length);
                     if (!silent) Trace(0, "ID3V2.{0}.{1} Header found at {2}", buffer[3], buffer[4], v2HeaderOffset);
                     // A header at the file start wins; when it is found, no footer search is made.
@@ -1118,21 +1118,21 @@ namespace Talritix.NTag.Processor.ID3
 
                 // try to parse a rear tag
                 // the 10 bytes before the V1 tag (or the end of the file) may be a V2 footer
-                int tempOffset = (int)stream.Length - (hasV1 ? TagV1.ID3V1TagLength : 0) - 10;
+                int tempOffset = (int)stream.Length - (hasV1 ? TagV1.ID3V1TagLength : 0) - ID3Metrics.ID3V2HeaderLength;
                 if (tempOffset >= 0)
                 {
-                    Read(tempOffset, 10);
+                    Read(tempOffset, ID3Metrics.ID3V2HeaderLength);
 
                     // note reversed: V2 footer
-                    id3 = NTagUtils.StringFromBytes(buffer, 0, "3DI".Length);
-                    if (id3 == "3DI")
+                    id3 = NTagUtils.StringFromBytes(buffer, 0, ID3Metrics.TagFooterEyeCatcher.Length);
+                    if (id3 == ID3Metrics.TagFooterEyeCatcher)
                     {
                         hasV2 = true;
                         v2IsFooter = true;
                         id3tag.AddVersion(2 + buffer[3] / 10.0m);
                         id3tag.IncrementTagCount();
                         v2HeaderOffset = tempOffset;
-                        v2Header = new byte[10];
+                        v2Header = new byte[ID3Metrics.ID3V2HeaderLength];
                         Buffer.BlockCopy(buffer, 0, v2Header, 0, v2Header.Length);
                         if (!silent) Trace(0, "ID3V2.{0}.{1} Footer found at {2}", this.buffer[3], this.buffer[4], v2HeaderOffset);
                         return true;

@@ -603,7 +603,7 @@ namespace Talritix.NTag.Processor.ID3
 			}
 
 			MemoryStream outputStream = new MemoryStream();
-			Deflater compressor = new Deflater(9);
+			Deflater compressor = new Deflater(Deflater.BEST_COMPRESSION);
 			DeflaterOutputStream os = new DeflaterOutputStream(outputStream, compressor);
 			os.Write(buffer, offset, length);
 			os.Finish();
