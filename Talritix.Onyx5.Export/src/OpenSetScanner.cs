@@ -69,10 +69,6 @@ namespace Talritix.Onyx5.Export
 		public static void RowToParseData(OpenDS.tblOpenRow row,
 									ParseResults results)
 		{			
-			// This value is never read; the lead artist goes through SmartPutTextFrame below like
-			// the other text fields.
-			TextFrame lap = results.Tag.Frames.GetFirstTextFrame(FrameID.LeadArtist);
-						
 			SmartPutTextFrame(results, FrameID.LeadArtist, row.IsTagLeadArtistNull() ? null : row.TagLeadArtist);
             SmartPutTextFrame(results, FrameID.Title, row.IsTagTitleNull() ? null : row.TagTitle);
             SmartPutTextFrame(results, FrameID.Album, row.IsTagAlbumNull() ? null : row.TagAlbum);
