@@ -187,7 +187,7 @@ namespace Talritix.Onyx5.UICommon {
 						// throw InvalidCastException.
 						Icon ico=(Icon)resman.GetObject(kvp.Value.menuIconKey);
 						if (ico!=null)
-							using (Icon small=new Icon(ico,16,16))
+							using (Icon small=new Icon(ico,(int)ToolButtonSize.Small,(int)ToolButtonSize.Small))
 								((ToolStripMenuItem)kvp.Key).Image=small.ToBitmap();
 					}
 				}

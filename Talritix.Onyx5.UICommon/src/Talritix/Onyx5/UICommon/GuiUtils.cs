@@ -55,8 +55,7 @@ namespace Talritix.Onyx5.UICommon
 			ControlNestedScan(ctl, new CtlCallback(HashCalcCallback));
 			// String.GetHashCode is only stable within one process run, so compare hashes taken in
 			// the same session only.
-			int hash = sb.ToString().GetHashCode();
-			return hash;
+			return sb.ToString().GetHashCode();
 		}
 		
 		static void HashCalcCallback(Control ctl)
@@ -151,8 +150,7 @@ namespace Talritix.Onyx5.UICommon
 			IDataObject data = Clipboard.GetDataObject();
 			// Returns null when the clipboard is empty or holds no text format.
 			if(data == null || !data.GetDataPresent(DataFormats.Text)) return null;
-			object txt = data.GetData(DataFormats.Text, true);
-			return (string)txt;
+			return (string)data.GetData(DataFormats.Text, true);
 		}
 
 		// Set a text string to the clipboard
