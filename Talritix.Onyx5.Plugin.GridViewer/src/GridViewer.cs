@@ -1844,18 +1844,18 @@ namespace Talritix.Onyx5.Plugin.GridViewer
             // The editor type must have a constructor that takes the ProcessorManager. Its
             // editorIndex selects which saved window rectangle in gridset.WindowRects is used.
             IRowEditor win = (IRowEditor)Activator.CreateInstance(fdef.editorClass, manager);
-            win.PrepareEditor((int)fdef.editorIndex);
+            win.PrepareEditor(fdef.editorIndex);
             FrameID frame = def == null ? FrameID.None : def.frame;
             win.EditRow(result.FolderName, result.Scanset.tblOpen.FindByOpenID(editOpenID), columnName, frame);
             win.RowUpdated += new EventHandler(FileEdit_RowUpdated);
             win.EditorClosed += new EditorClosedEventHandler(FileEdit_EditorClosed);
             Form f = (Form)win;
 
-            if (gridset.WindowRects[(int)fdef.editorIndex].IsEmpty == false)
+            if (gridset.WindowRects[fdef.editorIndex].IsEmpty == false)
             {
                 f.StartPosition = FormStartPosition.Manual;
-                f.Location = gridset.WindowRects[(int)fdef.editorIndex].Location;
-                f.Size = gridset.WindowRects[(int)fdef.editorIndex].Size;
+                f.Location = gridset.WindowRects[fdef.editorIndex].Location;
+                f.Size = gridset.WindowRects[fdef.editorIndex].Size;
             }
 
             f.ShowDialog(this);
@@ -1882,7 +1882,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
         /// </summary>
         private void FileEdit_EditorClosed(object sender, EditorClosedEventArgs e)
         {
-            gridset.WindowRects[(int)e.EditorIndex] = e.WindowRect;
+            gridset.WindowRects[e.EditorIndex] = e.WindowRect;
             gridset.SendChanged(this);
         }
 
