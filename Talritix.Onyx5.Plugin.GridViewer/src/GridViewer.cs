@@ -1067,11 +1067,11 @@ namespace Talritix.Onyx5.Plugin.GridViewer
                 {
                     // The cell holds the full path, so the user's text must keep the same folder
                     // and only change the file name part.
-                    string filenameold = (string)e.FormattedValue;
+                    string filenameNew = (string)e.FormattedValue;
 
-                    if (string.IsNullOrEmpty(filenameold))
+                    if (string.IsNullOrEmpty(filenameNew))
                     {
-                        PopCellError(e.RowIndex, e.ColumnIndex, filenameold, "The file name cannot be blank.");
+                        PopCellError(e.RowIndex, e.ColumnIndex, filenameNew, "The file name cannot be blank.");
                         e.Cancel = true;
                         return;
                     }
@@ -1082,11 +1082,11 @@ namespace Talritix.Onyx5.Plugin.GridViewer
                     // argh - the user could type ANYTHING here
                     try
                     {
-                        fileNewFoldr = Path.GetDirectoryName(filenameold);
+                        fileNewFoldr = Path.GetDirectoryName(filenameNew);
                     }
                     catch (ArgumentException)
                     {
-                        PopCellError(e.RowIndex, e.ColumnIndex, filenameold, "The new file name is incorrectly formatted.");
+                        PopCellError(e.RowIndex, e.ColumnIndex, filenameNew, "The new file name is incorrectly formatted.");
                         e.Cancel = true;
                         return;
                     }
@@ -1095,31 +1095,31 @@ namespace Talritix.Onyx5.Plugin.GridViewer
                     // the folder part is accepted, not rejected as a move.
                     if (String.Compare(fileOldFoldr, fileNewFoldr, true) != 0)
                     {
-                        PopCellError(e.RowIndex, e.ColumnIndex, filenameold, "The folder name cannot be changed. Only the file name can changed during a rename.");
+                        PopCellError(e.RowIndex, e.ColumnIndex, filenameNew, "The folder name cannot be changed. Only the file name can changed during a rename.");
                         e.Cancel = true;
                         return;
                     }
 
                     string fileOldName = Path.GetFileName(row.FileName);
-                    string fileNewName = Path.GetFileName(filenameold);
+                    string fileNewName = Path.GetFileName(filenameNew);
 
                     // File names are case-sensitive, so changing only the case of the file name
                     // is a rename too.
                     if (String.Compare(fileOldName, fileNewName, false) != 0)
                     {
-                        sink.Trace(this, "## {0} -> {1}", row.FileName, filenameold);
+                        sink.Trace(this, "## {0} -> {1}", row.FileName, filenameNew);
 
                         try
                         {
                             // The file is renamed during validation, before the new value reaches
                             // the row. On success the method returns here and skips the tag checks
                             // below.
-                            File.Move(row.FileName, filenameold);
+                            File.Move(row.FileName, filenameNew);
                             return;
                         }
                         catch (Exception ex)
                         {
-                            PopCellError(e.RowIndex, e.ColumnIndex, filenameold, "File rename failed: {0}", ex.Message);
+                            PopCellError(e.RowIndex, e.ColumnIndex, filenameNew, "File rename failed: {0}", ex.Message);
                             sink.Error(this, ex, "Failed to rename file");
                             e.Cancel = true;
                         }
