@@ -921,14 +921,14 @@ namespace Talritix.Onyx5.Plugin.GridViewer
             gridFilling = true;
             DataSet set = view == null ? null : view.Table.DataSet;   // the set shown until now
 
-            int currx = -1;
-            int curry = -1;
+            int currRow = -1;
+            int currCol = -1;
             DataGridViewCell cell = gridFiles.CurrentCell;
 
             if (cell != null)
             {
-                currx = cell.RowIndex;
-                curry = cell.ColumnIndex;
+                currRow = cell.RowIndex;
+                currCol = cell.ColumnIndex;
             }
 
             view = result.Scanset.tblOpen.DefaultView;
@@ -940,13 +940,13 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 
             if (set != null && set != result.Scanset) set.Dispose();
 
-            if (currx >= 0 && curry >= 0)
+            if (currRow >= 0 && currCol >= 0)
             {
                 // The previous current cell is restored only if its row and column still exist
                 // after rebinding.
-                if (gridFiles.Rows.Count > 0 && currx < gridFiles.Rows.Count && gridFiles.Columns.Count > 0 && curry < gridFiles.Columns.Count)
+                if (gridFiles.Rows.Count > 0 && currRow < gridFiles.Rows.Count && gridFiles.Columns.Count > 0 && currCol < gridFiles.Columns.Count)
                 {
-                    gridFiles.CurrentCell = gridFiles.Rows[currx].Cells[curry];
+                    gridFiles.CurrentCell = gridFiles.Rows[currRow].Cells[currCol];
                 }
             }
 
