@@ -376,16 +376,16 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 				DataRow drow = dt.NewRow();
 				// The hidden Index column holds the position in fileItems, which the tooltip
 				// handler uses to find the file after any sorting.
-				drow[1] = i;
+				drow[(int)ColPos.Index] = i;
 				int tagHash = item.result.Tag.GetHashCode();
-				drow[2] = item.result.Map.FileName;
+				drow[(int)ColPos.File] = item.result.Map.FileName;
 				PictureFrame[] pics = item.result.Tag.Frames.GetFramesByType<PictureFrame>();
 				for (int p = 0; p < pics.Length; p++)
 				{
 					// Picture columns start at ColPos.Pic00 (3) and follow the frame order of
 					// GetFramesByType, which InnerRemoveImage relies on to map a column back to a
 					// frame.
-					drow[p + 3] = pics[p].ImageBytes;
+					drow[p + (int)ColPos.Pic00] = pics[p].ImageBytes;
 				}
 				dt.Rows.Add(drow);
 			}
@@ -471,7 +471,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 
 			int maxH = gridFiles.RowTemplate.Height - 3;
 
-			if (e.ColumnIndex == 0)
+			if (e.ColumnIndex == (int)ColPos.Icon)
 			{
 				DataGridViewImageColumn col = gvcol as DataGridViewImageColumn;
 				DataGridViewImageCell cel = gvcell as DataGridViewImageCell;
