@@ -377,7 +377,6 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 				// The hidden Index column holds the position in fileItems, which the tooltip
 				// handler uses to find the file after any sorting.
 				drow[(int)ColPos.Index] = i;
-				int tagHash = item.result.Tag.GetHashCode();
 				drow[(int)ColPos.File] = item.result.Map.FileName;
 				PictureFrame[] pics = item.result.Tag.Frames.GetFramesByType<PictureFrame>();
 				for (int p = 0; p < pics.Length; p++)
@@ -443,7 +442,6 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 			}
 			DataRow drow = ((DataRowView)(gridFiles.Rows[e.RowIndex].DataBoundItem)).Row;
 			int index = (int)drow[(int)ColPos.Index];
-			ParseResults file = fileItems[index].result;
 			if (e.ColumnIndex >= (int)ColPos.Pic00)
 			{
 				PictureFrame[] pics = fileItems[index].result.Tag.Frames.GetFramesByType<PictureFrame>();
@@ -464,7 +462,6 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 			{
 				return;
 			}
-			DataGridViewColumn gvcol = gridFiles.Columns[e.ColumnIndex];
 			DataGridViewRow gvrow = gridFiles.Rows[e.RowIndex];
 			DataGridViewCell gvcell = gvrow.Cells[e.ColumnIndex];
 			DataRow drow = ((DataRowView)(gridFiles.Rows[e.RowIndex].DataBoundItem)).Row;
@@ -473,8 +470,6 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 
 			if (e.ColumnIndex == (int)ColPos.Icon)
 			{
-				DataGridViewImageColumn col = gvcol as DataGridViewImageColumn;
-				DataGridViewImageCell cel = gvcell as DataGridViewImageCell;
 				e.Paint(e.CellBounds, DataGridViewPaintParts.Background | DataGridViewPaintParts.Border | DataGridViewPaintParts.SelectionBackground);
 				e.Handled = true;
 				// The hidden Index column gives the file, whatever the sort order of the rows.
@@ -490,7 +485,6 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 			}
 			if (e.ColumnIndex >= (int)ColPos.Pic00)
 			{
-				DataGridViewImageColumn col = gvcol as DataGridViewImageColumn;
 				DataGridViewImageCell cel = gvcell as DataGridViewImageCell;
 
 				e.Paint(e.CellBounds, DataGridViewPaintParts.Background | DataGridViewPaintParts.Border | DataGridViewPaintParts.SelectionBackground);
