@@ -411,7 +411,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
                 DataGridViewCell cell = gridFiles.SelectedCells[i];
                 // The genre cells hold genre numbers, so a pasted genre name is stored as its number.
                 GenreItem genre = gridFiles.Columns[cell.ColumnIndex].DataPropertyName == "TagGenre" ? Genres.FindGenreForName(n, false) : null;
-                cell.Value = genre == null ? (object)n : genre.ID;
+                cell.Value = genre == null ? n : genre.ID;
                 UpdateRowAppearanceByIndex(cell.RowIndex);
                 PostGridChange("Cell paste");
             }
@@ -2168,13 +2168,10 @@ namespace Talritix.Onyx5.Plugin.GridViewer
         {
             // NOTE: Not static/global to preserve access to the grid columns
             string strMessage = string.Format(message, args);
-            string fileName = (string)gridFiles.Rows[rowIndex].Cells["FileName"].Value;
             string colName = gridFiles.Columns[columnIndex].HeaderText;
 
             string errTxt = string.Format("The value '{0}' in the {1} column is invalid.\n\n{2}\n\nEnter a new value or press the Escape key to restore the original value",
                 val, colName, strMessage);
-
-            DataGridViewCell cell = gridFiles.Rows[rowIndex].Cells[columnIndex];
 
             // Under Mono, closing the box gives the focus back to the grid, which validates the
             // same cell again; the same refusal in one edit is shown only once.
