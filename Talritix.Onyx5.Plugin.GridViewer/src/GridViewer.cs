@@ -411,7 +411,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
                 DataGridViewCell cell = gridFiles.SelectedCells[i];
                 // The genre cells hold genre numbers, so a pasted genre name is stored as its number.
                 GenreItem genre = gridFiles.Columns[cell.ColumnIndex].DataPropertyName == "TagGenre" ? Genres.FindGenreForName(n, false) : null;
-                cell.Value = genre == null ? (object)n : genre.ID;
+                cell.Value = genre == null ? n : genre.ID;
                 UpdateRowAppearanceByIndex(cell.RowIndex);
                 PostGridChange("Cell paste");
             }
@@ -921,14 +921,14 @@ namespace Talritix.Onyx5.Plugin.GridViewer
             gridFilling = true;
             DataSet set = view == null ? null : view.Table.DataSet;   // the set shown until now
 
-            int currx = -1;
-            int curry = -1;
+            int currRow = -1;
+            int currCol = -1;
             DataGridViewCell cell = gridFiles.CurrentCell;
 
             if (cell != null)
             {
-                currx = cell.RowIndex;
-                curry = cell.ColumnIndex;
+                currRow = cell.RowIndex;
+                currCol = cell.ColumnIndex;
             }
 
             view = result.Scanset.tblOpen.DefaultView;
@@ -940,13 +940,13 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 
             if (set != null && set != result.Scanset) set.Dispose();
 
-            if (currx >= 0 && curry >= 0)
+            if (currRow >= 0 && currCol >= 0)
             {
                 // The previous current cell is restored only if its row and column still exist
                 // after rebinding.
-                if (gridFiles.Rows.Count > 0 && currx < gridFiles.Rows.Count && gridFiles.Columns.Count > 0 && curry < gridFiles.Columns.Count)
+                if (gridFiles.Rows.Count > 0 && currRow < gridFiles.Rows.Count && gridFiles.Columns.Count > 0 && currCol < gridFiles.Columns.Count)
                 {
-                    gridFiles.CurrentCell = gridFiles.Rows[currx].Cells[curry];
+                    gridFiles.CurrentCell = gridFiles.Rows[currRow].Cells[currCol];
                 }
             }
 
@@ -1067,11 +1067,11 @@ namespace Talritix.Onyx5.Plugin.GridViewer
                 {
                     // The cell holds the full path, so the user's text must keep the same folder
                     // and only change the file name part.
-                    string filenameold = (string)e.FormattedValue;
+                    string filenameNew = (string)e.FormattedValue;
 
-                    if (string.IsNullOrEmpty(filenameold))
+                    if (string.IsNullOrEmpty(filenameNew))
                     {
-                        PopCellError(e.RowIndex, e.ColumnIndex, filenameold, "The file name cannot be blank.");
+                        PopCellError(e.RowIndex, e.ColumnIndex, filenameNew, "The file name cannot be blank.");
                         e.Cancel = true;
                         return;
                     }
@@ -1082,11 +1082,11 @@ namespace Talritix.Onyx5.Plugin.GridViewer
                     // argh - the user could type ANYTHING here
                     try
                     {
-                        fileNewFoldr = Path.GetDirectoryName(filenameold);
+                        fileNewFoldr = Path.GetDirectoryName(filenameNew);
                     }
                     catch (ArgumentException)
                     {
-                        PopCellError(e.RowIndex, e.ColumnIndex, filenameold, "The new file name is incorrectly formatted.");
+                        PopCellError(e.RowIndex, e.ColumnIndex, filenameNew, "The new file name is incorrectly formatted.");
                         e.Cancel = true;
                         return;
                     }
@@ -1095,31 +1095,31 @@ namespace Talritix.Onyx5.Plugin.GridViewer
                     // the folder part is accepted, not rejected as a move.
                     if (String.Compare(fileOldFoldr, fileNewFoldr, true) != 0)
                     {
-                        PopCellError(e.RowIndex, e.ColumnIndex, filenameold, "The folder name cannot be changed. Only the file name can changed during a rename.");
+                        PopCellError(e.RowIndex, e.ColumnIndex, filenameNew, "The folder name cannot be changed. Only the file name can changed during a rename.");
                         e.Cancel = true;
                         return;
                     }
 
                     string fileOldName = Path.GetFileName(row.FileName);
-                    string fileNewName = Path.GetFileName(filenameold);
+                    string fileNewName = Path.GetFileName(filenameNew);
 
                     // File names are case-sensitive, so changing only the case of the file name
                     // is a rename too.
                     if (String.Compare(fileOldName, fileNewName, false) != 0)
                     {
-                        sink.Trace(this, "## {0} -> {1}", row.FileName, filenameold);
+                        sink.Trace(this, "## {0} -> {1}", row.FileName, filenameNew);
 
                         try
                         {
                             // The file is renamed during validation, before the new value reaches
                             // the row. On success the method returns here and skips the tag checks
                             // below.
-                            File.Move(row.FileName, filenameold);
+                            File.Move(row.FileName, filenameNew);
                             return;
                         }
                         catch (Exception ex)
                         {
-                            PopCellError(e.RowIndex, e.ColumnIndex, filenameold, "File rename failed: {0}", ex.Message);
+                            PopCellError(e.RowIndex, e.ColumnIndex, filenameNew, "File rename failed: {0}", ex.Message);
                             sink.Error(this, ex, "Failed to rename file");
                             e.Cancel = true;
                         }
@@ -1844,18 +1844,18 @@ namespace Talritix.Onyx5.Plugin.GridViewer
             // The editor type must have a constructor that takes the ProcessorManager. Its
             // editorIndex selects which saved window rectangle in gridset.WindowRects is used.
             IRowEditor win = (IRowEditor)Activator.CreateInstance(fdef.editorClass, manager);
-            win.PrepareEditor((int)fdef.editorIndex);
+            win.PrepareEditor(fdef.editorIndex);
             FrameID frame = def == null ? FrameID.None : def.frame;
             win.EditRow(result.FolderName, result.Scanset.tblOpen.FindByOpenID(editOpenID), columnName, frame);
             win.RowUpdated += new EventHandler(FileEdit_RowUpdated);
             win.EditorClosed += new EditorClosedEventHandler(FileEdit_EditorClosed);
             Form f = (Form)win;
 
-            if (gridset.WindowRects[(int)fdef.editorIndex].IsEmpty == false)
+            if (gridset.WindowRects[fdef.editorIndex].IsEmpty == false)
             {
                 f.StartPosition = FormStartPosition.Manual;
-                f.Location = gridset.WindowRects[(int)fdef.editorIndex].Location;
-                f.Size = gridset.WindowRects[(int)fdef.editorIndex].Size;
+                f.Location = gridset.WindowRects[fdef.editorIndex].Location;
+                f.Size = gridset.WindowRects[fdef.editorIndex].Size;
             }
 
             f.ShowDialog(this);
@@ -1882,7 +1882,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
         /// </summary>
         private void FileEdit_EditorClosed(object sender, EditorClosedEventArgs e)
         {
-            gridset.WindowRects[(int)e.EditorIndex] = e.WindowRect;
+            gridset.WindowRects[e.EditorIndex] = e.WindowRect;
             gridset.SendChanged(this);
         }
 
@@ -2168,13 +2168,10 @@ namespace Talritix.Onyx5.Plugin.GridViewer
         {
             // NOTE: Not static/global to preserve access to the grid columns
             string strMessage = string.Format(message, args);
-            string fileName = (string)gridFiles.Rows[rowIndex].Cells["FileName"].Value;
             string colName = gridFiles.Columns[columnIndex].HeaderText;
 
             string errTxt = string.Format("The value '{0}' in the {1} column is invalid.\n\n{2}\n\nEnter a new value or press the Escape key to restore the original value",
                 val, colName, strMessage);
-
-            DataGridViewCell cell = gridFiles.Rows[rowIndex].Cells[columnIndex];
 
             // Under Mono, closing the box gives the focus back to the grid, which validates the
             // same cell again; the same refusal in one edit is shown only once.

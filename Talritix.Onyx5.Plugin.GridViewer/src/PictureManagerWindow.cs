@@ -376,16 +376,15 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 				DataRow drow = dt.NewRow();
 				// The hidden Index column holds the position in fileItems, which the tooltip
 				// handler uses to find the file after any sorting.
-				drow[1] = i;
-				int tagHash = item.result.Tag.GetHashCode();
-				drow[2] = item.result.Map.FileName;
+				drow[(int)ColPos.Index] = i;
+				drow[(int)ColPos.File] = item.result.Map.FileName;
 				PictureFrame[] pics = item.result.Tag.Frames.GetFramesByType<PictureFrame>();
 				for (int p = 0; p < pics.Length; p++)
 				{
 					// Picture columns start at ColPos.Pic00 (3) and follow the frame order of
 					// GetFramesByType, which InnerRemoveImage relies on to map a column back to a
 					// frame.
-					drow[p + 3] = pics[p].ImageBytes;
+					drow[p + (int)ColPos.Pic00] = pics[p].ImageBytes;
 				}
 				dt.Rows.Add(drow);
 			}
@@ -443,7 +442,6 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 			}
 			DataRow drow = ((DataRowView)(gridFiles.Rows[e.RowIndex].DataBoundItem)).Row;
 			int index = (int)drow[(int)ColPos.Index];
-			ParseResults file = fileItems[index].result;
 			if (e.ColumnIndex >= (int)ColPos.Pic00)
 			{
 				PictureFrame[] pics = fileItems[index].result.Tag.Frames.GetFramesByType<PictureFrame>();
@@ -464,17 +462,14 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 			{
 				return;
 			}
-			DataGridViewColumn gvcol = gridFiles.Columns[e.ColumnIndex];
 			DataGridViewRow gvrow = gridFiles.Rows[e.RowIndex];
 			DataGridViewCell gvcell = gvrow.Cells[e.ColumnIndex];
 			DataRow drow = ((DataRowView)(gridFiles.Rows[e.RowIndex].DataBoundItem)).Row;
 
 			int maxH = gridFiles.RowTemplate.Height - 3;
 
-			if (e.ColumnIndex == 0)
+			if (e.ColumnIndex == (int)ColPos.Icon)
 			{
-				DataGridViewImageColumn col = gvcol as DataGridViewImageColumn;
-				DataGridViewImageCell cel = gvcell as DataGridViewImageCell;
 				e.Paint(e.CellBounds, DataGridViewPaintParts.Background | DataGridViewPaintParts.Border | DataGridViewPaintParts.SelectionBackground);
 				e.Handled = true;
 				// The hidden Index column gives the file, whatever the sort order of the rows.
@@ -490,7 +485,6 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 			}
 			if (e.ColumnIndex >= (int)ColPos.Pic00)
 			{
-				DataGridViewImageColumn col = gvcol as DataGridViewImageColumn;
 				DataGridViewImageCell cel = gvcell as DataGridViewImageCell;
 
 				e.Paint(e.CellBounds, DataGridViewPaintParts.Background | DataGridViewPaintParts.Border | DataGridViewPaintParts.SelectionBackground);
