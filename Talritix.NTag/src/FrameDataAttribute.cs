@@ -20,7 +20,7 @@ namespace Talritix.NTag
 		}
 
 		/// <summary>
-		/// Constructor for a specific FrameDataConverter
+		/// Constructor for a specific IFrameDataConverter
 		/// </summary>
 		public FrameDataAttribute(Type framerType)
 		{

@@ -340,7 +340,7 @@ namespace Talritix.NTag
 		#endregion
 	}
 	/// <summary>
-	/// TagProcessorAttributre is used to mark types intended to be tag processors.
+	/// TagProcessorAttribute is used to mark types intended to be tag processors.
 	/// </summary>
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
 	public sealed class TagProcessorAttribute : Attribute
