@@ -480,8 +480,7 @@ namespace Talritix.NTag
 		public static string HashPath(string path)
 		{
 			using (MD5 md5 = MD5.Create()) {
-				byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes((path ?? string.Empty).ToLowerInvariant()));
-				return BytesToStringhex(hash, 0, -1);
+				return BytesToStringhex(md5.ComputeHash(Encoding.UTF8.GetBytes((path ?? string.Empty).ToLowerInvariant())), 0, -1);
 			}
 		}
 

@@ -116,8 +116,7 @@ namespace Talritix.NTag
 				PropertyInfo cpi = clone.GetType().GetProperty(pi[n].Name);
 				if(cpi != null)
 				{
-					object val = cpi.GetValue(clone, null);
-					pi[n].SetValue(this, val, null);
+					pi[n].SetValue(this, cpi.GetValue(clone, null), null);
 				}
 			}
 		}
@@ -235,8 +234,7 @@ namespace Talritix.NTag
 					continue;
 				}
 
-				object v = ((DefaultValueAttribute)defaultAttrs[0]).Value;
-				pi[n].SetValue(this, v, null);
+				pi[n].SetValue(this, ((DefaultValueAttribute)defaultAttrs[0]).Value, null);
 			}
 		}
 
@@ -658,8 +656,7 @@ namespace Talritix.NTag
 							continue;
 						}
 
-						object value = c.ConvertFromString(null, CultureInfo.InvariantCulture, nn.InnerText);					
-						arr.SetValue(value, n);
+						arr.SetValue(c.ConvertFromString(null, CultureInfo.InvariantCulture, nn.InnerText), n);
 					}
 					// write array
 					pi.SetValue(obj, arr, null );
@@ -673,8 +670,7 @@ namespace Talritix.NTag
 					}
 
 					// handle regular fields
-					object value = c.ConvertFromString(null, CultureInfo.InvariantCulture, node.InnerText);
-					pi.SetValue(obj, value, null );
+					pi.SetValue(obj, c.ConvertFromString(null, CultureInfo.InvariantCulture, node.InnerText), null );
 				}
 			}
 		}
@@ -817,8 +813,7 @@ namespace Talritix.NTag
 
 		private void InnerLoadAdhocs(XmlNode n)
 		{
-			XmlNodeList adnodes = n.ChildNodes;
-			foreach( XmlNode kid in adnodes )
+			foreach( XmlNode kid in n.ChildNodes )
 			{
 				string name = kid.Name;
 				string isNull = GetAttr(kid, NullAttrName, null);
@@ -831,10 +826,9 @@ namespace Talritix.NTag
 				}
 				else
 				{
-					string type = GetAttr(kid, TypeAttrName, null);
 					// Passing true makes an unresolvable type name throw instead of returning
 					// null.
-					Type t = Type.GetType(type, true);
+					Type t = Type.GetType(GetAttr(kid, TypeAttrName, null), true);
 					TypeConverter c = TypeDescriptor.GetConverter(t);
 					if(c == null )
 					{
