@@ -143,9 +143,9 @@ namespace Talritix.NTag {
 					throw new NTagException(NTagCommon.GetString("FileMapComplete", i, tagSlice.Offset, tagSlice.Length));
 				}
 				if (i == 0) {
-					int d1 = tagSlice.Offset;//add start -> my offset
-					if (d1 > 0) {
-						slices.Add(new FileMapSlice(0, d1, SliceType.Data, "Data File Start"));
+					int gap = tagSlice.Offset;//add start -> my offset
+					if (gap > 0) {
+						slices.Add(new FileMapSlice(0, gap, SliceType.Data, "Data File Start"));
 					}
 				}
 				if (i >= 0 && i < tcount - 1) {
@@ -153,23 +153,23 @@ namespace Talritix.NTag {
 					FileMapSlice next = slices[i + 1];
 					// Tag at 0 with length 10 and next tag at 25 gives a data slice at 10 with
 					// length 15; touching tags give 0 and no slice.
-					int d1 = next.Offset - tagSlice.Offset - tagSlice.Length;
-					if (d1 < 0) {
+					int gap = next.Offset - tagSlice.Offset - tagSlice.Length;
+					if (gap < 0) {
 						throw new NTagException(NTagCommon.GetString("FileMapOverlap", i, tagSlice.Offset, tagSlice.Length, i + 1, next.Offset, next.Length));
 					}
-					if (d1 > 0) {
-						slices.Add(new FileMapSlice(tagSlice.Offset + tagSlice.Length, d1, SliceType.Data, "Data"));
+					if (gap > 0) {
+						slices.Add(new FileMapSlice(tagSlice.Offset + tagSlice.Length, gap, SliceType.Data, "Data"));
 					}
 				}
 				if (i == tcount - 1) {
 					// A 1000-byte file with its last tag at 900 and length 128 gives -28, an
 					// overrun.
-					int d1 = this.fileSize - tagSlice.Offset - tagSlice.Length;//last tag -> end
-					if (d1 < 0) {
+					int gap = this.fileSize - tagSlice.Offset - tagSlice.Length;//last tag -> end
+					if (gap < 0) {
 						throw new NTagException(NTagCommon.GetString("FileMapOverrun", i, tagSlice.Offset, tagSlice.Length));
 					}
-					if (d1 > 0) {
-						slices.Add(new FileMapSlice(tagSlice.Offset + tagSlice.Length, d1, SliceType.Data, "Data File End"));
+					if (gap > 0) {
+						slices.Add(new FileMapSlice(tagSlice.Offset + tagSlice.Length, gap, SliceType.Data, "Data File End"));
 					}
 				}
 			}

@@ -202,13 +202,13 @@ namespace Talritix.NTag
 		{
 			length = RealLength(buffer, offset, length);
 			int end = offset + length;
-			int n1 = termSize == 2 ? FindUnicodeNull(buffer, offset, length) : FindNull(buffer, offset, length);
-			if (n1 < 0)
+			int term1 = termSize == 2 ? FindUnicodeNull(buffer, offset, length) : FindNull(buffer, offset, length);
+			if (term1 < 0)
 				return new string[] { first(buffer, offset, length), string.Empty };
-			int start2 = n1 + termSize;
-			int n2 = termSize == 2 ? FindUnicodeNull(buffer, start2, end - start2) : FindNull(buffer, start2, end - start2);
-			int len2 = (n2 < 0 ? end : n2) - start2;
-			return new string[] { first(buffer, offset, n1 - offset), len2 > 0 ? second(buffer, start2, len2) : string.Empty };
+			int start2 = term1 + termSize;
+			int term2 = termSize == 2 ? FindUnicodeNull(buffer, start2, end - start2) : FindNull(buffer, start2, end - start2);
+			int len2 = (term2 < 0 ? end : term2) - start2;
+			return new string[] { first(buffer, offset, term1 - offset), len2 > 0 ? second(buffer, start2, len2) : string.Empty };
 		}
 
 		public static string[] StringPairFromBytes(byte[] buffer, int offset, int length)
