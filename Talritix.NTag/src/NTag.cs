@@ -414,16 +414,16 @@ namespace Talritix.NTag
 		{
 			get 
 			{
-				string sn = null;
+				string shortName = null;
 				foreach ( Attribute ad in baseProp.Attributes )
 				{
 					if (ad is ShortNameAttribute)
 					{
-						sn = ((ShortNameAttribute)ad).ShortName;
+						shortName = ((ShortNameAttribute)ad).ShortName;
 						break;
 					}
 				}
-				return sn == null ? baseProp.DisplayName : sn;
+				return shortName == null ? baseProp.DisplayName : shortName;
 			}
 		}
 

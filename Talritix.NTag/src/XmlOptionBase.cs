@@ -73,15 +73,15 @@ namespace Talritix.NTag
 		public override string  ToString()
 		{
 			XmlOptionData[] data = InnerGetOptionData(this, true, true);
-			int ro = 0;
-			int hide = 0;
+			int readOnlyCount = 0;
+			int hiddenCount = 0;
 			for( int n=0;n<data.Length;n++)
 			{
-				ro += data[n].ReadOnly ? 1 : 0;
-				hide += data[n].Hidden ? 1 : 0;
+				readOnlyCount += data[n].ReadOnly ? 1 : 0;
+				hiddenCount += data[n].Hidden ? 1 : 0;
 			}
 			// When baggage has never been created, the word "null" is printed in place of its count.
-			return StringForm("{0}[total:{1},ReadOnly:{2},Hidden:{3},Baggage:{4},Adhoc:{5}]", GetType().Name, data.Length, ro,hide,baggage == null ? NullAttrName : baggage.Count.ToString(), adhocs.Count.ToString()  );
+			return StringForm("{0}[total:{1},ReadOnly:{2},Hidden:{3},Baggage:{4},Adhoc:{5}]", GetType().Name, data.Length, readOnlyCount,hiddenCount,baggage == null ? NullAttrName : baggage.Count.ToString(), adhocs.Count.ToString()  );
 		}
 
 		/// <summary>
@@ -628,11 +628,11 @@ namespace Talritix.NTag
 						throw new InvalidOperationException("No length attribute for array");
 					}
 
-					Type elems = pi.PropertyType.GetElementType();
-					TypeConverter c = TypeDescriptor.GetConverter(elems);
+					Type elementType = pi.PropertyType.GetElementType();
+					TypeConverter c = TypeDescriptor.GetConverter(elementType);
 					if(c == null)
 					{
-						throw new InvalidOperationException( StringForm( "No converter for name {0} array type {1}", node.Name, elems.Name ) );
+						throw new InvalidOperationException( StringForm( "No converter for name {0} array type {1}", node.Name, elementType.Name ) );
 					}
 
 					// test child count
@@ -642,12 +642,12 @@ namespace Talritix.NTag
 					}
 
 					// create array
-					Array arr = Array.CreateInstance(elems, len);
+					Array arr = Array.CreateInstance(elementType, len);
 					for(int n=0;n<len;n++)
 					{
-						XmlNode nn = node.ChildNodes[n];
+						XmlNode itemNode = node.ChildNodes[n];
 
-						isNull = GetAttr(nn, NullAttrName, null);
+						isNull = GetAttr(itemNode, NullAttrName, null);
 
 						if(isNull == bool.TrueString)
 						{
@@ -656,7 +656,7 @@ namespace Talritix.NTag
 							continue;
 						}
 
-						arr.SetValue(c.ConvertFromString(null, CultureInfo.InvariantCulture, nn.InnerText), n);
+						arr.SetValue(c.ConvertFromString(null, CultureInfo.InvariantCulture, itemNode.InnerText), n);
 					}
 					// write array
 					pi.SetValue(obj, arr, null );
@@ -772,10 +772,10 @@ namespace Talritix.NTag
 					}
 					// The type needs a public parameterless constructor and must derive from
 					// XmlOptionBase, or the cast throws.
-					XmlOptionBase b = (XmlOptionBase)Activator.CreateInstance(t);
+					XmlOptionBase bag = (XmlOptionBase)Activator.CreateInstance(t);
 
-					InnerLoadObject(kid, b);
-					baggage.Add(name, b);
+					InnerLoadObject(kid, bag);
+					baggage.Add(name, bag);
 				}
 			}
 		}
