@@ -35,7 +35,7 @@ namespace Talritix.NTag.Processor.ID3
 
         // parsing stuff
         private ParseResults results; // results
-        private ID3Tag id3tag = null; // a reference to results.Tag as IID3TagDetails
+        private ID3Tag id3tag = null; // a reference to results.Tag as ID3Tag
         private FileMap map = null; // a refernce to results.Map
         private TagV1 v1 = null;
         public bool hasV1 = false; // tags are present?

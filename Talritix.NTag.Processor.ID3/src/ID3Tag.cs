@@ -4,7 +4,7 @@ namespace Talritix.NTag.Processor.ID3
 {
 	/// <summary>
 	/// The tag read from an MP3 file: the frames of the V1 and V2 tags together with the details
-	/// of the tags found (the IID3TagDetails of the processor).
+	/// of the tags found.
 	/// </summary>
 	public class ID3Tag : TagBase
 	{
