@@ -47,7 +47,7 @@ namespace Talritix.NTag.Processor.ID3
 				frame.Unsynch = tagUnsynch;
 				
 				// Header length is absolutely standard 
-				headerLength = 6;
+				headerLength = ID3Metrics.V22FrameHeaderLength;
 				int payloadLength = length - headerLength;
 
 				frame.ExternalVersion = majorVer;
@@ -80,19 +80,19 @@ namespace Talritix.NTag.Processor.ID3
 				// length 'extra' bytes for compressed, encrypted, grouped header data
 				int extraBytes = 0;
 				if(frame.Compressed) {
-					int UncompressedSize = NTagUtils.BigBytesToInt32(buffer, offset + 10 + extraBytes);
+					int UncompressedSize = NTagUtils.BigBytesToInt32(buffer, offset + ID3Metrics.V23FrameHeaderLength + extraBytes);
 					extraBytes +=4;
 				}
 				if(frame.Encrypted) {
-					frame.EncryptID = buffer[offset + 10 + extraBytes];
+					frame.EncryptID = buffer[offset + ID3Metrics.V23FrameHeaderLength + extraBytes];
 					extraBytes++;
 				}
 				if(frame.Grouped ) {
-					frame.GroupID = buffer[offset + 10 + extraBytes];
+					frame.GroupID = buffer[offset + ID3Metrics.V23FrameHeaderLength + extraBytes];
 					extraBytes++;
 				}
 
-				headerLength = 10 + extraBytes;
+				headerLength = ID3Metrics.V23FrameHeaderLength + extraBytes;
 				int rawLength = length - headerLength;
 				byte[] rawBuffer = new byte[rawLength];
 				System.Buffer.BlockCopy(buffer, offset + headerLength, rawBuffer, 0, rawLength);
@@ -130,22 +130,22 @@ namespace Talritix.NTag.Processor.ID3
 				// length 'extra' bytes for compressed, encrypted, grouped header data
 				int extraBytes = 0;
 				if(frame.Grouped ) {
-					frame.GroupID = buffer[offset+10+extraBytes];
+					frame.GroupID = buffer[offset+ID3Metrics.V24FrameHeaderLength+extraBytes];
 					extraBytes++;
 				}
 
 				if(frame.Encrypted) {
-					frame.EncryptID = buffer[offset+10+extraBytes];
+					frame.EncryptID = buffer[offset+ID3Metrics.V24FrameHeaderLength+extraBytes];
 					extraBytes++;
 				}
 
 				// these come as 4-byte big-endian synch-safe integers
 				if(hasDataLengthIndicator) {
-					int UncompressedSize = NTagUtils.SizeFromSynchSafe(buffer, offset+10+extraBytes, 4);
+					int UncompressedSize = NTagUtils.SizeFromSynchSafe(buffer, offset+ID3Metrics.V24FrameHeaderLength+extraBytes, 4);
 					extraBytes +=4;
 				}
 
-				headerLength = 10+extraBytes;
+				headerLength = ID3Metrics.V24FrameHeaderLength+extraBytes;
 				int rawLength = length - headerLength;
 				if(frame.Unsynch) {
 					// Let outer loop do this  
@@ -187,7 +187,7 @@ namespace Talritix.NTag.Processor.ID3
 			
 			if(majorVer == 3) {
 				// Start off at the ID3 frame header
-				int frameLen = 10;
+				int frameLen = ID3Metrics.V23FrameHeaderLength;
 
 				// Each extra flag takes up a byte
 				if(frame.Compressed)
@@ -242,17 +242,17 @@ namespace Talritix.NTag.Processor.ID3
 				int extraBytes =0;
 				if(frame.Compressed) {
 					buff[9] |= 0x80;
-					NTagUtils.Int32ToBigBytes(0,buff, 10+extraBytes);
+					NTagUtils.Int32ToBigBytes(0,buff, ID3Metrics.V23FrameHeaderLength+extraBytes);
 					extraBytes += 4;
 				}
 				if(frame.Encrypted) {
 					buff[9] |= 0x40;
-					buff[10 + extraBytes] = (byte)frame.EncryptID;
+					buff[ID3Metrics.V23FrameHeaderLength + extraBytes] = (byte)frame.EncryptID;
 					extraBytes ++;
 				}
 				if(frame.Grouped ) {
 					buff[9] |= 0x20;
-					buff[10 + extraBytes] = (byte)frame.GroupID;
+					buff[ID3Metrics.V23FrameHeaderLength + extraBytes] = (byte)frame.GroupID;
 					extraBytes ++;
 				}
 
@@ -271,19 +271,19 @@ namespace Talritix.NTag.Processor.ID3
 				// The data is compressed by now, so the decompressed size (the first extra field)
 				// is taken from it
 				if(frame.Compressed)
-					NTagUtils.Int32ToBigBytes(DecompressBuffer(data, dataOffset, dataLength).Length, buff, 10);
+					NTagUtils.Int32ToBigBytes(DecompressBuffer(data, dataOffset, dataLength).Length, buff, ID3Metrics.V23FrameHeaderLength);
 
 				// Write in the length of *this frame's*
 				NTagUtils.Int32ToBigBytes(dataLength + extraBytes, buff, 4);
 
 				// OK - write out the 10 header bytes plus the compressed, encoded etc extra bytes
-				ms.Write(buff, 0, 10 + extraBytes);
+				ms.Write(buff, 0, ID3Metrics.V23FrameHeaderLength + extraBytes);
 			
 				// Write out  the frame data itself
 				ms.Write(data, dataOffset, dataLength);
 
 				// Return the total length
-				return 10 + extraBytes + dataLength;
+				return ID3Metrics.V23FrameHeaderLength + extraBytes + dataLength;
 			}
 			else {
 				throw new NotSupportedException(string.Format("Writing frame ID3 header major version {0} not supported", majorVer));
