@@ -1014,8 +1014,8 @@ namespace Talritix.NTag.Processor.ID3 {
             int[] gids = f.Genres;
             for (int b = 0; b < gids.Length; b++) {
                 switch (gids[b]) {
-                case -1: sb.Append("(RX)"); break;
-                case -2: sb.Append("(CR)"); break;
+                case (int)GenreID.RX: sb.Append("(RX)"); break;
+                case (int)GenreID.CR: sb.Append("(CR)"); break;
                 default: sb.AppendFormat("({0})", gids[b]); break;
                 }
             }
@@ -1310,7 +1310,7 @@ namespace Talritix.NTag.Processor.ID3 {
             }
             string s = null;
             int enc = realFrameData[off];
-            s = NTagUtils.Trims(NTagUtils.StringFromBytes(realFrameData, off + 1, 3));
+            s = NTagUtils.Trims(NTagUtils.StringFromBytes(realFrameData, off + 1, ID3Metrics.LangLength));
             if (string.IsNullOrEmpty(s) == false) f.Language = s;
             
             f.TimestampFormat = (LyricsTimestampFormat) realFrameData[off+4];
@@ -1396,7 +1396,7 @@ namespace Talritix.NTag.Processor.ID3 {
             
             temp.WriteByte((byte)fe); // encoding
 
-            if (string.IsNullOrEmpty(f.Language) || f.Language.Length != 3) {
+            if (string.IsNullOrEmpty(f.Language) || f.Language.Length != ID3Metrics.LangLength) {
                 temp.Write(new byte[] {0x00, 0x00, 0x00}, 0, 3);
             } else ID3Utils.WriteEncodedString(f.Language, FrameEncoding.ASCII, false, false, temp);
 

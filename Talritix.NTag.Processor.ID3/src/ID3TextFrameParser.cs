@@ -175,7 +175,7 @@ namespace Talritix.NTag.Processor.ID3 {
 
 			// The 3-byte language code is read as plain bytes and does not depend on enc. It is
 			// trimmed, so an all-blank or NUL code leaves Language unset.
-			String lang = NTagUtils.Trims(NTagUtils.StringFromBytes(realFrameData, parseoff + 1, 3));
+			String lang = NTagUtils.Trims(NTagUtils.StringFromBytes(realFrameData, parseoff + 1, ID3Metrics.LangLength));
 
 			if (lang.Length > 0) tframe.Language = lang;
 
@@ -266,10 +266,10 @@ namespace Talritix.NTag.Processor.ID3 {
 			// offset 4 with remain 6.
 			byte enc = realFrameData[parseoff++];
 			--remain;
-			String lang = NTagUtils.Trims(NTagUtils.StringFromBytes(realFrameData, parseoff, 3));
+			String lang = NTagUtils.Trims(NTagUtils.StringFromBytes(realFrameData, parseoff, ID3Metrics.LangLength));
 			if (lang.Length > 0) tframe.Language = lang;
-			parseoff += 3;
-			remain -= 3;
+			parseoff += ID3Metrics.LangLength;
+			remain -= ID3Metrics.LangLength;
 
 			// When exactly 4 bytes were present, remain is now 0 and Text stays unset.
 			if (remain > 0) {
@@ -463,7 +463,7 @@ namespace Talritix.NTag.Processor.ID3 {
 		void WriteLang(String lang, byte[] buffer, int offset) {
 			// The three language bytes are zeroed first, so a short or missing code leaves NUL
 			// padding instead of stale buffer contents.
-			NTagUtils.ZeroBuff(buffer, offset, 3);
+			NTagUtils.ZeroBuff(buffer, offset, ID3Metrics.LangLength);
 			// if lang is null, leave the 3 zeroed bytes
             if (lang is null) {
 			} else ID3Utils.WriteEncodedStringToBuff(lang, FrameEncoding.ASCII, false, false, buffer, offset);
