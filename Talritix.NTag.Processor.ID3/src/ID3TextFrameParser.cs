@@ -225,20 +225,20 @@ namespace Talritix.NTag.Processor.ID3 {
 			// Any encoding byte other than 0..3 matches no case. The frame is still added, with no
 			// description or text.
 			switch (enc) {
-				case 0: // Latin-1
+				case (int)FrameEncoding.ASCII: // Latin-1
 					// Latin-1 uses a single NUL to separate the pair. UTF-16 needs a double-NUL
 					// split and UTF-8 its own split, which is why those cases differ.
 					dt = ID3Utils.StringPairFromBytes(enc, realFrameData, parseoff + 1, remain - 1);
 					tframe.Description = dt[0];
 					tframe.Text = dt[1];
 					break;
-				case 3: // utf8
+				case (int)FrameEncoding.UTF8: // utf8
 					// utf8 splits differently
 					dt = NTagUtils.SplitUtf8TextPair(realFrameData, parseoff + 1, remain - 1);
 					if (dt[0].Length>0) tframe.Description = dt[0];
 					if (dt[1].Length > 0) tframe.Text=dt[1];
 					break;
-				case 1: case 2:	// Unicode/unicodebom are the same here
+				case (int)FrameEncoding.UnicodeBOM: case (int)FrameEncoding.Unicode:	// Unicode/unicodebom are the same here
 					dt = NTagUtils.SplitUnicodeTextPair(realFrameData, parseoff + 1, remain - 1);
 					if (dt[0].Length>0) tframe.Description = dt[0];
 					if (dt[1].Length > 0) tframe.Text=dt[1];

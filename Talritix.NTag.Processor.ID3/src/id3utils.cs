@@ -324,11 +324,11 @@ namespace Talritix.NTag.Processor.ID3
 		public static bool IsDoubleByteEncoding(int encoding)
 		{
 			switch(encoding) {
-				case 0:
-				case 3:
+				case (int)FrameEncoding.ASCII:
+				case (int)FrameEncoding.UTF8:
 					return false;
-				case 1:
-				case 2:
+				case (int)FrameEncoding.UnicodeBOM:
+				case (int)FrameEncoding.Unicode:
 					return true;
 				default:
 					string message = string.Format("IsDoubleByteEncoding {0} is not a valid ID3 encoding", encoding);
@@ -348,16 +348,16 @@ namespace Talritix.NTag.Processor.ID3
 		{
 			string[] s = null;
 			switch(encoding) {
-				case 0:
+				case (int)FrameEncoding.ASCII:
 					s = NTagUtils.StringPairFromBytes(buffer,offset,length);
 					break;
 
-				case 3:
+				case (int)FrameEncoding.UTF8:
 					s = NTagUtils.Utf8StringPairFromBytes(buffer,offset,length);
 					break;
 
-				case 1:
-				case 2:
+				case (int)FrameEncoding.UnicodeBOM:
+				case (int)FrameEncoding.Unicode:
 					s = NTagUtils.UnicodeStringPairFromBytes(buffer,offset,length);
 					break;
 				default:
@@ -387,14 +387,14 @@ namespace Talritix.NTag.Processor.ID3
 			if (length < 0)
 				length = buffer.Length - offset;
 			switch(encoding) {
-				case 0:
+				case (int)FrameEncoding.ASCII:
 					return NTagUtils.FindNull(buffer, offset, length);
 					
-				case 3:
+				case (int)FrameEncoding.UTF8:
 					return NTagUtils.FindUtf8Null(buffer, offset, length);
 					
-				case 1:
-				case 2:
+				case (int)FrameEncoding.UnicodeBOM:
+				case (int)FrameEncoding.Unicode:
 					return NTagUtils.FindUnicodeNull(buffer, offset, length);
 					
 				default:
@@ -415,13 +415,13 @@ namespace Talritix.NTag.Processor.ID3
 			if(length < 0)
 				length = buffer.Length - offset;
 			switch(encoding) {
-				case 0:
+				case (int)FrameEncoding.ASCII:
 					return NTagUtils.StringFromBytes(buffer, offset, length);
-				case 3:
+				case (int)FrameEncoding.UTF8:
 					return NTagUtils.Utf8StringFromBytes(buffer, offset, length);
 				
-				case 1:
-				case 2:
+				case (int)FrameEncoding.UnicodeBOM:
+				case (int)FrameEncoding.Unicode:
 					return NTagUtils.UnicodeStringFromBytes(buffer, offset, length);
 					
 				default:
