@@ -689,8 +689,7 @@ namespace Talritix.NTag.Processor.ID3
                 case 3: ParseMajorVer34Tag(); break;
                 case 4: ParseMajorVer34Tag(); break;
                 default:
-                    string msg = string.Format("{0} Processor does not support the ID3V2.{1}.{2} Tag version", Name, id3tag.MajorVer, id3tag.MinorVer);
-                    throw new NTagException(msg);
+                    throw new NTagException(string.Format("{0} Processor does not support the ID3V2.{1}.{2} Tag version", Name, id3tag.MajorVer, id3tag.MinorVer));
             }
         }
 
@@ -887,12 +886,10 @@ namespace Talritix.NTag.Processor.ID3
                 // allow each parser to write a v2.3.0 frame
                 for (int j = 0; j < frameParsers.Length; j++)
                 {
-                    int frameSize = frameParsers[j].WriteID3Frame(majorVer, frame, output);
-                    sum += frameSize;
+                    sum += frameParsers[j].WriteID3Frame(majorVer, frame, output);
                 }
                 // fallback to allow the unknown frame parser to write out any unknown frames
-                int fSize = unknownFrameParser.WriteID3Frame(majorVer, frame, output);
-                sum += fSize;
+                sum += unknownFrameParser.WriteID3Frame(majorVer, frame, output);
             }
             byte[] outputBuff = output.ToArray();
             output.Close();

@@ -939,8 +939,7 @@ namespace Talritix.NTag.Processor.ID3 {
             Match m = null;
             m = Regex.Match(s, @"^\d{1,3}$", RegexOptions.None);
             if (m.Success) { 
-                int gid = Int32.Parse(s);
-                f.AddGenre(gid);
+                f.AddGenre(Int32.Parse(s));
                 tag.Frames.Add(f);
                 return true;
             }
@@ -951,8 +950,7 @@ namespace Talritix.NTag.Processor.ID3 {
                 if (Enum.IsDefined(typeof(GenreID), s) == false) {
                     f.Refinement = s;
                 } else {
-                    int gid = (int)Enum.Parse(typeof(GenreID), s);
-                    f.AddGenre(gid);
+                    f.AddGenre((int)Enum.Parse(typeof(GenreID), s));
                 }
                 tag.Frames.Add(f);
                 return true;

@@ -305,9 +305,8 @@ namespace Talritix.NTag.Processor.ID3
 			}
 			
 			if(!expectedType.IsAssignableFrom(frame.GetType())) {
-				string message = string.Format("A frame of type {0} (ID={1}) cannot be converted to the expected type {2}"
-												, frame.GetType().Name, frame.ID, expectedType.Name);
-				throw new InvalidOperationException(message);
+				throw new InvalidOperationException(string.Format("A frame of type {0} (ID={1}) cannot be converted to the expected type {2}"
+												, frame.GetType().Name, frame.ID, expectedType.Name));
 			}
 
 		}
@@ -331,8 +330,7 @@ namespace Talritix.NTag.Processor.ID3
 				case (int)FrameEncoding.Unicode:
 					return true;
 				default:
-					string message = string.Format("IsDoubleByteEncoding {0} is not a valid ID3 encoding", encoding);
-					throw new ArgumentException(message);
+					throw new ArgumentException(string.Format("IsDoubleByteEncoding {0} is not a valid ID3 encoding", encoding));
 			}
 		}
 
@@ -361,8 +359,7 @@ namespace Talritix.NTag.Processor.ID3
 					s = NTagUtils.UnicodeStringPairFromBytes(buffer,offset,length);
 					break;
 				default:
-					string message = string.Format("StringPairFromBytes {0} is not a valid ID3 encoding", encoding);
-					throw new ArgumentException(message);
+					throw new ArgumentException(string.Format("StringPairFromBytes {0} is not a valid ID3 encoding", encoding));
 			}
 			if(s[0] != null && s[0].Length == 0)
 				s[0] = null;
@@ -398,8 +395,7 @@ namespace Talritix.NTag.Processor.ID3
 					return NTagUtils.FindUnicodeNull(buffer, offset, length);
 					
 				default:
-					string message = string.Format("FindEncodedNull {0} is not a valid ID3 encoding", encoding);
-					throw new ArgumentException(message);
+					throw new ArgumentException(string.Format("FindEncodedNull {0} is not a valid ID3 encoding", encoding));
 			}
 		}
 
@@ -425,8 +421,7 @@ namespace Talritix.NTag.Processor.ID3
 					return NTagUtils.UnicodeStringFromBytes(buffer, offset, length);
 					
 				default:
-					string message = string.Format("GetString {0} is not a valid ID3 encoding", encoding);
-					throw new ArgumentException(message);
+					throw new ArgumentException(string.Format("GetString {0} is not a valid ID3 encoding", encoding));
 			}
 		}
 
