@@ -447,9 +447,9 @@ namespace Talritix.NTag.Processor.ID3
                     if (activeSaveV2Type != V2VersionType.None)
                     {
                         // calculate the greater of 2 blocks or padding rounded up size
-                        double leftOver = (double)newV2.Length / id3com.Options.PaddingSize + 0.5;
-                        int leftOverInt = (int)(id3com.Options.PaddingSize * Math.Ceiling(leftOver));
-                        byte[] paddedbuff = new byte[leftOverInt];
+                        double blocks = (double)newV2.Length / id3com.Options.PaddingSize + 0.5;
+                        int paddedLength = (int)(id3com.Options.PaddingSize * Math.Ceiling(blocks));
+                        byte[] paddedbuff = new byte[paddedLength];
                         NTagUtils.ZeroBuff(paddedbuff);
                         Buffer.BlockCopy(newV2, 0, paddedbuff, 0, newV2.Length);
                         Trace(1, "Writing V2 tag total size 0x{0:x} data size 0x{1:x}", paddedbuff.Length, newV2.Length);
@@ -1115,10 +1115,10 @@ namespace Talritix.NTag.Processor.ID3
 
                 // try to parse a rear tag
                 // the 10 bytes before the V1 tag (or the end of the file) may be a V2 footer
-                int tempOffset = (int)stream.Length - (hasV1 ? TagV1.ID3V1TagLength : 0) - ID3Metrics.ID3V2HeaderLength;
-                if (tempOffset >= 0)
+                int footerOffset = (int)stream.Length - (hasV1 ? TagV1.ID3V1TagLength : 0) - ID3Metrics.ID3V2HeaderLength;
+                if (footerOffset >= 0)
                 {
-                    Read(tempOffset, ID3Metrics.ID3V2HeaderLength);
+                    Read(footerOffset, ID3Metrics.ID3V2HeaderLength);
 
                     // note reversed: V2 footer
                     id3 = NTagUtils.StringFromBytes(buffer, 0, ID3Metrics.TagFooterEyeCatcher.Length);
@@ -1128,7 +1128,7 @@ namespace Talritix.NTag.Processor.ID3
                         v2IsFooter = true;
                         id3tag.AddVersion(2 + buffer[3] / 10.0m);
                         id3tag.IncrementTagCount();
-                        v2HeaderOffset = tempOffset;
+                        v2HeaderOffset = footerOffset;
                         v2Header = new byte[ID3Metrics.ID3V2HeaderLength];
                         Buffer.BlockCopy(buffer, 0, v2Header, 0, v2Header.Length);
                         if (!silent) Trace(0, "ID3V2.{0}.{1} Footer found at {2}", this.buffer[3], this.buffer[4], v2HeaderOffset);

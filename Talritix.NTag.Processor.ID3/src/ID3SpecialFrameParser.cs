@@ -816,7 +816,7 @@ namespace Talritix.NTag.Processor.ID3 {
             return true;
         }
         
-        private byte[] WriteStringByteData(string s, int b, byte[] indata) {
+        private byte[] WriteStringByteData(string s, int byteValue, byte[] indata) {
             // shortstring\0x00\byte[(indata == null) ? 0 : indata.Length];
             int len = ID3Utils.GetStringLength(s, FrameEncoding.ASCII, false, true) + 1;
             len++;
@@ -827,7 +827,7 @@ namespace Talritix.NTag.Processor.ID3 {
             
             off += ID3Utils.WriteEncodedStringToBuff(s, FrameEncoding.ASCII, false, true, fdata, off);
             fdata[off++] = 0;
-            fdata[off++] = (byte)b;
+            fdata[off++] = (byte)byteValue;
             if (indata != null) Buffer.BlockCopy(indata, 0, fdata, off, indata.Length);
 
             return fdata;

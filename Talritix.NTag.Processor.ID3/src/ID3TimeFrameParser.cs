@@ -147,8 +147,8 @@ namespace Talritix.NTag.Processor.ID3
 					break;
 			}
 
-			byte[] frameTypeBuff = ID3Utils.GetEncodedStringBuff(s, FrameEncoding.ASCII, true, true);
-			return WriteID3FrameFromData(majorVer, tf, ms, frameTypeBuff, 0, frameTypeBuff.Length);
+			byte[] data = ID3Utils.GetEncodedStringBuff(s, FrameEncoding.ASCII, true, true);
+			return WriteID3FrameFromData(majorVer, tf, ms, data, 0, data.Length);
 		}
 
 	}
