@@ -240,8 +240,7 @@ namespace Talritix.NTag.FramesManager {
 		}
 
 		void CommonChanged() {
-			int newHash = CalcHash();
-			isDirty = (newHash != loadHash);
+			isDirty = (CalcHash() != loadHash);
 			isValid = CalcValid();
 
 			SendDataChanged();

@@ -332,10 +332,9 @@ namespace Talritix.NTag.FramesManager
 			{
 				OneManyItem item = items[i];
 				
-				string text = item.Key;
 				// Parent nodes get no explicit image, so they start with the tree's default index.
 				// The expand and collapse handlers then switch them between open and closed icons.
-				TreeNode node = new TreeNode(text);
+				TreeNode node = new TreeNode(item.Key);
 				node.Tag = new NodeData(NodeType.Parent, item);
 				treeCtl.Nodes.Add(node);
 
@@ -551,8 +550,7 @@ namespace Talritix.NTag.FramesManager
 				MessageBoxDefaultButton.Button2) != DialogResult.Yes) return;
 
 			NodeData data = (NodeData)treeCtl.SelectedNode.Tag;
-			OneManyItem item = data.item;
-			item.RemoveName(treeCtl.SelectedNode.Text);
+			data.item.RemoveName(treeCtl.SelectedNode.Text);
 
 			treeCtl.SelectedNode.Remove();
 			SendChange();

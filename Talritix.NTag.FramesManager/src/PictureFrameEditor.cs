@@ -335,8 +335,7 @@ namespace Talritix.NTag.FramesManager
 
 		protected override void OnStartup()
 		{
-			PicTypeItem[] types = PictureFrame.GetTypeArray();
-			dropPicType.DataSource = types;
+			dropPicType.DataSource = PictureFrame.GetTypeArray();
 			dropPicType.ValueMember = "Type";
 			dropPicType.DisplayMember = "Description";
 		}
@@ -431,8 +430,7 @@ namespace Talritix.NTag.FramesManager
 					{
 						// no 'old picture' to dispose
 					}
-					Image newPic = Image.FromFile(loadDlg.FileName);
-					pframe.SetImage(newPic);
+					pframe.SetImage(Image.FromFile(loadDlg.FileName));
 
 					if (oldPic != null)
 						oldPic.Dispose();
@@ -460,8 +458,7 @@ namespace Talritix.NTag.FramesManager
 			try
 			{
 				// display the current picture
-				Image pic = pframe.GetPicture();
-				ShowPicture(pic);
+				ShowPicture(pframe.GetPicture());
 			}
 			catch (Exception ex)
 			{
