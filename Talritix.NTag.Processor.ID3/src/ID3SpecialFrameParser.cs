@@ -816,7 +816,7 @@ namespace Talritix.NTag.Processor.ID3 {
             return true;
         }
         
-        private byte[] WriteStringByteData(string s, int b, byte[] indata) {
+        private byte[] WriteStringByteData(string s, int byteValue, byte[] indata) {
             // shortstring\0x00\byte[(indata == null) ? 0 : indata.Length];
             int len = ID3Utils.GetStringLength(s, FrameEncoding.ASCII, false, true) + 1;
             len++;
@@ -827,7 +827,7 @@ namespace Talritix.NTag.Processor.ID3 {
             
             off += ID3Utils.WriteEncodedStringToBuff(s, FrameEncoding.ASCII, false, true, fdata, off);
             fdata[off++] = 0;
-            fdata[off++] = (byte)b;
+            fdata[off++] = (byte)byteValue;
             if (indata != null) Buffer.BlockCopy(indata, 0, fdata, off, indata.Length);
 
             return fdata;
@@ -939,8 +939,7 @@ namespace Talritix.NTag.Processor.ID3 {
             Match m = null;
             m = Regex.Match(s, @"^\d{1,3}$", RegexOptions.None);
             if (m.Success) { 
-                int gid = Int32.Parse(s);
-                f.AddGenre(gid);
+                f.AddGenre(Int32.Parse(s));
                 tag.Frames.Add(f);
                 return true;
             }
@@ -951,8 +950,7 @@ namespace Talritix.NTag.Processor.ID3 {
                 if (Enum.IsDefined(typeof(GenreID), s) == false) {
                     f.Refinement = s;
                 } else {
-                    int gid = (int)Enum.Parse(typeof(GenreID), s);
-                    f.AddGenre(gid);
+                    f.AddGenre((int)Enum.Parse(typeof(GenreID), s));
                 }
                 tag.Frames.Add(f);
                 return true;
@@ -1014,8 +1012,8 @@ namespace Talritix.NTag.Processor.ID3 {
             int[] gids = f.Genres;
             for (int b = 0; b < gids.Length; b++) {
                 switch (gids[b]) {
-                case -1: sb.Append("(RX)"); break;
-                case -2: sb.Append("(CR)"); break;
+                case (int)GenreID.RX: sb.Append("(RX)"); break;
+                case (int)GenreID.CR: sb.Append("(CR)"); break;
                 default: sb.AppendFormat("({0})", gids[b]); break;
                 }
             }
@@ -1310,7 +1308,7 @@ namespace Talritix.NTag.Processor.ID3 {
             }
             string s = null;
             int enc = realFrameData[off];
-            s = NTagUtils.Trims(NTagUtils.StringFromBytes(realFrameData, off + 1, 3));
+            s = NTagUtils.Trims(NTagUtils.StringFromBytes(realFrameData, off + 1, ID3Metrics.LangLength));
             if (string.IsNullOrEmpty(s) == false) f.Language = s;
             
             f.TimestampFormat = (LyricsTimestampFormat) realFrameData[off+4];
@@ -1396,7 +1394,7 @@ namespace Talritix.NTag.Processor.ID3 {
             
             temp.WriteByte((byte)fe); // encoding
 
-            if (string.IsNullOrEmpty(f.Language) || f.Language.Length != 3) {
+            if (string.IsNullOrEmpty(f.Language) || f.Language.Length != ID3Metrics.LangLength) {
                 temp.Write(new byte[] {0x00, 0x00, 0x00}, 0, 3);
             } else ID3Utils.WriteEncodedString(f.Language, FrameEncoding.ASCII, false, false, temp);
 

@@ -175,7 +175,7 @@ namespace Talritix.NTag.Processor.ID3 {
 
 			// The 3-byte language code is read as plain bytes and does not depend on enc. It is
 			// trimmed, so an all-blank or NUL code leaves Language unset.
-			String lang = NTagUtils.Trims(NTagUtils.StringFromBytes(realFrameData, parseoff + 1, 3));
+			String lang = NTagUtils.Trims(NTagUtils.StringFromBytes(realFrameData, parseoff + 1, ID3Metrics.LangLength));
 
 			if (lang.Length > 0) tframe.Language = lang;
 
@@ -225,20 +225,20 @@ namespace Talritix.NTag.Processor.ID3 {
 			// Any encoding byte other than 0..3 matches no case. The frame is still added, with no
 			// description or text.
 			switch (enc) {
-				case 0: // Latin-1
+				case (int)FrameEncoding.ASCII: // Latin-1
 					// Latin-1 uses a single NUL to separate the pair. UTF-16 needs a double-NUL
 					// split and UTF-8 its own split, which is why those cases differ.
 					dt = ID3Utils.StringPairFromBytes(enc, realFrameData, parseoff + 1, remain - 1);
 					tframe.Description = dt[0];
 					tframe.Text = dt[1];
 					break;
-				case 3: // utf8
+				case (int)FrameEncoding.UTF8: // utf8
 					// utf8 splits differently
 					dt = NTagUtils.SplitUtf8TextPair(realFrameData, parseoff + 1, remain - 1);
 					if (dt[0].Length>0) tframe.Description = dt[0];
 					if (dt[1].Length > 0) tframe.Text=dt[1];
 					break;
-				case 1: case 2:	// Unicode/unicodebom are the same here
+				case (int)FrameEncoding.UnicodeBOM: case (int)FrameEncoding.Unicode:	// Unicode/unicodebom are the same here
 					dt = NTagUtils.SplitUnicodeTextPair(realFrameData, parseoff + 1, remain - 1);
 					if (dt[0].Length>0) tframe.Description = dt[0];
 					if (dt[1].Length > 0) tframe.Text=dt[1];
@@ -266,10 +266,10 @@ namespace Talritix.NTag.Processor.ID3 {
 			// offset 4 with remain 6.
 			byte enc = realFrameData[parseoff++];
 			--remain;
-			String lang = NTagUtils.Trims(NTagUtils.StringFromBytes(realFrameData, parseoff, 3));
+			String lang = NTagUtils.Trims(NTagUtils.StringFromBytes(realFrameData, parseoff, ID3Metrics.LangLength));
 			if (lang.Length > 0) tframe.Language = lang;
-			parseoff += 3;
-			remain -= 3;
+			parseoff += ID3Metrics.LangLength;
+			remain -= ID3Metrics.LangLength;
 
 			// When exactly 4 bytes were present, remain is now 0 and Text stays unset.
 			if (remain > 0) {
@@ -463,7 +463,7 @@ namespace Talritix.NTag.Processor.ID3 {
 		void WriteLang(String lang, byte[] buffer, int offset) {
 			// The three language bytes are zeroed first, so a short or missing code leaves NUL
 			// padding instead of stale buffer contents.
-			NTagUtils.ZeroBuff(buffer, offset, 3);
+			NTagUtils.ZeroBuff(buffer, offset, ID3Metrics.LangLength);
 			// if lang is null, leave the 3 zeroed bytes
             if (lang is null) {
 			} else ID3Utils.WriteEncodedStringToBuff(lang, FrameEncoding.ASCII, false, false, buffer, offset);

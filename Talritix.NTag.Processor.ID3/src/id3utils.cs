@@ -47,7 +47,7 @@ namespace Talritix.NTag.Processor.ID3
 				frame.Unsynch = tagUnsynch;
 				
 				// Header length is absolutely standard 
-				headerLength = 6;
+				headerLength = ID3Metrics.V22FrameHeaderLength;
 				int payloadLength = length - headerLength;
 
 				frame.ExternalVersion = majorVer;
@@ -80,19 +80,19 @@ namespace Talritix.NTag.Processor.ID3
 				// length 'extra' bytes for compressed, encrypted, grouped header data
 				int extraBytes = 0;
 				if(frame.Compressed) {
-					int UncompressedSize = NTagUtils.BigBytesToInt32(buffer, offset + 10 + extraBytes);
+					int UncompressedSize = NTagUtils.BigBytesToInt32(buffer, offset + ID3Metrics.V23FrameHeaderLength + extraBytes);
 					extraBytes +=4;
 				}
 				if(frame.Encrypted) {
-					frame.EncryptID = buffer[offset + 10 + extraBytes];
+					frame.EncryptID = buffer[offset + ID3Metrics.V23FrameHeaderLength + extraBytes];
 					extraBytes++;
 				}
 				if(frame.Grouped ) {
-					frame.GroupID = buffer[offset + 10 + extraBytes];
+					frame.GroupID = buffer[offset + ID3Metrics.V23FrameHeaderLength + extraBytes];
 					extraBytes++;
 				}
 
-				headerLength = 10 + extraBytes;
+				headerLength = ID3Metrics.V23FrameHeaderLength + extraBytes;
 				int rawLength = length - headerLength;
 				byte[] rawBuffer = new byte[rawLength];
 				System.Buffer.BlockCopy(buffer, offset + headerLength, rawBuffer, 0, rawLength);
@@ -130,22 +130,22 @@ namespace Talritix.NTag.Processor.ID3
 				// length 'extra' bytes for compressed, encrypted, grouped header data
 				int extraBytes = 0;
 				if(frame.Grouped ) {
-					frame.GroupID = buffer[offset+10+extraBytes];
+					frame.GroupID = buffer[offset+ID3Metrics.V24FrameHeaderLength+extraBytes];
 					extraBytes++;
 				}
 
 				if(frame.Encrypted) {
-					frame.EncryptID = buffer[offset+10+extraBytes];
+					frame.EncryptID = buffer[offset+ID3Metrics.V24FrameHeaderLength+extraBytes];
 					extraBytes++;
 				}
 
 				// these come as 4-byte big-endian synch-safe integers
 				if(hasDataLengthIndicator) {
-					int UncompressedSize = NTagUtils.SizeFromSynchSafe(buffer, offset+10+extraBytes, 4);
+					int UncompressedSize = NTagUtils.SizeFromSynchSafe(buffer, offset+ID3Metrics.V24FrameHeaderLength+extraBytes, 4);
 					extraBytes +=4;
 				}
 
-				headerLength = 10+extraBytes;
+				headerLength = ID3Metrics.V24FrameHeaderLength+extraBytes;
 				int rawLength = length - headerLength;
 				if(frame.Unsynch) {
 					// Let outer loop do this  
@@ -187,7 +187,7 @@ namespace Talritix.NTag.Processor.ID3
 			
 			if(majorVer == 3) {
 				// Start off at the ID3 frame header
-				int frameLen = 10;
+				int frameLen = ID3Metrics.V23FrameHeaderLength;
 
 				// Each extra flag takes up a byte
 				if(frame.Compressed)
@@ -242,17 +242,17 @@ namespace Talritix.NTag.Processor.ID3
 				int extraBytes =0;
 				if(frame.Compressed) {
 					buff[9] |= 0x80;
-					NTagUtils.Int32ToBigBytes(0,buff, 10+extraBytes);
+					NTagUtils.Int32ToBigBytes(0,buff, ID3Metrics.V23FrameHeaderLength+extraBytes);
 					extraBytes += 4;
 				}
 				if(frame.Encrypted) {
 					buff[9] |= 0x40;
-					buff[10 + extraBytes] = (byte)frame.EncryptID;
+					buff[ID3Metrics.V23FrameHeaderLength + extraBytes] = (byte)frame.EncryptID;
 					extraBytes ++;
 				}
 				if(frame.Grouped ) {
 					buff[9] |= 0x20;
-					buff[10 + extraBytes] = (byte)frame.GroupID;
+					buff[ID3Metrics.V23FrameHeaderLength + extraBytes] = (byte)frame.GroupID;
 					extraBytes ++;
 				}
 
@@ -271,19 +271,19 @@ namespace Talritix.NTag.Processor.ID3
 				// The data is compressed by now, so the decompressed size (the first extra field)
 				// is taken from it
 				if(frame.Compressed)
-					NTagUtils.Int32ToBigBytes(DecompressBuffer(data, dataOffset, dataLength).Length, buff, 10);
+					NTagUtils.Int32ToBigBytes(DecompressBuffer(data, dataOffset, dataLength).Length, buff, ID3Metrics.V23FrameHeaderLength);
 
 				// Write in the length of *this frame's*
 				NTagUtils.Int32ToBigBytes(dataLength + extraBytes, buff, 4);
 
 				// OK - write out the 10 header bytes plus the compressed, encoded etc extra bytes
-				ms.Write(buff, 0, 10 + extraBytes);
+				ms.Write(buff, 0, ID3Metrics.V23FrameHeaderLength + extraBytes);
 			
 				// Write out  the frame data itself
 				ms.Write(data, dataOffset, dataLength);
 
 				// Return the total length
-				return 10 + extraBytes + dataLength;
+				return ID3Metrics.V23FrameHeaderLength + extraBytes + dataLength;
 			}
 			else {
 				throw new NotSupportedException(string.Format("Writing frame ID3 header major version {0} not supported", majorVer));
@@ -305,9 +305,8 @@ namespace Talritix.NTag.Processor.ID3
 			}
 			
 			if(!expectedType.IsAssignableFrom(frame.GetType())) {
-				string message = string.Format("A frame of type {0} (ID={1}) cannot be converted to the expected type {2}"
-												, frame.GetType().Name, frame.ID, expectedType.Name);
-				throw new InvalidOperationException(message);
+				throw new InvalidOperationException(string.Format("A frame of type {0} (ID={1}) cannot be converted to the expected type {2}"
+												, frame.GetType().Name, frame.ID, expectedType.Name));
 			}
 
 		}
@@ -324,15 +323,14 @@ namespace Talritix.NTag.Processor.ID3
 		public static bool IsDoubleByteEncoding(int encoding)
 		{
 			switch(encoding) {
-				case 0:
-				case 3:
+				case (int)FrameEncoding.ASCII:
+				case (int)FrameEncoding.UTF8:
 					return false;
-				case 1:
-				case 2:
+				case (int)FrameEncoding.UnicodeBOM:
+				case (int)FrameEncoding.Unicode:
 					return true;
 				default:
-					string message = string.Format("IsDoubleByteEncoding {0} is not a valid ID3 encoding", encoding);
-					throw new ArgumentException(message);
+					throw new ArgumentException(string.Format("IsDoubleByteEncoding {0} is not a valid ID3 encoding", encoding));
 			}
 		}
 
@@ -348,21 +346,20 @@ namespace Talritix.NTag.Processor.ID3
 		{
 			string[] s = null;
 			switch(encoding) {
-				case 0:
+				case (int)FrameEncoding.ASCII:
 					s = NTagUtils.StringPairFromBytes(buffer,offset,length);
 					break;
 
-				case 3:
+				case (int)FrameEncoding.UTF8:
 					s = NTagUtils.Utf8StringPairFromBytes(buffer,offset,length);
 					break;
 
-				case 1:
-				case 2:
+				case (int)FrameEncoding.UnicodeBOM:
+				case (int)FrameEncoding.Unicode:
 					s = NTagUtils.UnicodeStringPairFromBytes(buffer,offset,length);
 					break;
 				default:
-					string message = string.Format("StringPairFromBytes {0} is not a valid ID3 encoding", encoding);
-					throw new ArgumentException(message);
+					throw new ArgumentException(string.Format("StringPairFromBytes {0} is not a valid ID3 encoding", encoding));
 			}
 			if(s[0] != null && s[0].Length == 0)
 				s[0] = null;
@@ -387,19 +384,18 @@ namespace Talritix.NTag.Processor.ID3
 			if (length < 0)
 				length = buffer.Length - offset;
 			switch(encoding) {
-				case 0:
+				case (int)FrameEncoding.ASCII:
 					return NTagUtils.FindNull(buffer, offset, length);
 					
-				case 3:
+				case (int)FrameEncoding.UTF8:
 					return NTagUtils.FindUtf8Null(buffer, offset, length);
 					
-				case 1:
-				case 2:
+				case (int)FrameEncoding.UnicodeBOM:
+				case (int)FrameEncoding.Unicode:
 					return NTagUtils.FindUnicodeNull(buffer, offset, length);
 					
 				default:
-					string message = string.Format("FindEncodedNull {0} is not a valid ID3 encoding", encoding);
-					throw new ArgumentException(message);
+					throw new ArgumentException(string.Format("FindEncodedNull {0} is not a valid ID3 encoding", encoding));
 			}
 		}
 
@@ -415,18 +411,17 @@ namespace Talritix.NTag.Processor.ID3
 			if(length < 0)
 				length = buffer.Length - offset;
 			switch(encoding) {
-				case 0:
+				case (int)FrameEncoding.ASCII:
 					return NTagUtils.StringFromBytes(buffer, offset, length);
-				case 3:
+				case (int)FrameEncoding.UTF8:
 					return NTagUtils.Utf8StringFromBytes(buffer, offset, length);
 				
-				case 1:
-				case 2:
+				case (int)FrameEncoding.UnicodeBOM:
+				case (int)FrameEncoding.Unicode:
 					return NTagUtils.UnicodeStringFromBytes(buffer, offset, length);
 					
 				default:
-					string message = string.Format("GetString {0} is not a valid ID3 encoding", encoding);
-					throw new ArgumentException(message);
+					throw new ArgumentException(string.Format("GetString {0} is not a valid ID3 encoding", encoding));
 			}
 		}
 
