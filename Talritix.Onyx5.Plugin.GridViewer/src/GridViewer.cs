@@ -392,14 +392,14 @@ namespace Talritix.Onyx5.Plugin.GridViewer
         /// <param name="e"></param>
         private void DoCommandPaste(object sender, CommandEventArgs e)
         {
-            string n = GuiUtils.GetClipboardText();
+            string clipText = GuiUtils.GetClipboardText();
 
             // verify all cells happy to accept paste
             for (int i = 0; i < gridFiles.SelectedCells.Count; i++)
             {
                 DataGridViewCell cell = gridFiles.SelectedCells[i];
 
-                if (!WillCellAccept("Paste", cell, n, false))
+                if (!WillCellAccept("Paste", cell, clipText, false))
                 {
                     GuiUtils.Popup(this, 100, MessageBoxIcon.Exclamation, "Pasting is not permitted, as the destination cell(s) would contain invalid values.");
                     return;                    
@@ -410,8 +410,8 @@ namespace Talritix.Onyx5.Plugin.GridViewer
             {
                 DataGridViewCell cell = gridFiles.SelectedCells[i];
                 // The genre cells hold genre numbers, so a pasted genre name is stored as its number.
-                GenreItem genre = gridFiles.Columns[cell.ColumnIndex].DataPropertyName == "TagGenre" ? Genres.FindGenreForName(n, false) : null;
-                cell.Value = genre == null ? n : genre.ID;
+                GenreItem genre = gridFiles.Columns[cell.ColumnIndex].DataPropertyName == "TagGenre" ? Genres.FindGenreForName(clipText, false) : null;
+                cell.Value = genre == null ? clipText : genre.ID;
                 UpdateRowAppearanceByIndex(cell.RowIndex);
                 PostGridChange("Cell paste");
             }
