@@ -2092,8 +2092,8 @@ namespace Talritix.Onyx5.Plugin.GridViewer
             // Only visible selected cells are counted.
             selectCellCount = gridFiles.GetCellCount(DataGridViewElementStates.Selected | DataGridViewElementStates.Visible);
 
-            string cell = "(none)";
-            if (gridFiles.CurrentCell != null) cell = string.Format("{0}:{1}", gridFiles.CurrentCell.RowIndex, gridFiles.CurrentCell.ColumnIndex);
+            string cellText = "(none)";
+            if (gridFiles.CurrentCell != null) cellText = string.Format("{0}:{1}", gridFiles.CurrentCell.RowIndex, gridFiles.CurrentCell.ColumnIndex);
 
             string range = "(none)";
             readonlyCellCount = 0;
@@ -2110,11 +2110,11 @@ namespace Talritix.Onyx5.Plugin.GridViewer
             {
                 for (int i = 0; i < gridFiles.SelectedCells.Count; i++)
                 {
-                    DataGridViewCell cell0 = gridFiles.SelectedCells[i];
+                    DataGridViewCell cell = gridFiles.SelectedCells[i];
 
                     // Cells in hidden columns can still be selected. They are left out of the
                     // counts and the range, so hidden data does not block or widen commands.
-                    if (cell0.Visible == false)
+                    if (cell.Visible == false)
                     {
                         // do not count when selected on hidden column
                     }
@@ -2122,23 +2122,23 @@ namespace Talritix.Onyx5.Plugin.GridViewer
                     {
                         // Image cells cannot give clipboard text, so they are counted as read-only
                         // as well. This disables Cut, Paste and Clear on them.
-                        bool isimage = gridFiles.Columns[cell0.ColumnIndex] is DataGridViewImageColumn;
+                        bool isimage = gridFiles.Columns[cell.ColumnIndex] is DataGridViewImageColumn;
                         if (isimage) imageCellCount++;
 
-                        if (cell0.ReadOnly || isimage)
+                        if (cell.ReadOnly || isimage)
                             readonlyCellCount++;
 
-                        if (cell0.RowIndex < minrow) minrow = cell0.RowIndex;
-                        if (cell0.RowIndex > maxrow) maxrow = cell0.RowIndex;
-                        if (cell0.ColumnIndex < mincol) mincol = cell0.ColumnIndex;
-                        if (cell0.ColumnIndex > maxcol) maxcol = cell0.ColumnIndex;
+                        if (cell.RowIndex < minrow) minrow = cell.RowIndex;
+                        if (cell.RowIndex > maxrow) maxrow = cell.RowIndex;
+                        if (cell.ColumnIndex < mincol) mincol = cell.ColumnIndex;
+                        if (cell.ColumnIndex > maxcol) maxcol = cell.ColumnIndex;
                     }
                 }
 
                 range = string.Format("{0}:{1} - {2}:{3}", minrow, mincol, maxrow, maxcol);
             }
 
-            sb.AppendFormat("Cell {0} Count {1} Range {2}", cell, selectCellCount, range);
+            sb.AppendFormat("Cell {0} Count {1} Range {2}", cellText, selectCellCount, range);
             SendViewerMessage(sb.ToString());
 
             // Count hidden columns
