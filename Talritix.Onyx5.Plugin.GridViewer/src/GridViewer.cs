@@ -1820,8 +1820,8 @@ namespace Talritix.Onyx5.Plugin.GridViewer
         {
             if (rowIndex < 0) return;
 
-            int editOpenID = (int)gridFiles.Rows[rowIndex].Cells["OpenID"].Value;
-            tblOpenRow row = result.Scanset.tblOpen.FindByOpenID(editOpenID);
+            int openID = (int)gridFiles.Rows[rowIndex].Cells["OpenID"].Value;
+            tblOpenRow row = result.Scanset.tblOpen.FindByOpenID(openID);
 
             // A row is dirty when its hashes differ. The editors work from the file, so the user
             // is offered a save first. Cancel abandons opening the editor.
@@ -1846,7 +1846,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
             IRowEditor win = (IRowEditor)Activator.CreateInstance(fdef.editorClass, manager);
             win.PrepareEditor(fdef.editorIndex);
             FrameID frame = def == null ? FrameID.None : def.frame;
-            win.EditRow(result.FolderName, result.Scanset.tblOpen.FindByOpenID(editOpenID), columnName, frame);
+            win.EditRow(result.FolderName, result.Scanset.tblOpen.FindByOpenID(openID), columnName, frame);
             win.RowUpdated += new EventHandler(FileEdit_RowUpdated);
             win.EditorClosed += new EditorClosedEventHandler(FileEdit_EditorClosed);
             Form f = (Form)win;
