@@ -23,7 +23,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 		string rootFolder = null;
 		tblOpenRow drow = null;
 		string columnName = null;
-		FrameID startFrameID = 0;
+		FrameID startFrameID = FrameID.None;
 
 		ResxManager resman = null;
 

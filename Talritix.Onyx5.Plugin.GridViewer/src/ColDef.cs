@@ -29,9 +29,9 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 		/// </summary>
 		public int editorIndex = -1;
 		/// <summary>
-		/// Zero is the default frame when none is given.
+		/// FrameID.None is the default frame when none is given.
 		/// </summary>
-		public FrameID frame = 0;
+		public FrameID frame = FrameID.None;
 
 		public ColDef(string colname, string mapname, string caption, 
 			DataGridViewContentAlignment align, Type coltype, bool editable, string format,
