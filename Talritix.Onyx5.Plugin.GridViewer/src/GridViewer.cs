@@ -71,7 +71,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
         private ITagProcessor processor;                        // the tag processor in use
         private UniqueProductInfo uniqueInfo;                   // help us determine special files
         private DataGridViewCellStyle lockCellStyle;            // the cell style for editing disabled cells
-        private LogSink sink;                                   // A LogSink used for SetTag/GetTag calls
+        private LogSink sink;                                   // A LogSink for the file rename's trace and error messages
         private bool cancelSaving = false;                      // set to true if the user cancelles a save by error
         private List<tblOpenRow> uniqueSelectedDataRows;        // Unique list of selected rows that update data
         private List<int> uniqueSelectedRowIndexes;             // Unique list of selected row indexes
@@ -80,7 +80,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
         private tblOpenRow editRow;                             // row being edited by the row editor
         private int selectCellCount;                            // count of selected cells
         private int readonlyCellCount;                          // count of selected read-only cells
-        private int imageCellCount;                             // count of selected cells that are hyperlinkcel thus do not support GetClipboardText()
+        private int imageCellCount;                             // count of selected image cells, which give no clipboard text
         private int hiddenColumnCount;                          // count of hidden columns, visible == false
         private SaveRowCallback callback;                       // for saving rows on event secondary thread
 
@@ -780,7 +780,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
                 // NOTE TagGenre column is hidden because the DropGenre will take over.
                 // If DropGenre is removed, remember to turn TagGenre back on in the grid initialisation logic
                 new ColDef(null, "TagGenre", "Genre", DataGridViewContentAlignment.MiddleCenter, typeof(DataGridViewTextBoxColumn), false, null, 0, true, true, null, -1, FrameID.Genre),
-                // NOTE. The DropGenre combo column will be taken over with a direct query of tblGenre. When editing the DropGenre
+                // NOTE. The DropGenre combo column will be taken over with a direct query of the genre pick table. When editing the DropGenre
                 // column then the TagGenre may need to be changed (but not saved)
                 new ColDef("DropGenre", null, "Genre", DataGridViewContentAlignment.MiddleLeft, typeof(DataGridViewComboBoxColumn), true, null, 0, false, false, null, -1, FrameID.Genre),
                 new ColDef(null, "TagComment", "Comment", DataGridViewContentAlignment.MiddleLeft, typeof(DataGridViewTextBoxColumn), true, null, 0, false, false, null, -1, FrameID.Comment),
@@ -1126,9 +1126,8 @@ namespace Talritix.Onyx5.Plugin.GridViewer
                     }
                 }
 
-                // For all editable columns, do the appropriate conversion via the
-                // standard processor equivalent GetTag to make sure the value is accepted
-                // by the column method for the associated tag or frame tags.
+                // For all editable columns, WillCellAccept checks that the value is accepted
+                // for the associated tag or frame.
                 try
                 {
                     // do the non simple case
