@@ -105,8 +105,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 			{
 				// Location and size are captured before the base close runs, so the caller can
 				// reopen the window at the same place.
-				Rectangle rc = new Rectangle(this.Location, this.Size);
-				EditorClosed(this, new EditorClosedEventArgs(rc, editorIndex));
+				EditorClosed(this, new EditorClosedEventArgs(new Rectangle(this.Location, this.Size), editorIndex));
 			}
 
 			base.OnClosed(e);

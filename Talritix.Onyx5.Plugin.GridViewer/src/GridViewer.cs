@@ -640,8 +640,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
             {
                 for (int i = 0; i < genrePickSet.tblPick.Count; i++)
                 {
-                    string s = genrePickSet.tblPick[i].GenreName;
-                    SizeF sz = g.MeasureString(s, gridFiles.Font);
+                    SizeF sz = g.MeasureString(genrePickSet.tblPick[i].GenreName, gridFiles.Font);
                     if (sz.Width > longestwidth)
                         longestwidth = (int)Math.Ceiling(sz.Width);
                 }
@@ -1222,8 +1221,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 
             if (def.editorIndex != -1)
             {
-                FileEditDef fdef = editdefs[def.editorIndex];
-                OpenFileEditor(def, fdef, e.RowIndex, def.colname);
+                OpenFileEditor(def, editdefs[def.editorIndex], e.RowIndex, def.colname);
             }
         }
 
@@ -1236,8 +1234,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 
             if (def.editorIndex != -1)
             {
-                FileEditDef fdef = editdefs[def.editorIndex];
-                OpenFileEditor(def, fdef, e.RowIndex, def.colname);
+                OpenFileEditor(def, editdefs[def.editorIndex], e.RowIndex, def.colname);
             }
         }
 

@@ -193,8 +193,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 					sitem.Filename = item;
 					try
 					{
-						Bitmap bmp = (Bitmap)Image.FromFile(item);
-						sitem.Picture = bmp;
+						sitem.Picture = (Bitmap)Image.FromFile(item);
 						lbSel.Items.Add(sitem);
 						if (Regex.Match(item, "front", RegexOptions.IgnoreCase).Success)
 						{
@@ -293,8 +292,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 					ITagProcessor processor = manager.GetProcessorForFile(row.FileName);
 					if (processor != null)
 					{
-						ParseResults results = processor.OpenParse(row.FileName);
-						FileItem item = new FileItem(results);
+						FileItem item = new FileItem(processor.OpenParse(row.FileName));
 						// gridRowIndexes is read in step with rows, so both arrays must have the
 						// same length and order.
 						item.gridRowIndex = gridRowIndexes[i];

@@ -40,13 +40,11 @@ namespace Talritix.Onyx5.Plugin.GridViewer {
 			if (readOnly)
 				this.Text += " (Read Only)";
 			genrePickSet = Genres.GetGenrePickSet(true, true);
-			DataView dvGenre = genrePickSet.tblPick.DefaultView;
-			dropGenre.DataSource = dvGenre;
+			dropGenre.DataSource = genrePickSet.tblPick.DefaultView;
 			dropGenre.ValueMember = "GenreNumber";
 			dropGenre.DisplayMember = "GenreName";
 			// Media drop down is always the same trivial list.
-			PickDS dsList = Media.GetListSet("<none>", "<none>");
-			dropMedia.DataSource = dsList.tblPick;
+			dropMedia.DataSource = Media.GetListSet("<none>", "<none>").tblPick;
 			dropMedia.ValueMember = "PickName";
 			dropMedia.DisplayMember = "PickDescription";
 			// Fields are disabled but the buttons are not. Since the values cannot change, OK and
@@ -69,8 +67,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer {
 
 		protected override void OnClosed(EventArgs e) {
 			if (this.EditorClosed != null) {
-				Rectangle rect = new Rectangle(this.Location, this.Size);
-				this.EditorClosed(this, new EditorClosedEventArgs(rect, -1));
+				this.EditorClosed(this, new EditorClosedEventArgs(new Rectangle(this.Location, this.Size), -1));
 			}
 			base.OnClosed(e);
 		}
