@@ -383,8 +383,7 @@ namespace Talritix.Onyx5.WinApp
 			GenerateItems( sender, time, level, tokens );
 			// Exception lines follow the message lines with the same level and sender.
 			if( ex != null ) {
-				string[] sa = NTagUtils.UnstringException( ex );
-				GenerateItems( sender, time, level, sa );
+				GenerateItems( sender, time, level, NTagUtils.UnstringException( ex ) );
 			}
 		}
 
@@ -451,15 +450,13 @@ namespace Talritix.Onyx5.WinApp
 
 		public void CopyLinesAsText()
 		{
-			string s = GetLinesAsText();
 			// Passing true keeps the text on the clipboard after the application exits.
-			Clipboard.SetDataObject( new DataObject( DataFormats.Text, s ), true );
+			Clipboard.SetDataObject( new DataObject( DataFormats.Text, GetLinesAsText() ), true );
 		}
 
 		public void CopyLinesAsXML()
 		{
-			string s = GetLinesAsXML();
-			Clipboard.SetDataObject( new DataObject( DataFormats.Text, s ), true );
+			Clipboard.SetDataObject( new DataObject( DataFormats.Text, GetLinesAsXML() ), true );
 		}
 
 		public void ClearLog()
@@ -704,8 +701,7 @@ namespace Talritix.Onyx5.WinApp
 					StartPopTimer();
 				}
 				else {
-					MethodInvoker mi = new MethodInvoker( () => { StartPopTimer(); } );
-					BeginInvoke( mi );
+					BeginInvoke( new MethodInvoker( () => { StartPopTimer(); } ) );
 				}
 			}
 		}
@@ -784,8 +780,7 @@ namespace Talritix.Onyx5.WinApp
 		{
 			Graphics g = listCtl.CreateGraphics();
 			for( int i = 0; i < listCtl.Items.Count; i++ ) {
-				ItemData di = (ItemData)listCtl.Items[i];
-				CalcItemLength( di, g );
+				CalcItemLength( (ItemData)listCtl.Items[i], g );
 			}
 			g.Dispose();
 		}
