@@ -150,7 +150,7 @@ namespace Talritix.Onyx5.WinApp
         {
             // Userdata is the DoWorkEventArgs passed to StartScan in loadWorker_DoWork. Setting
             // its Cancel makes RunWorkerCompleted report Cancelled rather than success.
-            DoWorkEventArgs we = (DoWorkEventArgs)e.Userdata;
+            DoWorkEventArgs workArgs = (DoWorkEventArgs)e.Userdata;
             switch (e.Type)
             {
                 case ScanEventType.Start:
@@ -162,7 +162,7 @@ namespace Talritix.Onyx5.WinApp
                     if (this.loadWorker.CancellationPending)
                     {
                         e.Cancel = true;
-                        we.Cancel = true;
+                        workArgs.Cancel = true;
                     }
                     else
                         this.SendProgress(true, 0, "Counting files to scan, please wait ...",
@@ -175,7 +175,7 @@ namespace Talritix.Onyx5.WinApp
                         if (this.loadWorker.CancellationPending)
                         {
                             e.Cancel = true;
-                            we.Cancel = true;
+                            workArgs.Cancel = true;
                         }
                         else
                         {
