@@ -71,7 +71,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
         private ITagProcessor processor;                        // the tag processor in use
         private UniqueProductInfo uniqueInfo;                   // help us determine special files
         private DataGridViewCellStyle lockCellStyle;            // the cell style for editing disabled cells
-        private LogSink sink;                                   // A LogSink used for SetTag/GetTag calls
+        private LogSink sink;                                   // A LogSink for the file rename's trace and error messages
         private bool cancelSaving = false;                      // set to true if the user cancelles a save by error
         private List<tblOpenRow> uniqueSelectedDataRows;        // Unique list of selected rows that update data
         private List<int> uniqueSelectedRowIndexes;             // Unique list of selected row indexes
@@ -80,7 +80,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
         private tblOpenRow editRow;                             // row being edited by the row editor
         private int selectCellCount;                            // count of selected cells
         private int readonlyCellCount;                          // count of selected read-only cells
-        private int imageCellCount;                             // count of selected cells that are hyperlinkcel thus do not support GetClipboardText()
+        private int imageCellCount;                             // count of selected image cells, which give no clipboard text
         private int hiddenColumnCount;                          // count of hidden columns, visible == false
         private SaveRowCallback callback;                       // for saving rows on event secondary thread
 
@@ -392,14 +392,14 @@ namespace Talritix.Onyx5.Plugin.GridViewer
         /// <param name="e"></param>
         private void DoCommandPaste(object sender, CommandEventArgs e)
         {
-            string n = GuiUtils.GetClipboardText();
+            string clipText = GuiUtils.GetClipboardText();
 
             // verify all cells happy to accept paste
             for (int i = 0; i < gridFiles.SelectedCells.Count; i++)
             {
                 DataGridViewCell cell = gridFiles.SelectedCells[i];
 
-                if (!WillCellAccept("Paste", cell, n, false))
+                if (!WillCellAccept("Paste", cell, clipText, false))
                 {
                     GuiUtils.Popup(this, 100, MessageBoxIcon.Exclamation, "Pasting is not permitted, as the destination cell(s) would contain invalid values.");
                     return;                    
@@ -410,8 +410,8 @@ namespace Talritix.Onyx5.Plugin.GridViewer
             {
                 DataGridViewCell cell = gridFiles.SelectedCells[i];
                 // The genre cells hold genre numbers, so a pasted genre name is stored as its number.
-                GenreItem genre = gridFiles.Columns[cell.ColumnIndex].DataPropertyName == "TagGenre" ? Genres.FindGenreForName(n, false) : null;
-                cell.Value = genre == null ? n : genre.ID;
+                GenreItem genre = gridFiles.Columns[cell.ColumnIndex].DataPropertyName == "TagGenre" ? Genres.FindGenreForName(clipText, false) : null;
+                cell.Value = genre == null ? clipText : genre.ID;
                 UpdateRowAppearanceByIndex(cell.RowIndex);
                 PostGridChange("Cell paste");
             }
@@ -640,8 +640,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
             {
                 for (int i = 0; i < genrePickSet.tblPick.Count; i++)
                 {
-                    string s = genrePickSet.tblPick[i].GenreName;
-                    SizeF sz = g.MeasureString(s, gridFiles.Font);
+                    SizeF sz = g.MeasureString(genrePickSet.tblPick[i].GenreName, gridFiles.Font);
                     if (sz.Width > longestwidth)
                         longestwidth = (int)Math.Ceiling(sz.Width);
                 }
@@ -780,7 +779,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
                 // NOTE TagGenre column is hidden because the DropGenre will take over.
                 // If DropGenre is removed, remember to turn TagGenre back on in the grid initialisation logic
                 new ColDef(null, "TagGenre", "Genre", DataGridViewContentAlignment.MiddleCenter, typeof(DataGridViewTextBoxColumn), false, null, 0, true, true, null, -1, FrameID.Genre),
-                // NOTE. The DropGenre combo column will be taken over with a direct query of tblGenre. When editing the DropGenre
+                // NOTE. The DropGenre combo column will be taken over with a direct query of the genre pick table. When editing the DropGenre
                 // column then the TagGenre may need to be changed (but not saved)
                 new ColDef("DropGenre", null, "Genre", DataGridViewContentAlignment.MiddleLeft, typeof(DataGridViewComboBoxColumn), true, null, 0, false, false, null, -1, FrameID.Genre),
                 new ColDef(null, "TagComment", "Comment", DataGridViewContentAlignment.MiddleLeft, typeof(DataGridViewTextBoxColumn), true, null, 0, false, false, null, -1, FrameID.Comment),
@@ -1126,9 +1125,8 @@ namespace Talritix.Onyx5.Plugin.GridViewer
                     }
                 }
 
-                // For all editable columns, do the appropriate conversion via the
-                // standard processor equivalent GetTag to make sure the value is accepted
-                // by the column method for the associated tag or frame tags.
+                // For all editable columns, WillCellAccept checks that the value is accepted
+                // for the associated tag or frame.
                 try
                 {
                     // do the non simple case
@@ -1223,8 +1221,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 
             if (def.editorIndex != -1)
             {
-                FileEditDef fdef = editdefs[def.editorIndex];
-                OpenFileEditor(def, fdef, e.RowIndex, def.colname);
+                OpenFileEditor(def, editdefs[def.editorIndex], e.RowIndex, def.colname);
             }
         }
 
@@ -1237,8 +1234,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
 
             if (def.editorIndex != -1)
             {
-                FileEditDef fdef = editdefs[def.editorIndex];
-                OpenFileEditor(def, fdef, e.RowIndex, def.colname);
+                OpenFileEditor(def, editdefs[def.editorIndex], e.RowIndex, def.colname);
             }
         }
 
@@ -1820,8 +1816,8 @@ namespace Talritix.Onyx5.Plugin.GridViewer
         {
             if (rowIndex < 0) return;
 
-            int editOpenID = (int)gridFiles.Rows[rowIndex].Cells["OpenID"].Value;
-            tblOpenRow row = result.Scanset.tblOpen.FindByOpenID(editOpenID);
+            int openID = (int)gridFiles.Rows[rowIndex].Cells["OpenID"].Value;
+            tblOpenRow row = result.Scanset.tblOpen.FindByOpenID(openID);
 
             // A row is dirty when its hashes differ. The editors work from the file, so the user
             // is offered a save first. Cancel abandons opening the editor.
@@ -1846,7 +1842,7 @@ namespace Talritix.Onyx5.Plugin.GridViewer
             IRowEditor win = (IRowEditor)Activator.CreateInstance(fdef.editorClass, manager);
             win.PrepareEditor(fdef.editorIndex);
             FrameID frame = def == null ? FrameID.None : def.frame;
-            win.EditRow(result.FolderName, result.Scanset.tblOpen.FindByOpenID(editOpenID), columnName, frame);
+            win.EditRow(result.FolderName, result.Scanset.tblOpen.FindByOpenID(openID), columnName, frame);
             win.RowUpdated += new EventHandler(FileEdit_RowUpdated);
             win.EditorClosed += new EditorClosedEventHandler(FileEdit_EditorClosed);
             Form f = (Form)win;
@@ -2092,8 +2088,8 @@ namespace Talritix.Onyx5.Plugin.GridViewer
             // Only visible selected cells are counted.
             selectCellCount = gridFiles.GetCellCount(DataGridViewElementStates.Selected | DataGridViewElementStates.Visible);
 
-            string cell = "(none)";
-            if (gridFiles.CurrentCell != null) cell = string.Format("{0}:{1}", gridFiles.CurrentCell.RowIndex, gridFiles.CurrentCell.ColumnIndex);
+            string cellText = "(none)";
+            if (gridFiles.CurrentCell != null) cellText = string.Format("{0}:{1}", gridFiles.CurrentCell.RowIndex, gridFiles.CurrentCell.ColumnIndex);
 
             string range = "(none)";
             readonlyCellCount = 0;
@@ -2110,11 +2106,11 @@ namespace Talritix.Onyx5.Plugin.GridViewer
             {
                 for (int i = 0; i < gridFiles.SelectedCells.Count; i++)
                 {
-                    DataGridViewCell cell0 = gridFiles.SelectedCells[i];
+                    DataGridViewCell cell = gridFiles.SelectedCells[i];
 
                     // Cells in hidden columns can still be selected. They are left out of the
                     // counts and the range, so hidden data does not block or widen commands.
-                    if (cell0.Visible == false)
+                    if (cell.Visible == false)
                     {
                         // do not count when selected on hidden column
                     }
@@ -2122,23 +2118,23 @@ namespace Talritix.Onyx5.Plugin.GridViewer
                     {
                         // Image cells cannot give clipboard text, so they are counted as read-only
                         // as well. This disables Cut, Paste and Clear on them.
-                        bool isimage = gridFiles.Columns[cell0.ColumnIndex] is DataGridViewImageColumn;
+                        bool isimage = gridFiles.Columns[cell.ColumnIndex] is DataGridViewImageColumn;
                         if (isimage) imageCellCount++;
 
-                        if (cell0.ReadOnly || isimage)
+                        if (cell.ReadOnly || isimage)
                             readonlyCellCount++;
 
-                        if (cell0.RowIndex < minrow) minrow = cell0.RowIndex;
-                        if (cell0.RowIndex > maxrow) maxrow = cell0.RowIndex;
-                        if (cell0.ColumnIndex < mincol) mincol = cell0.ColumnIndex;
-                        if (cell0.ColumnIndex > maxcol) maxcol = cell0.ColumnIndex;
+                        if (cell.RowIndex < minrow) minrow = cell.RowIndex;
+                        if (cell.RowIndex > maxrow) maxrow = cell.RowIndex;
+                        if (cell.ColumnIndex < mincol) mincol = cell.ColumnIndex;
+                        if (cell.ColumnIndex > maxcol) maxcol = cell.ColumnIndex;
                     }
                 }
 
                 range = string.Format("{0}:{1} - {2}:{3}", minrow, mincol, maxrow, maxcol);
             }
 
-            sb.AppendFormat("Cell {0} Count {1} Range {2}", cell, selectCellCount, range);
+            sb.AppendFormat("Cell {0} Count {1} Range {2}", cellText, selectCellCount, range);
             SendViewerMessage(sb.ToString());
 
             // Count hidden columns
